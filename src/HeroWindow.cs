@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class HeroWindow : MonoBehaviour {
+	public GameObject herolist;
+	
+	void Start () {
+	}
+	
+	void Update () {
+	}
+
+	/// <summary>
+	/// The hero window and its list are always shown or hidden together.
+	/// </summary>
+	public void Show(bool flag)
+	{
+		Util_Game.Move_Panel(this.gameObject, flag);
+		Util_Game.Move_Panel(herolist, flag);
+	}	
+}

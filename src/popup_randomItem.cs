@@ -1,0 +1,49 @@
+using UnityEngine;
+
+public class popup_randomItem : MonoBehaviour 
+{
+	void Start () 
+	{
+		tk2dSprite text;
+		text = GameObject.Find("confirm_txt").GetComponent<tk2dSprite>();
+		if( !text.SetSprite( "but_txt_ok_" + SaveLoad.instance.Get_LangName() ) )
+		{
+			text.SetSprite( "but_txt_ok_en" );
+		}
+
+		androidMng.Instance.Insert_ProcCancel(this.gameObject, "btn_yes");
+
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+	void init(int num)
+	{
+		tk2dSprite text, exptxt;
+		text = GameObject.Find("pet_name").GetComponent<tk2dSprite>();
+		exptxt = GameObject.Find("pet_text").GetComponent<tk2dSprite>();
+		if( !text.SetSprite( "txt_randomitemname_"+num + "_" + SaveLoad.instance.Get_LangName() ) )
+		{
+			text.SetSprite( "txt_randomitemname_"+num + "_en" );
+		}
+
+		if( !exptxt.SetSprite( "txt_randomitemexp_"+num + "_" + SaveLoad.instance.Get_LangName() ) )
+		{
+			exptxt.SetSprite( "txt_randomitemexp_"+num + "_en" );
+		}
+
+		tk2dSprite image = GameObject.Find("petImg_1").GetComponent<tk2dSprite>();
+		string name = "helper_" + num;
+		image.SetSprite(name);
+
+	}
+	
+	void btn_yes()
+	{
+
+		Destroy(this.gameObject);
+	}
+}
