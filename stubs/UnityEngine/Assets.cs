@@ -58,6 +58,7 @@ namespace UnityEngine
 		public TextAsset(byte[] bytes) { m_bytes = bytes; }
 		public byte[] bytes { get { return m_bytes; } }
 		public string text { get { return new UTF8Encoding(false).GetString(m_bytes).TrimStart('\uFEFF'); } }
+		public override string ToString() { return text; }
 	}
 
 	public class Texture : Object
