@@ -479,7 +479,7 @@ public class BoardControl : MonoBehaviour
 
         gune_script cs = GameObject.Find("01_gune_animation").GetComponent<gune_script>();
         // Auto fire happens only when the gun is idle and there is no bonus stage.
-        if (cs.Get_State() != Definition_DataType.GUNE_STATE.NORMAL || bisBonusStage)
+        if (cs.Get_State() != Definition_DataType.GUNE_STATE.NULL || bisBonusStage)
             return;
 
         cs.Set_AutoAction();
@@ -490,7 +490,7 @@ public class BoardControl : MonoBehaviour
             return;
 
         gune_script cs = GameObject.Find("01_gune_animation").GetComponent<gune_script>();
-        if (cs.Get_State() != Definition_DataType.GUNE_STATE.NORMAL)
+        if (cs.Get_State() != Definition_DataType.GUNE_STATE.NULL)
             return;
 
         if (bisBonusStage) {
@@ -996,7 +996,7 @@ public class BoardControl : MonoBehaviour
 
         GameObject obj = Instantiate(Ball_prefabs) as GameObject;
 
-        if (_type == Definition_DataType.ADDBALL_TYPE.BALL)
+        if (_type == Definition_DataType.ADDBALL_TYPE.ITEM)
             obj.GetComponent<ball_script>().Add_Ball(ballList[0].gameObject.transform.position, ballList[0].GetComponent<ball_script>().Get_Velocity(), flag);
         else
             obj.GetComponent<ball_script>().Add_Ball(new Vector3(BaseGame.petscript.Get_Position().x - 1.0f, BaseGame.petscript.Get_Position().y + 55f, BaseGame.petscript.Get_Position().z), ballList[0].GetComponent<ball_script>().Get_Velocity(), flag);

@@ -1068,8 +1068,8 @@ public class GameControl : MonoBehaviour
 
 			max_limit += char_skill1;
 
-			tk2dSprite tsprite = GameObject.Find("05_item_life_level").GetComponent<tk2dSprite>();
-			tsprite.SetSprite("item_life_lv_" + SaveLoad.instance.chr_skill1_level);
+			tk2dSprite itemsprite = GameObject.Find("05_item_life_level").GetComponent<tk2dSprite>();
+			itemsprite.SetSprite("item_life_lv_" + SaveLoad.instance.chr_skill1_level);
 		}
 
 		if(SaveLoad.instance.shopitem_buy[0] > 0)

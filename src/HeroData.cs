@@ -89,7 +89,7 @@ public class HeroData : Base
     private void sendHeroBuyEdit()
     {
         Count++;
-        RalrevikPacket.Instance.sendObjectEdit(new RalrevikPacket.onGameRalrevikResultPacket(callbackHeroBuyEdit), (int)Ralrevik_ObjectType.OBJ_EQUIP, m_strHero, "_get", 1);
+        RalrevikPacket.Instance.sendObjectEdit(new RalrevikPacket.onGameRalrevikResultPacket(callbackHeroBuyEdit), (int)Ralrevik_ObjectType._2_HERO, m_strHero, "_get", 1);
     }
 
     private void callbackHeroBuyEdit(Aunp.Base.BasePacket packet)
@@ -205,7 +205,7 @@ public class HeroData : Base
     private void sendChangeHero()
     {
         Count++;
-        RalrevikPacket.Instance.sendObjectEdit(new RalrevikPacket.onGameRalrevikResultPacket(ChangeHero) ,(int)Ralrevik_ObjectType.OBJ_ITEM, "UserSaveData", "_hero", m_strHero);
+        RalrevikPacket.Instance.sendObjectEdit(new RalrevikPacket.onGameRalrevikResultPacket(ChangeHero) ,(int)Ralrevik_ObjectType._1_USER, "UserSaveData", "_hero", m_strHero);
     }
 
     private void ChangeHero(Aunp.Base.BasePacket packet)
@@ -362,7 +362,7 @@ public class HeroData : Base
     private void sendHeroUpgradeEdit()
     {
         Count++;
-        RalrevikPacket.Instance.sendObjectEdit(new RalrevikPacket.onGameRalrevikResultPacket(callbackHeroUpgradeEdit), (int)Ralrevik_ObjectType.OBJ_EQUIP, m_strHero, "hero_lv", m_nUpLevel);
+        RalrevikPacket.Instance.sendObjectEdit(new RalrevikPacket.onGameRalrevikResultPacket(callbackHeroUpgradeEdit), (int)Ralrevik_ObjectType._2_HERO, m_strHero, "hero_lv", m_nUpLevel);
     }
 
     private void callbackHeroUpgradeEdit(Aunp.Base.BasePacket packet)
@@ -422,7 +422,7 @@ public class HeroData : Base
     private void sendPayCheck()
     {
         Count++;
-        RalrevikPacket.Instance.sendUseItemPacket(new RalrevikPacket.onGameRalrevikResultPacket(callBackPayCheck), (int)Ralrevik_ItemType.ITEM_SYSTEM, (int)Ralrevik_ItemID.RALREVIK_ITEMID_RALREVIK, m_nPay);
+        RalrevikPacket.Instance.sendUseItemPacket(new RalrevikPacket.onGameRalrevikResultPacket(callBackPayCheck), (int)Ralrevik_ItemType._1_COIN, (int)Ralrevik_ItemID._1_COIN, m_nPay);
     }
 
     private void callBackPayCheck(Aunp.Base.BasePacket packet)
@@ -468,7 +468,7 @@ public class HeroData : Base
    protected void sendHeroSkillUpdate()
     {
         Count++;
-        RalrevikPacket.Instance.sendObjectEdit(new RalrevikPacket.onGameRalrevikResultPacket(callBackHeroSkillUpdate), (int)Ralrevik_ObjectType.OBJ_EQUIP, m_strHero, m_strDataKey, m_nData);
+        RalrevikPacket.Instance.sendObjectEdit(new RalrevikPacket.onGameRalrevikResultPacket(callBackHeroSkillUpdate), (int)Ralrevik_ObjectType._2_HERO, m_strHero, m_strDataKey, m_nData);
     }
 
     private void callBackHeroSkillUpdate(Aunp.Base.BasePacket packet)

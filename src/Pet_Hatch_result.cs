@@ -80,9 +80,9 @@ public class Pet_Hatch_result : MonoBehaviour
             pet.SetActive( false );
             gold.SetActive( true );
 
-            // Gold paid per type: PET_N 3000, PET_RS and PET_RANDOM 5000, PET_SSP 10000. Any other
+            // Gold paid per type: PET_NR 3000, PET_RS and PET_RANDOM 5000, PET_SSP 10000. Any other
             // type grants nothing but is still saved. Each call grants again.
-            if ( HATCH_TYPE.PET_N == type )
+            if ( HATCH_TYPE.PET_NR == type )
             {
                 SaveLoad.instance.Plus_Gold( 3000 );
                 _gold.SetSprite( "box_price_4" );

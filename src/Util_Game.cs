@@ -724,8 +724,8 @@ public class Util_Game : MonoBehaviour {
 	}
 
 	public static void Update_TouchBar() {
-		if((int)BaseGame.game_state >= (int)GAME_STATE.GAME_START
-		   && (int)BaseGame.game_state <= (int)GAME_STATE.GAME_RESULT) {
+		if((int)BaseGame.game_state >= (int)GAME_STATE.READY
+		   && (int)BaseGame.game_state <= (int)GAME_STATE.GAMERESULT) {
 			if(touch_script.bar_ui_transform != null) {
 				touch_script.bar_ui_transform.localPosition
 					= new Vector3(bar_script.obj_player.localPosition.x, bar_script.obj_player.localPosition.y - 130, -10);

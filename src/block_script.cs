@@ -377,7 +377,7 @@ public class block_script : MonoBehaviour
 	{
 		// Hits are ignored while the gun effect runs; the gun breaks blocks through OnTriggerEnter
 		// instead.
-		if (BaseGame.boardcontrol.m_effecttype == EFFECT_BLOCK.GUNE) {
+		if (GameObject.Find ("01_gune_animation").GetComponent<gune_script> ().Get_State () != Definition_DataType.GUNE_STATE.NULL) {
 			return;
 		}
 		if (other.gameObject.tag == "ball_obj") {
@@ -403,7 +403,7 @@ public class block_script : MonoBehaviour
 			Break_Block (true, base.transform.position, EFFECT_BLOCK.GUNE);
 		}
         
-		if (BaseGame.boardcontrol.m_effecttype == EFFECT_BLOCK.GUNE) {
+		if (GameObject.Find ("01_gune_animation").GetComponent<gune_script> ().Get_State () != Definition_DataType.GUNE_STATE.NULL) {
 			return;
 		}
 

@@ -545,7 +545,7 @@ public class game_result : MonoBehaviour
 	/// </summary>
 	private void Show_Gold()
 	{
-		tk2dTextMesh component = GameObject.Find("05_result_get_level").GetComponent<tk2dTextMesh>();
+		tk2dTextMesh component = GameObject.Find("05_result_get_coin").GetComponent<tk2dTextMesh>();
 		int num = BaseGame.GetPlayGold();
 		this._baseGold = num;
 		component.text = string.Format("{0:###,###,###,##0}", num) + string.Empty;

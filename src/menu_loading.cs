@@ -100,7 +100,7 @@ public class menu_loading : MonoBehaviour {
 		switch(nextstep)
 		{
 			case MENU_STATE.GAME:
-				mGameController.SendMessage("ChangeMode", new ChangeModeOption(ChangeModeOption.MAIN_MODE.MODE_GAME) );
+				mGameController.SendMessage("ChangeMode", new ChangeModeOption(ChangeModeOption.MAIN_MODE.MODE_GAME, ChangeModeOption.SUB_MODE.NULL) );
 				break;
 		}
 		// Back to NULL so the next Set_NextStep call is accepted. Any step other than GAME is

@@ -85,7 +85,7 @@ public class menu_option : MonoBehaviour {
 		
 		BaseGame.sound.Play_OneShot(CM_SOUND.SOUND_ITEMSELECT);	
 		
-		mGameController.SendMessage( "ChangeMode" , new ChangeModeOption ( ChangeModeOption.MAIN_MODE.MODE_RESET ) );	
+		mGameController.SendMessage( "ChangeMode" , new ChangeModeOption ( ChangeModeOption.MAIN_MODE.MODE_RESET, ChangeModeOption.SUB_MODE.NULL ) );	
 		
 	}
 	

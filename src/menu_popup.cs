@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using BaseGame.Data;
 
 /// <summary>
 /// Shows "not enough gold/ruby" or purchase-result popups. Only EMPTY_GOLD and EMPTY_RUBY stay open

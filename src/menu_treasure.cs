@@ -1,5 +1,4 @@
 using UnityEngine;
-using BaseGame.Data;
 
 /// <summary>
 /// Treasure map screen: a point progress bar, a map count and a lottery where the player picks one

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using BaseGame.Data;
 
 /// <summary>
 /// Downloads notice images one at a time from EventData's file list and shows each in turn.

@@ -30,8 +30,8 @@ public class padgune_script : MonoBehaviour
         if(m_isActive == true)
         {
             // The guns stay up only while the board is moving and are shut down as soon as it
-            // returns to IDLE.
-            if(BaseGame.boardcontrol.tile_movestate == BOARD_STATE.IDLE)
+            // stops.
+            if(BaseGame.boardcontrol.tile_movestate == Definition_DataType.TILE_SPEED_STATE.STOP)
             {
                 Set_ActivePadGune(false);
             }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using BaseGame.Data;
 
 /// <summary>
 /// Free-reward popup that credits the count to ruby or gold when confirmed.

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using JalreTia;
-using Base;
 
 /// <summary>
 /// Shop panel for pets, with three tabs (owned pets, egg hatching, guide). Parameterless button

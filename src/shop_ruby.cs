@@ -1,6 +1,5 @@
 using UnityEngine;
 using JalreTia;
-using Base;
 
 /// <summary>
 /// Gem (ruby) shop. Buying from the store and then having the server verify the order are two

@@ -161,7 +161,7 @@ public class touch_script : MonoBehaviour
 		} else {
 			// Relies on GAME_STATE ordering: every state from READY to INIT keeps the touch image
 			// under the paddle.
-			if (BaseGame.game_state >= Definition_DataType.GAME_STATE.READY && BaseGame.game_state <= Definition_DataType.GAME_STATE.INIT) {
+			if (BaseGame.game_state >= Definition_DataType.GAME_STATE.READY && BaseGame.game_state <= Definition_DataType.GAME_STATE.GAMERESULT) {
 				if(bar_ui_transform != null)
 					bar_ui_transform.localPosition = new Vector3 (bar_transform.localPosition.x, posY, 0);
 			}
