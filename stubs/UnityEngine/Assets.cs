@@ -13,7 +13,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, Object> s_loaded = new Dictionary<string, Object>();
 
 		// Resources/<path>.<ext> beside the program; json, txt and bytes give a TextAsset, png and
-		// jpg a Texture2D. A prefab, a sound or any asset that isn't there gives null, as in Unity.
+		// jpg a Texture2D, wav an AudioClip. A prefab or any asset that isn't there gives null, as in Unity.
 		public static Object Load(string path) { return Load(path, null); }
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 		public static Object Load(string path, Type type)
@@ -44,6 +44,8 @@ namespace UnityEngine
 						return new TextAsset(File.ReadAllBytes(file)) { name = name };
 					case ".png": case ".jpg":
 						return Texture2D.FromBytes(File.ReadAllBytes(file), name);
+					case ".wav":
+						return new AudioClip { name = name };
 				}
 			}
 			return null;

@@ -88,7 +88,11 @@ namespace UnityEngine
 		// forgets every object, timer and reply, and sets the clock back to 0 (for tests)
 		public static void Reset()
 		{
-			foreach (GameObject g in s_objects) g.m_destroyed = true;
+			foreach (GameObject g in s_objects)
+			{
+				g.m_destroyed = true;
+				foreach (Component c in g.m_components) c.m_destroyed = true;
+			}
 			s_objects.Clear();
 			s_toDestroy.Clear();
 			s_routines.Clear();
