@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.Advertisements;
-using UnityEngine.SocialPlatforms;
 
 public class AdmobManager : Singleton<AdmobManager>
 {

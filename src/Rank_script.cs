@@ -1,6 +1,5 @@
 using System;
 using JalreTia;
-using RalrevikOpenAPI_NET;
 using Aunp.Data;
 using Definition_DataType;
 using UnityEngine;

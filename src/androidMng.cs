@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Text;
 
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 using Definition_DataType;
 using Utils;
