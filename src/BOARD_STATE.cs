@@ -1,7 +1,0 @@
-/// <summary>
-/// State of the board; IDLE is a board at rest.
-/// </summary>
-public enum BOARD_STATE
-{
-	IDLE,
-}
