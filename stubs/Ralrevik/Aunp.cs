@@ -1,5 +1,5 @@
 // Stand-in for the game server's client SDK (not its code): the packets that reach the game's
-// callbacks and the records they carry, filled by the in-memory server in RalrevikPacket.cs.
+// callbacks and the records they carry, filled by the in-memory server in RalrevikServer.cs.
 using System;
 using System.Collections.Generic;
 
