@@ -132,7 +132,7 @@ public class GiftMail_panel : MonoBehaviour {
 		Debug.Log (" callBackMyMessage resultcode = " + resultcode);
 		
 		// Also reached after accepting a gift, so a failed accept shows the empty-mail notice.
-		if (resultcode != (int)RalrevikError.E_SUCCESS)
+		if (resultcode != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR)
 		{
 			noMail.SetActive (true);
 			return;

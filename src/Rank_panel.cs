@@ -193,7 +193,7 @@ public class Rank_panel : MonoBehaviour {
 	void Rank(int resultcode)
 	{
 		
-		if (resultcode != (int)RalrevikError.E_SUCCESS)
+		if (resultcode != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR)
 		{
 			// A failed load retries with itself as callback, with no limit beyond UserRank's own.
 			UserRank.Instance.GetAllRank (this.Rank, null);

@@ -30,24 +30,24 @@ public class RewardRank : MonoBehaviour {
 		_Name.text = UserPreWeekRank.Instance.WorldPreWeekrankData[rank].getNickname();
 		// The first request fetches user info by authseq. Its callback then requests that user's
 		// objects.
-		JalreTia.RalrevikPacket.Instance.sendGameUserInfoPacket(new JalreTia.RalrevikPacket.onGameRalrevikResultPacket(RankUserInfo),(int)UserPreWeekRank.Instance.WorldPreWeekrankData[rank].getAuthseq());
+		JalreTia.RalrevikPacket.Instance.sendGameUserInfoPacket(new JalreTia.RalrevikPacket.onGameRalrevikResultPacket(RankUserInfo),UserPreWeekRank.Instance.WorldPreWeekrankData[rank].getAuthseq());
 	}
 	
 	private void RankUserInfo(Aunp.Base.BasePacket packet){
 		Aunp.Packet.UserInfoPacket UIP = (Aunp.Packet.UserInfoPacket)packet;
 		// Only the first result is read.
 		Aunp.Data.UserInfo Info = UIP.getResult(0);
-		JalreTia.RalrevikPacket.Instance.sendUserObjectInfo(new JalreTia.RalrevikPacket.onGameRalrevikResultPacket(UserObjectInfo),(int)Info.getAuthseq());
+		JalreTia.RalrevikPacket.Instance.sendUserObjectInfo(new JalreTia.RalrevikPacket.onGameRalrevikResultPacket(UserObjectInfo),Info.getAuthseq());
 	}
 	
 	private void UserObjectInfo(Aunp.Base.BasePacket packet){
 		Aunp.Packet.ObjectInfoPacket OIP = (Aunp.Packet.ObjectInfoPacket)packet;
 		
-		// Only GAME_DATA objects fill the row. If several arrive, the last one wins.
+		// Only the user object fills the row. If several arrive, the last one wins.
 		for(int i=0; i<OIP.getItemCount(); i++){
 			Aunp.Data.ObjectInfo Info = OIP.getResult(i);
 			
-			if(Info.getmObjectType() == (int)BaseJalreTia.OBJ_TYPE.GAME_DATA){
+			if(Info.getmObjectType() == (int)JalreTia.Ralrevik_ObjectType._1_USER){
 				_Level.text = Info.getDataToInt("week_lv").ToString();
 				
 				_Hero.gameObject.SetActive(true);

@@ -83,7 +83,7 @@ public class UserRank : Base
 		Utils.Log.t ("UserRank class RankPoint");
 		if (packet != null) {			
 			errorCode = packet.getError ();
-			if (errorCode != (int)RalrevikError.E_SUCCESS) {
+			if (errorCode != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR) {
 				if(Count > 5)
 				{
 					CallBackFunc(errorCode);
@@ -138,7 +138,7 @@ public class UserRank : Base
 		Utils.Log.t ("UserRank class RankPoint");
 		if (packet != null) {			
 			errorCode = packet.getError ();
-			if (errorCode != (int)RalrevikError.E_SUCCESS) {
+			if (errorCode != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR) {
 				if(Count > 5)
 				{
 					CallBackFunc(errorCode);
@@ -182,13 +182,13 @@ public class UserRank : Base
 		for (int i = 0; i < WorldrankData.Count; i++)
 		{
 			RalrevikPacket.Instance.sendUserObjectInfo((result) => {
-				if (result.getError () == (int)RalrevikError.E_SUCCESS) {
+				if (result.getError () == (int)Ralrevik_Error.E_SUCCESS_NON_ERROR) {
 					Aunp.Packet.ObjectInfoPacket pk = (Aunp.Packet.ObjectInfoPacket)result;
 					string authKey = pk.getAuthSeq();
 					
 					for (int j = 0; j < pk.getItemCount(); j++) {
 						Aunp.Data.ObjectInfo info = pk.getResult(j);	
-						if(info.getmObjectType() == (int)WfObjectType.OBJ_USER)
+						if(info.getmObjectType() == (int)Ralrevik_ObjectType._1_USER)
 						{
 					
 							stRankInfo rankinfo = new stRankInfo(info.getDataToInt("week_lv"), 
@@ -235,7 +235,7 @@ public class UserRank : Base
 		Utils.Log.t ("UserRank class RankPoint");
 		if (packet != null) {			
 			errorCode = packet.getError ();
-			if (errorCode != (int)RalrevikError.E_SUCCESS) {
+			if (errorCode != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR) {
 				if(Count > 5)
 				{
 					CallBackFunc(errorCode);
@@ -275,7 +275,7 @@ public class UserRank : Base
 		Utils.Log.t ("UserRank class RankWeekObject");
 		if (packet != null) {			
 			errorCode = packet.getError ();
-			if (errorCode != (int)RalrevikError.E_SUCCESS) {
+			if (errorCode != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR) {
 				if(Count > 5)
 				{
 					CallBackFunc(errorCode);
@@ -326,7 +326,7 @@ public class UserRank : Base
 		Utils.Log.t ("UserRank class MyRank");
 		if (packet != null) {			
 			errorCode = packet.getError ();
-			if (errorCode != (int)RalrevikError.E_SUCCESS) {
+			if (errorCode != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR) {
 				if(Count > 5)
 				{
 					// Failure is reported as a null rank rather than an error code.
@@ -382,7 +382,7 @@ public class UserRank : Base
 		Utils.Log.t ("UserRank class callBackRankinitTime");
 		if (packet != null) {			
 			errorCode = packet.getError ();
-			if (errorCode != (int)RalrevikError.E_SUCCESS) {
+			if (errorCode != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR) {
 				if(Count > 5)
 				{
 					CallBackFunc(errorCode);

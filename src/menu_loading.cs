@@ -27,7 +27,7 @@ public class menu_loading : MonoBehaviour {
 	/// Update never advances and the loading screen stays up.
 	/// </summary>
 	void UseItems(int resultcode){
-		if(resultcode != (int)E_RESULT_CODE.OK){
+		if(resultcode != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR){
 			return;
 		}
 

@@ -318,7 +318,7 @@ public class menu_option : MonoBehaviour {
 	
 	void onChangeOption(int resultcode) {
 		// On failure the main menu is not reloaded, but the local language was already saved.
-		if(resultcode != (int)E_RESULT_CODE.OK) {
+		if(resultcode != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR) {
 			
 			return;
 		}
