@@ -3,6 +3,7 @@
 // by category and week and the paddle charge, and computes each reply from that state and the
 // request. Its tables (point shop, random boxes, events, store SKUs, first mail, rival players,
 // notice files) are the stand-in's own data. It dials nothing: Config's ip and port are not read.
+// Aunp.Data.Message is named in full: the game has a Message class of its own.
 // Reset, Get_Account / Get_AccountBySeq, Get_RankPoint and ClockOffset are for tests.
 using System;
 using System.Collections.Generic;
@@ -656,7 +657,7 @@ namespace JalreTia
 		{
 			Account a = Find(authseq);
 			if (a == null) return new MessageInfosPacket(NO_ACCOUNT, null);
-			return new MessageInfosPacket(OK, a.m_Mailbox.Select(m => new Message(m.m_Key, m.m_FromSeq, m.m_Text)));
+			return new MessageInfosPacket(OK, a.m_Mailbox.Select(m => new Aunp.Data.Message(m.m_Key, m.m_FromSeq, m.m_Text)));
 		}
 
 		// receiving a message adds its goods and removes it
