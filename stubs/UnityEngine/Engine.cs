@@ -265,7 +265,7 @@ namespace UnityEngine
 				bool native = t.Assembly == typeof(Engine).Assembly && t.Namespace == "UnityEngine";
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					bool serialized = f.IsPublic ? (f.Attributes & FieldAttributes.NotSerialized) == 0 : f.IsDefined(typeof(SerializeField), false);
+					bool serialized = f.IsPublic ? !f.IsDefined(typeof(NonSerializedAttribute), false) : f.IsDefined(typeof(SerializeField), false);
 					if (native || serialized) f.SetValue(to, Remap(f.GetValue(from), map));
 				}
 			}

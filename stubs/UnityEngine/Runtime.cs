@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -85,7 +86,11 @@ namespace UnityEngine
 		public static void Log(object message) { Engine.Write("", message); }
 		public static void LogWarning(object message) { Engine.Write("Warning: ", message); }
 		public static void LogError(object message) { Engine.Write("Error: ", message); }
-		public static void LogException(Exception e) { Engine.Write("Exception: ", e); }
+		// the stack without the reflection frames of the engine's own call
+		public static void LogException(Exception e)
+		{
+			Engine.Write("Exception: ", string.Join("\n", e.ToString().Split('\n').Where(l => !l.Contains("System.Reflection.") && !l.Contains("InvokeStub_"))));
+		}
 	}
 
 	// kept in a file under Application.persistentDataPath, written on each change
