@@ -1,0 +1,85 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using JalreTia;
+using UnityEngine;
+
+// The scene's part of a test: a clean game state, the objects a panel would hold, and frames.
+static class Scene
+{
+	static Dictionary<FieldInfo, object> s_initial;
+
+	// no objects, no saved data, an empty server, and every static of the game as it first was
+	public static void Reset()
+	{
+		Engine.Reset();
+		RestoreStatics();
+		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "bricks-tests", Guid.NewGuid().ToString("N"));
+		UnityEngine.Random.seed = 1;
+		RalrevikServer.Reset();
+	}
+
+	static void RestoreStatics()
+	{
+		IEnumerable<FieldInfo> fields = typeof(GameManager).Assembly.GetTypes()
+			.Where(t => !t.ContainsGenericParameters && t != typeof(Engine))
+			.Concat(SingletonTypes())
+			.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			.Where(f => !f.IsLiteral && !f.IsInitOnly);
+		if (s_initial == null)
+		{
+			s_initial = new Dictionary<FieldInfo, object>();
+			foreach (FieldInfo f in fields) s_initial[f] = Copy(f.GetValue(null));
+		}
+		foreach (KeyValuePair<FieldInfo, object> pair in s_initial) pair.Key.SetValue(null, Copy(pair.Value));
+	}
+
+	// the closed Singleton<T> types, whose statics hold the instance
+	static IEnumerable<Type> SingletonTypes()
+	{
+		return typeof(GameManager).Assembly.GetTypes()
+			.Where(t => t.BaseType != null && t.BaseType.IsGenericType && t.BaseType.GetGenericTypeDefinition() == typeof(Singleton<>))
+			.Select(t => t.BaseType);
+	}
+
+	static object Copy(object value)
+	{
+		if (value is Array a) return a.Clone();
+		if (value is IList || value is IDictionary)
+		{
+			object copy = Activator.CreateInstance(value.GetType());
+			if (value is IList list) foreach (object o in list) ((IList)copy).Add(o);
+			else foreach (DictionaryEntry e in (IDictionary)value) ((IDictionary)copy).Add(e.Key, e.Value);
+			return copy;
+		}
+		return value;
+	}
+
+	public static GameObject Obj(string name, GameObject parent = null, string tag = null)
+	{
+		GameObject go = new GameObject(name);
+		if (tag != null) go.tag = tag;
+		if (parent != null) go.transform.parent = parent.transform;
+		return go;
+	}
+
+	public static T Add<T>(string name, GameObject parent = null) where T : Component
+	{
+		return Obj(name, parent).AddComponent<T>();
+	}
+
+	public static void Frames(int count) { Engine.RunFrames(count); }
+
+	// runs frames until the condition holds; fails after the given count
+	public static void Until(Func<bool> done, int maxFrames = 600)
+	{
+		for (int i = 0; i < maxFrames && !done(); i++) Engine.RunFrame();
+		if (!done()) throw new Exception("not reached within " + maxFrames + " frames; log:\n" + string.Join("\n", Engine.Log.TakeLast(20)));
+	}
+
+	// the lines that scripts threw
+	public static string[] Exceptions() { return Engine.Log.Where(l => l.StartsWith("Exception:")).ToArray(); }
+}
