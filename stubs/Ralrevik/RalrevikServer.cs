@@ -112,6 +112,8 @@ namespace JalreTia
 
 		// the game's clock for days and weeks; a test may move it
 		public static TimeSpan ClockOffset;
+		// a test sets it: the next Refuse requests don't find the account and answer E_NO_ACCOUNT
+		public static int Refuse;
 		static DateTime Now { get { return DateTime.Now + ClockOffset; } }
 
 		static readonly Dictionary<string, Account> s_byLogin = new Dictionary<string, Account>();
@@ -143,6 +145,7 @@ namespace JalreTia
 			s_ranks.Clear();
 			s_orders.Clear();
 			ClockOffset = TimeSpan.Zero;
+			Refuse = 0;
 			s_config = new Config();
 			Seed();
 			RalrevikPacket.Drop();
@@ -307,6 +310,7 @@ namespace JalreTia
 		// the account of a request; the paddle charge is brought up to date first
 		static Account Find(string authseq)
 		{
+			if (Refuse > 0) { Refuse--; return null; }
 			Account a = Get_AccountBySeq(authseq);
 			if (a != null) a.m_recharged += Recharge(a);
 			return a;
@@ -357,6 +361,7 @@ namespace JalreTia
 		public static LoginPacket Login(string loginId, out string authseq)
 		{
 			authseq = string.Empty;
+			if (Refuse > 0) { Refuse--; return new LoginPacket(NO_ACCOUNT, 0); }
 			if (string.IsNullOrEmpty(loginId)) return new LoginPacket(NO_ACCOUNT, 0);
 			Account a = Get_Account(loginId);
 			if (a == null)

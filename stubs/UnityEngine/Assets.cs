@@ -52,6 +52,20 @@ namespace UnityEngine
 		}
 
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
+
+		// The stand-in's own, for tests: a prefab built in code stands at a path where the art would
+		// be. It leaves the scene, as a prefab asset isn't in it, and Instantiate copies it.
+		public static void Add(string path, GameObject prefab)
+		{
+			Engine.Detach(prefab);
+			prefab.m_active = true;
+			s_loaded[path.ToLowerInvariant()] = prefab;
+		}
+
+		internal static void Forget()
+		{
+			foreach (string key in s_loaded.Where(p => p.Value is GameObject).Select(p => p.Key).ToList()) s_loaded.Remove(key);
+		}
 	}
 
 	public class TextAsset : Object

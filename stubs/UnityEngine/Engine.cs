@@ -99,6 +99,7 @@ namespace UnityEngine
 			s_invokes.Clear();
 			s_posted.Clear();
 			Log.Clear();
+			Resources.Forget();
 			QuitRequested = false;
 			Time.Reset();
 			Input.EndFrame();
@@ -210,6 +211,13 @@ namespace UnityEngine
 			go.m_destroyed = true;
 			if (go.transform.m_parent != null) go.transform.m_parent.m_children.Remove(go.transform);
 			s_objects.Remove(go);
+		}
+
+		// a prefab asset: out of the scene, not found, not updated
+		internal static void Detach(GameObject go)
+		{
+			s_objects.Remove(go);
+			foreach (Transform child in go.transform.m_children) Detach(child.gameObject);
 		}
 
 		// Application.LoadLevel: the scene's objects go, those kept with DontDestroyOnLoad stay

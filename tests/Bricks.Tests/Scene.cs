@@ -16,13 +16,22 @@ static class Scene
 	public static void Reset()
 	{
 		Engine.Reset();
-		RestoreStatics();
+		RestoreStatics(true);
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "bricks-tests", Guid.NewGuid().ToString("N"));
 		UnityEngine.Random.seed = 1;
 		RalrevikServer.Reset();
 	}
 
-	static void RestoreStatics()
+	// the game started again on the same device: the server and the saved data stay
+	public static void Restart()
+	{
+		string saved = Application.persistentDataPath;
+		Engine.Reset();
+		RestoreStatics(false);
+		Application.persistentDataPath = saved;
+	}
+
+	static void RestoreStatics(bool server)
 	{
 		IEnumerable<FieldInfo> fields = typeof(GameManager).Assembly.GetTypes()
 			.Where(t => !t.ContainsGenericParameters && t != typeof(Engine))
@@ -34,7 +43,8 @@ static class Scene
 			s_initial = new Dictionary<FieldInfo, object>();
 			foreach (FieldInfo f in fields) s_initial[f] = Copy(f.GetValue(null));
 		}
-		foreach (KeyValuePair<FieldInfo, object> pair in s_initial) pair.Key.SetValue(null, Copy(pair.Value));
+		foreach (KeyValuePair<FieldInfo, object> pair in s_initial)
+			if (server || pair.Key.DeclaringType != typeof(RalrevikServer)) pair.Key.SetValue(null, Copy(pair.Value));
 	}
 
 	// the closed Singleton<T> types, whose statics hold the instance
@@ -71,13 +81,49 @@ static class Scene
 		return Obj(name, parent).AddComponent<T>();
 	}
 
+	// a prefab built in code where the art would be: build fills the inactive root
+	public static GameObject Prefab(string path, Action<GameObject> build)
+	{
+		GameObject root = new GameObject(Path.GetFileName(path));
+		root.SetActive(false);
+		build(root);
+		Resources.Add(path, root);
+		return root;
+	}
+
+	// the confirm popup that Popmessage shows
+	public static void ConfirmPopup()
+	{
+		Prefab("Prefabs/popup_confirm", root =>
+		{
+			popup_confirm popup = root.AddComponent<popup_confirm>();
+			popup.context = Add<tk2dTextMesh>("context", root);
+			popup.ButtonYes = Obj("ButtonYes", root);
+			popup.ButtonNo = Obj("ButtonNo", root);
+			popup.ButtonOK = Obj("ButtonOK", root);
+		});
+	}
+
+	// the text of the confirm popup that is open, or null
+	public static string PopupText()
+	{
+		popup_confirm popup = UnityEngine.Object.FindObjectOfType(typeof(popup_confirm)) as popup_confirm;
+		return popup == null ? null : popup.context.text;
+	}
+
+	// a private field that the scene (a prefab, the inspector) would have filled
+	public static void Set(object target, string field, object value)
+	{
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+	}
+
 	public static void Frames(int count) { Engine.RunFrames(count); }
 
 	// runs frames until the condition holds; fails after the given count
 	public static void Until(Func<bool> done, int maxFrames = 600)
 	{
 		for (int i = 0; i < maxFrames && !done(); i++) Engine.RunFrame();
-		if (!done()) throw new Exception("not reached within " + maxFrames + " frames; log:\n" + string.Join("\n", Engine.Log.TakeLast(20)));
+		if (!done()) throw new Exception("not reached within " + maxFrames + " frames; log:\n" + string.Join("\n", Engine.Log.Distinct().TakeLast(30)));
 	}
 
 	// the lines that scripts threw
