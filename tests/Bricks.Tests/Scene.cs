@@ -81,6 +81,61 @@ static class Scene
 		return Obj(name, parent).AddComponent<T>();
 	}
 
+	// the scene's GameManager and cm_sound, and the login panel's prefab with its few objects
+	public static GameManager Boot()
+	{
+		Prefab("prefabs/000_Login_Panel", root =>
+		{
+			Obj("loading_icon", root, "LOADING_ICON");
+			Add<tk2dSprite>("00_titleback", root);
+			login_script login = root.AddComponent<login_script>();
+			login.day_blackBg = Obj("day_blackBg", root);
+			login.lormelinLogo = Obj("lormelinLogo", root);
+		});
+		ConfirmPopup();
+		return Program.Boot().GetComponent<GameManager>();
+	}
+
+	// logs in and lets the title's Initialize run
+	public static void LogIn(GameManager manager)
+	{
+		Until(() => manager.GetCurMainMode() == ChangeModeOption.MAIN_MODE.MODE_TITLE);
+		Engine.RunFrames(2);
+	}
+
+	// a player logged in through the login panel, at the title; the mode machine's GameManager
+	public static GameManager LoggedIn()
+	{
+		GameManager manager = Boot();
+		Title();
+		LogIn(manager);
+		return manager;
+	}
+
+	// the title panel's prefab: clouds, the background button, the night objects and the logo
+	public static void Title()
+	{
+		Prefab("prefabs/001_Title_Panel", root =>
+		{
+			root.tag = "TITLE_PANEL";
+			title_script title = root.AddComponent<title_script>();
+			title.day_blackBg = Obj("day_blackBg", root);
+			title.lormelinLogo = Obj("lormelinLogo", root);
+			title.cloud_ = new GameObject[5];
+			for (int i = 0; i < 5; i++)
+			{
+				title.cloud_[i] = Obj("cloud_" + i, root);
+				title.cloud_[i].AddComponent<tk2dSprite>();
+				title.cloud_[i].AddComponent<TweenPosition>();
+				title.cloud_[i].AddComponent<cloud>();
+			}
+			Add<tk2dButton>("00_title_back", root).gameObject.AddComponent<tk2dSprite>();
+			Obj("01_night_obj", root);
+			Add<tk2dSprite>("00_title_name", root);
+			Obj("00_touch_start", root);
+		});
+	}
+
 	// a prefab built in code where the art would be: build fills the inactive root
 	public static GameObject Prefab(string path, Action<GameObject> build)
 	{
