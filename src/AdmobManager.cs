@@ -74,6 +74,7 @@ public class AdmobManager : Singleton<AdmobManager>
 
 	public void showUnityAds()
 	{
+		Advertisement.Show("rewardedVideoZone", new ShowOptions { resultCallback = AdCallbackhandler });
 	}
 
 	/// <summary>

@@ -385,7 +385,7 @@ public class menu_main : MonoBehaviour {
 
 	public void showUnityAds()
 	{
-		
+		Singleton<AdmobManager>.Instance.showUnityAds();
 	}
 	
 	/// <summary>
