@@ -69,6 +69,7 @@ public class PetData : Base
 		}
 		
 		Count = 0;
+		SaveLoad.instance.SetObjects_Data((ObjectInfoPacket)packet);
 
 		sendItemInfo();
 	}
