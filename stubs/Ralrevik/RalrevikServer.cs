@@ -202,10 +202,11 @@ namespace JalreTia
 				for (int lv = 1; lv < 8; lv++)
 					s_shop[110 + i * 10 + lv] = new ShopItem { payType = COIN.type, payId = COIN.id, price = 2000 + i * 1000,
 						objectName = HeroName(i), objectKey = "hero_lv", objectValue = (lv + 1).ToString() };
-			// pet upgrade (PetData): 1000 + index * 100 + current level (1..9) -> level + 1, coins
+			// pet upgrade (PetData): 1000 + index * 100 + current level (1..9) -> level + 1, coins:
+			// 300 a level for pets 1-5, 600 for 6-8, 900 for 9-17, 1200 for 18-21 (shop_pet's price)
 			for (int i = 0; i < PET_COUNT; i++)
 				for (int lv = 1; lv < 10; lv++)
-					s_shop[1000 + i * 100 + lv] = new ShopItem { payType = COIN.type, payId = COIN.id, price = 500L * lv * (1 + i / 5),
+					s_shop[1000 + i * 100 + lv] = new ShopItem { payType = COIN.type, payId = COIN.id, price = lv * (i < 5 ? 300L : i < 8 ? 600L : i < 17 ? 900L : 1200L),
 						objectName = PetName(i), objectKey = "pet_lv", objectValue = (lv + 1).ToString() };
 			// revival in a round (GameControl): 7 rubies, the goods are the continue itself
 			s_shop[20000] = new ShopItem { payType = RUBY.type, payId = RUBY.id, price = 7 };
@@ -219,11 +220,11 @@ namespace JalreTia
 			treasure.entries.Add(("ruby_30", 4, 5, RUBY.type, RUBY.id, 30));
 			s_boxes.Add(treasure);
 			// box type 2: the eggs, in the order shop_pet sends (0 hybrid, 1 evolved, 2 normal,
-			// 3 any pet); each draw names a pet
+			// 3 any pet), at the rubies shop_pet takes; each draw names a pet
 			Add_Egg(1, "egg_hybrid", 40, 17, PET_COUNT);
 			Add_Egg(2, "egg_evolved", 20, 8, 17);
 			Add_Egg(3, "egg_normal", 10, 0, 8);
-			Add_Egg(4, "egg_random", 25, 0, PET_COUNT);
+			Add_Egg(4, "egg_random", 30, 0, PET_COUNT);
 
 			// events (EventData): 7 daily gift, 8 level up, 9..11 last week's rank 1..3 (the rubies
 			// RewardMyRank shows), 12 last week's rank 4..50, 14 rewarded ad, 140..143 invites
