@@ -80,30 +80,26 @@ public class Pet_Hatch_result : MonoBehaviour
             pet.SetActive( false );
             gold.SetActive( true );
 
-            // Gold paid per type: PET_NR 3000, PET_RS and PET_RANDOM 5000, PET_SSP 10000. Any other
-            // type grants nothing but is still saved. Each call grants again.
+            // The server has paid the coins (PetData) and they are already brought in; the sprite
+            // is chosen by type.
             if ( HATCH_TYPE.PET_NR == type )
             {
-                SaveLoad.instance.Plus_Gold( 3000 );
                 _gold.SetSprite( "box_price_4" );
             }
             else if ( HATCH_TYPE.PET_RS == type )
             {
-                SaveLoad.instance.Plus_Gold( 5000 );
                 _gold.SetSprite( "box_price_5" );
             }
             else if ( HATCH_TYPE.PET_SSP == type )
             {
-                SaveLoad.instance.Plus_Gold( 10000 );
                 _gold.SetSprite( "box_price_6" );
             }
             else if ( HATCH_TYPE.PET_RANDOM == type )
             {
-                SaveLoad.instance.Plus_Gold( 5000 );
                 _gold.SetSprite( "box_price_5" );
             }
 
-            // The grant is saved immediately, then the top bar is refreshed to show the new gold.
+            // Saved, then the top bar is refreshed to show the new gold.
             SaveLoad.instance.Save_Data();
 
             GameObject.FindGameObjectWithTag( "ITEM_TABLE" ).SendMessage( "Init_SetTop" );
