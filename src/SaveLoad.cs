@@ -50,7 +50,8 @@ public class SaveLoad
 	public int selectchr;
 	public int selectpet;
 	public int[] chr_buy = new int[(int)Definition_DataType.CHR_KIND.MAX];
-	public int[] chr_level = new int[(int)Definition_DataType.CHR_KIND.MAX];
+	// HeroInfo reads a level for each of Hero_List's 14 rows, the mystery heroes past maxHeroCount too
+	public int[] chr_level = new int[14];
 	public int[] chr_hp = new int[(int)Definition_DataType.CHR_KIND.MAX];
 	public int[] chr_skill4_level = new int[(int)Definition_DataType.CHR_KIND.MAX];
 	public int[] pet_buy = new int[(int)Definition_DataType.SHOP_PET.MAX];
