@@ -867,7 +867,7 @@ public class menu_item : MonoBehaviour
 			
 			int _sessionType = 1;	
 			
-			// The cases follow the SHOP_ITEM values: 0 heart, 1 inchworm, 2 star, 3 fire, 4
+			// The cases follow the SHOP_ITEM values: 0 heart, 1 fire, 2 star, 3 inchworm, 4
 			// mystery, 5 showtime, 6 revival, 7 angry hunter. Any other value is sent as NULL type
 			// and id.
 			switch((int)m_selectItem)
@@ -881,12 +881,12 @@ public class menu_item : MonoBehaviour
 				
 				_id = JalreTia.Ralrevik_ItemID._7_ADD_EXP;
 				break;
-			case 3://fire
+			case 1://fire
 				_itemtype = JalreTia.Ralrevik_ItemType._4_TREASURE_POINT;
 				
 				_id = JalreTia.Ralrevik_ItemID._6_FIRE_BALL;
 				break;
-			case 1://inchWorm
+			case 3://inchWorm
 				_itemtype = JalreTia.Ralrevik_ItemType._4_TREASURE_POINT;
 				
 				_id = JalreTia.Ralrevik_ItemID._8_INCH_WORM;
