@@ -189,18 +189,20 @@ namespace JalreTia
 				s_shop[6 + i] = new ShopItem { payType = RUBY.type, payId = RUBY.id, price = padRuby[i], items = new[] { (PADDLE.type, PADDLE.id, pads[i]) } };
 			}
 			// 11..17 heroes 2..8 (shop_chr sends 10 + index; hero 1 is owned from the start and 10
-			// is the paddle pack); hero index 6 is paid with coins, the others with rubies
-			long[] heroPrice = { 0, 30, 50, 80, 100, 150, 50000, 200 };
+			// is the paddle pack); hero index 6 is paid with coins, the others with rubies; the prices
+			// are DataManager's (Get_CharPrice, Get_CharPrice_gold), which shop_chr takes locally
+			long[] heroPrice = { 0, 30, 50, 50, 80, 80, 5000, 100 };
 			for (int i = 1; i < HERO_COUNT; i++)
 			{
 				bool coins = i == 6;
 				s_shop[10 + i] = new ShopItem { payType = RUBY.type, payId = coins ? COIN.id : RUBY.id, price = heroPrice[i],
 					objectName = HeroName(i), objectKey = "_get", objectValue = "1" };
 			}
-			// hero upgrade (HeroData): 110 + index * 10 + current level (1..7) -> level + 1, coins
+			// hero upgrade (HeroData): 110 + index * 10 + current level (1..7) -> level + 1, coins at
+			// DataManager's Get_CharLevelUpPrice
 			for (int i = 0; i < HERO_COUNT; i++)
 				for (int lv = 1; lv < 8; lv++)
-					s_shop[110 + i * 10 + lv] = new ShopItem { payType = COIN.type, payId = COIN.id, price = 2000 + i * 1000,
+					s_shop[110 + i * 10 + lv] = new ShopItem { payType = COIN.type, payId = COIN.id, price = 1000 + i * 200,
 						objectName = HeroName(i), objectKey = "hero_lv", objectValue = (lv + 1).ToString() };
 			// pet upgrade (PetData): 1000 + index * 100 + current level (1..9) -> level + 1, coins
 			for (int i = 0; i < PET_COUNT; i++)
