@@ -415,9 +415,12 @@ public class cm_sound : MonoBehaviour
 		audio_loop.volume = 1;
 		_fadeInLoop = false;
 		_fadeOutLoop = false;
-		// Plays on the current round-robin effect slot, not on audio_loop, and does not advance
-		// audio_index.
-		Play_Sound (_index, audio_index, true);
+		if (SaveLoad.instance.option_effect == 1)
+		{
+			audio_loop.loop = true;
+			audio_loop.clip = GetAudioClip ((int)_index);
+			audio_loop.Play ();
+		}
 	}
 
 	// ��������
