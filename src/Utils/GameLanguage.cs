@@ -10,7 +10,7 @@ namespace Utils
 			{
 				return "kr";
 			} 
-			else if (code.Equals("ja") || code.Equals("JP"))
+			else if (code.Equals("ja") || code.Equals("jp") || code.Equals("JP"))
 			{
 				return "jp";
 			} 
