@@ -57,7 +57,8 @@ namespace UnityEngine
 		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
 		public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "bricks-data");
-		public static string temporaryCachePath { get { return Path.Combine(Path.GetTempPath(), "bricks-cache"); } }
+		// the app's cache folder, which is always there
+		public static string temporaryCachePath { get { return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "bricks-cache")).FullName; } }
 		public static string loadedLevelName { get; private set; } = "";
 
 		public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
