@@ -506,4 +506,15 @@ public class MenuTests
 	{
 		return Object.FindObjectOfType(typeof(T)) as T;
 	}
+
+	[Fact]
+	public void The_weekly_panels_share_captures_the_screen_and_reaches_the_share_sheet()
+	{
+		Scene.LoggedIn();
+		string capture = System.IO.Path.Combine(Application.temporaryCachePath, "screen_720x1280.jpg");
+		System.IO.File.Delete(capture);
+		Scene.Add<popup_weekly>("210_WeeklyPanel").SendMessage("Set_Shared");
+		Assert.True(System.IO.File.Exists(capture));
+		Assert.Contains("StartShareIntent BRICKS BREAKER WITH FRIENDS | " + SaveLoad.instance.shareLink + " | ", AndroidSocialGate.Calls);
+	}
 }
