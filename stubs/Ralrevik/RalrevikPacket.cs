@@ -1,7 +1,7 @@
 // Stand-in for the game server's client SDK (not its code): JalreTia.RalrevikPacket sends each
 // request to the in-memory server (RalrevikServer.cs) and hands the reply to the callback at the
 // start of the next frame of the engine loop, never inside the send. It keeps what the game reads
-// back: AUTHSEQ after login, the player's info, rank and objects. Config's ip and port are never
+// back: AUTHSEQ after login, the player's info and objects. Config's ip and port are never
 // dialled.
 using System;
 using System.Collections.Generic;
@@ -275,11 +275,11 @@ namespace JalreTia
 			Reply(callback, RalrevikServer.Rank_Friend(AUTHSEQ, category, start, count, thisWeek));
 		}
 
-		// this week's answer is kept in m_MyRank
+		// m_MyRank is the game's own cache (MyRank fills it, game_result empties it); the send keeps
+		// nothing, so the main menu asks UserRank for the rank that the result compares with
 		public void sendGetMyRank(onGameRalrevikResultPacket callback, int category, bool thisWeek)
 		{
-			RankInfoPacket packet = RalrevikServer.My_Rank(AUTHSEQ, category, thisWeek);
-			Reply(callback, packet, thisWeek ? () => m_MyRank = packet.getResult(0) : null);
+			Reply(callback, RalrevikServer.My_Rank(AUTHSEQ, category, thisWeek));
 		}
 
 		public void sendRankinitTime(onGameRalrevikResultPacket callback, int category)
