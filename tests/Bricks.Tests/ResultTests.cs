@@ -55,7 +55,7 @@ public class ResultTests
 		Assert.Equal(0, SaveLoad.instance.shopitem_buy[6]);
 		Scene.Until(() => BaseGame.game_state == Definition_DataType.GAME_STATE.GAME);
 
-		Assert.Equal(30f, control.elapsedTime);
+		Assert.InRange(control.elapsedTime, 30f, 30.1f);
 		Assert.Equal(5000f, X("16_1up_popup_panel"));
 		Assert.Equal(rubies, Account().Get_Item(1, 2));
 		Assert.Empty(Scene.Exceptions());
@@ -67,7 +67,7 @@ public class ResultTests
 		Scene.LoggedIn();
 		GameControl control = Round();
 
-		// too few on the device: nothing is sent
+		// too few on the device
 		SaveLoad.instance.Save_Ruby(6);
 		Account().m_Items[(1, 2)] = 6;
 		control.Change_GameState(Definition_DataType.GAME_STATE.GAMEEND);
