@@ -489,7 +489,8 @@ public class SaveLoad
 	}
 
 	/// <summary>
-	/// Adds treasure points; every full 100 becomes one treasure map.
+	/// Adds treasure points; every full 100 becomes one treasure map. The server keeps the points
+	/// (item 2/4) that the lottery spends, so they are added there too.
 	/// </summary>
 	public void Plus_Treasure(int _point)
 	{
@@ -500,6 +501,7 @@ public class SaveLoad
 			treasure_count++;
 		}
 		Save_Data();
+		new GameUserData().TreasurePointAddSend(null, null, _point);
 	}
 
 	//	==================================================================
