@@ -62,7 +62,7 @@ public class Util_Game : MonoBehaviour {
 	/// </summary>
 	public static bool Check_CurrentWavetile() {
 		for(int i = 0; i < BoardControl.PlayingTiles.Count; i ++) {
-			if((int)BoardControl.PlayingTiles[i].blockScript.MyType > (int)BLOCK_KIND.BLUE
+			if((int)BoardControl.PlayingTiles[i].blockScript.MyType > (int)BLOCK_KIND.NOBREAK
 			   && BoardControl.PlayingTiles[i].blockScript.Wave == BaseGame.GetPlaywavelevel()) {
 				return true;
 			}
