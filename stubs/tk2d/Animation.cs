@@ -1,7 +1,8 @@
 // Stand-in for 2D Toolkit (not its code): the sprite animator, the animated sprite and the clip
 // types, as the game's scripts use them. The art isn't here, so a clip has no frames: every play
 // lasts tk2dSpriteAnimationClip.PlayTime (scaled time, in the engine's frame loop) and then fires
-// its completion. No frame carries an event, so AnimationEventTriggered never fires.
+// its completion. No played clip has frames, so AnimationEventTriggered never fires by itself; a
+// test fires it as the animator would, with a clip whose frames it gives.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -15,9 +16,11 @@ public class tk2dSpriteAnimationClip
 	internal const float PlayTime = 0.5f;
 
 	public string name;
+	// empty: the clips have no frame data (a test may give some)
+	public tk2dSpriteAnimationFrame[] frames = new tk2dSpriteAnimationFrame[0];
 
-	// the clips have no frame data: every frame is blank, with no event
-	public tk2dSpriteAnimationFrame GetFrame(int frame) { return new tk2dSpriteAnimationFrame(); }
+	// a frame that isn't there is blank, with no event
+	public tk2dSpriteAnimationFrame GetFrame(int frame) { return frame < frames.Length ? frames[frame] : new tk2dSpriteAnimationFrame(); }
 }
 
 public class tk2dSpriteAnimationFrame
