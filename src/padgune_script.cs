@@ -29,9 +29,9 @@ public class padgune_script : MonoBehaviour
     {
         if(m_isActive == true)
         {
-            // The guns stay up only while the board is moving and are shut down as soon as it
-            // stops.
-            if(BaseGame.boardcontrol.tile_movestate == Definition_DataType.TILE_SPEED_STATE.STOP)
+            // The guns stay up only while the board stands still and are shut down as soon as it
+            // moves, as the bear gun and the laser are.
+            if(BaseGame.boardcontrol.tile_movestate != Definition_DataType.TILE_SPEED_STATE.STOP)
             {
                 Set_ActivePadGune(false);
             }
