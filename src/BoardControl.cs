@@ -1350,9 +1350,9 @@ public class BoardControl : MonoBehaviour
 
         for (int i = itemEmptyList.Count - 1; i >= 0; i--)
         {
-            // Removes every falling item whose kind value minus 12 equals this letter slot, so the
-            // letter cannot be picked up twice.
-            if ((int)itemEmptyList[i].itemScript.itemtype - 12 == index)
+            // Removes every falling item of this letter, so the letter cannot be picked up twice.
+            // Slot 4 is BONUS_5 (7); the other slots are kind value 12 + slot.
+            if (itemEmptyList[i].itemScript.itemtype == (index == 4 ? Definition_DataType.ITEM_KIND.BONUS_5 : (Definition_DataType.ITEM_KIND)(index + 12)))
             {
                 itemEmptyList[i].itemScript.Set_Active(false);
                 RemoveGameitem(itemEmptyList[i].itemScript.gameObject);
