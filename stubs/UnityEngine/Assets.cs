@@ -25,6 +25,8 @@ namespace UnityEngine
 				if (asset != null) s_loaded[key] = asset;
 				else Debug.LogWarning("Resources.Load: no asset at " + path);
 			}
+			// asked for a component type, a prefab gives its root's component, as in Unity
+			if (type != null && asset is GameObject prefab && typeof(Component).IsAssignableFrom(type)) return prefab.GetComponent(type);
 			return type == null || type.IsInstanceOfType(asset) ? asset : null;
 		}
 
