@@ -176,13 +176,7 @@ public class MailTests
 	// the scene's main menu (its update off: only the treasure labels) and the top bar
 	static menu_main MainMenu()
 	{
-		GameObject top = Scene.Obj("100_Top_Panel(Clone)", null, "ITEM_TABLE");
-		menu_top bar = top.AddComponent<menu_top>();
-		bar.gold_Label = Scene.Add<UILabel>("gold", top);
-		bar.ruby_Label = Scene.Add<UILabel>("ruby", top);
-		bar.level_textmesh = Scene.Add<tk2dTextMesh>("level", top);
-		bar.exp_Label = Scene.Add<UILabel>("exp", top);
-		bar.expgauge = Scene.Add<UISprite>("expgauge", top);
+		menu_top bar = Scene.TopBar(Scene.Obj("100_Top_Panel(Clone)"));
 
 		GameObject menu = Scene.Obj("002_Main_Panel(Clone)", null, "GAME_MAIN");
 		menu_main main = menu.AddComponent<menu_main>();

@@ -442,16 +442,7 @@ public class MenuTests
 	// the top bar, the main panel, the how-to popup and the notice panel
 	static void MainMenu()
 	{
-		Scene.Prefab("prefabs/100_Top_Panel", root =>
-		{
-			root.tag = "ITEM_TABLE";
-			menu_top top = root.AddComponent<menu_top>();
-			top.gold_Label = Scene.Add<UILabel>("gold", root);
-			top.ruby_Label = Scene.Add<UILabel>("ruby", root);
-			top.level_textmesh = Scene.Add<tk2dTextMesh>("level", root);
-			top.exp_Label = Scene.Add<UILabel>("exp", root);
-			top.expgauge = Scene.Add<UISprite>("expgauge", root);
-		});
+		Scene.Prefab("prefabs/100_Top_Panel", root => Scene.TopBar(root));
 		Scene.Prefab("Prefabs/002_Main_Panel", root =>
 		{
 			root.tag = "GAME_MAIN";

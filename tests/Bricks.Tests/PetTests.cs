@@ -150,13 +150,7 @@ public class PetTests
 			Scene.Obj("03_popup_success", root);
 		});
 
-		menu_top top = Scene.Add<menu_top>("100_Top_Panel(Clone)");
-		top.tag = "ITEM_TABLE";
-		top.gold_Label = Scene.Add<UILabel>("gold", top.gameObject);
-		top.ruby_Label = Scene.Add<UILabel>("ruby", top.gameObject);
-		top.level_textmesh = Scene.Add<tk2dTextMesh>("level", top.gameObject);
-		top.exp_Label = Scene.Add<UILabel>("exp", top.gameObject);
-		top.expgauge = Scene.Add<UISprite>("expgauge", top.gameObject);
+		menu_top top = Scene.TopBar(Scene.Obj("100_Top_Panel(Clone)"));
 		// the main panel behind: only its treasure points are drawn here
 		menu_main main = Scene.Add<menu_main>("002_Main_Panel(Clone)");
 		main.enabled = false;

@@ -528,16 +528,7 @@ public class PlayTests
 	// the prefabs that GameManager's MODE_GAME makes, each with the few objects its scripts find
 	static void GameScene()
 	{
-		Scene.Prefab("prefabs/100_Top_Panel", root =>
-		{
-			root.tag = "ITEM_TABLE";
-			menu_top top = root.AddComponent<menu_top>();
-			top.gold_Label = Scene.Add<UILabel>("gold", root);
-			top.ruby_Label = Scene.Add<UILabel>("ruby", root);
-			top.exp_Label = Scene.Add<UILabel>("exp", root);
-			top.expgauge = Scene.Add<UISprite>("expgauge", root);
-			top.level_textmesh = Scene.Add<tk2dTextMesh>("level", root);
-		});
+		Scene.Prefab("prefabs/100_Top_Panel", root => Scene.TopBar(root));
 		Scene.Prefab("prefabs/GameControl", root => root.AddComponent<GameControl>());
 		Scene.Prefab("prefabs/203_Pause_Panel", root =>
 		{

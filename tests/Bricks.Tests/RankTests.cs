@@ -107,7 +107,7 @@ public class RankTests
 
 		GameObject.Find("210_WeeklyPanel").SendMessage("On_Ok");
 		Scene.Frames(2);
-		Assert.Equal((rubies + 30).ToString(), GameObject.Find("ruby_Label").GetComponent<UILabel>().text);
+		Assert.Equal((rubies + 30).ToString(), GameObject.Find("ruby").GetComponent<UILabel>().text);
 		Assert.Null(GameObject.Find("210_WeeklyPanel"));
 		Assert.NotNull(GameObject.Find("208_DailyPanel"));
 	}
@@ -269,13 +269,7 @@ public class RankTests
 	// the top bar (coins, rubies, level, exp) and the main panel
 	static menu_top TopAndMain()
 	{
-		menu_top top = Scene.Add<menu_top>("top");
-		top.gameObject.tag = "ITEM_TABLE";
-		top.gold_Label = Scene.Add<UILabel>("gold_Label", top.gameObject);
-		top.ruby_Label = Scene.Add<UILabel>("ruby_Label", top.gameObject);
-		top.exp_Label = Scene.Add<UILabel>("exp_Label", top.gameObject);
-		top.expgauge = Scene.Add<UISprite>("expgauge", top.gameObject);
-		top.level_textmesh = Scene.Add<tk2dTextMesh>("level_textmesh", top.gameObject);
+		menu_top top = Scene.TopBar(Scene.Obj("top"));
 		Scene.Obj("main", null, "GAME_MAIN");
 		return top;
 	}

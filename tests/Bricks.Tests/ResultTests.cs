@@ -125,7 +125,7 @@ public class ResultTests
 		Assert.True(GameObject.Find("10_result_best_text").GetComponent<UISprite>().enabled);
 		Assert.Equal("31", Text("05_result_get_level"));
 		Assert.Equal("120", Text("05_result_get_coin"));
-		Assert.Equal("1", Text("level_textmesh"));
+		Assert.Equal("1", Text("level"));
 
 		Scene.Frames(60);
 		Assert.Equal(gold + 120, SaveLoad.instance.Load_Gold());
@@ -327,14 +327,9 @@ public class ResultTests
 		Scene.Add<tk2dTextMesh>("06_levelup_giftvalue", levelup);
 		Scene.Obj("05_levelup_effect", levelup);
 
-		GameObject top = Scene.Obj("100_Top_Panel(Clone)", null, "ITEM_TABLE");
+		GameObject top = Scene.Obj("100_Top_Panel(Clone)");
 		top.transform.localPosition = new Vector3(0, 500, 0);
-		menu_top menu = top.AddComponent<menu_top>();
-		menu.gold_Label = Scene.Add<UILabel>("gold_Label", top);
-		menu.ruby_Label = Scene.Add<UILabel>("ruby_Label", top);
-		menu.exp_Label = Scene.Add<UILabel>("exp_Label", top);
-		menu.level_textmesh = Scene.Add<tk2dTextMesh>("level_textmesh", top);
-		menu.expgauge = Scene.Add<UISprite>("expgauge", top);
+		Scene.TopBar(top);
 
 		result.Init();
 		Scene.Frames(1);

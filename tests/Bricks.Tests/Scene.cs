@@ -136,6 +136,19 @@ static class Scene
 		});
 	}
 
+	// the top bar on the given root: its menu_top with the gold, ruby, level and exp widgets
+	public static menu_top TopBar(GameObject root)
+	{
+		root.tag = "ITEM_TABLE";
+		menu_top top = root.AddComponent<menu_top>();
+		top.gold_Label = Add<UILabel>("gold", root);
+		top.ruby_Label = Add<UILabel>("ruby", root);
+		top.level_textmesh = Add<tk2dTextMesh>("level", root);
+		top.exp_Label = Add<UILabel>("exp", root);
+		top.expgauge = Add<UISprite>("expgauge", root);
+		return top;
+	}
+
 	// a prefab built in code where the art would be: build fills the inactive root
 	public static GameObject Prefab(string path, Action<GameObject> build)
 	{

@@ -254,14 +254,7 @@ public class ShopTests
 	// the main menu's top bar: gold, rubies, level and exp
 	static menu_top TopBar()
 	{
-		menu_top top = Scene.Add<menu_top>("100_Top_Panel(Clone)");
-		top.tag = "ITEM_TABLE";
-		top.gold_Label = Scene.Add<UILabel>("gold", top.gameObject);
-		top.ruby_Label = Scene.Add<UILabel>("ruby", top.gameObject);
-		top.level_textmesh = Scene.Add<tk2dTextMesh>("level", top.gameObject);
-		top.exp_Label = Scene.Add<UILabel>("exp", top.gameObject);
-		top.expgauge = Scene.Add<UISprite>("expgauge", top.gameObject);
-		return top;
+		return Scene.TopBar(Scene.Obj("100_Top_Panel(Clone)"));
 	}
 
 	// the main panel with the treasure display and the ad button; its script stays disabled, as
