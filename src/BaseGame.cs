@@ -171,6 +171,8 @@ class BaseGame : MonoBehaviour
 	{
 		timeScale = 1.0f;
 		isPause = false;
+		// the portrait screen's height in ninths of its width: 12 for 4:3, 16 for 16:9, 18 and more for taller
+		screenSize = Screen.height * 9 / Screen.width;
 		MakeCheckSum();
 		MakeCheckSum_1();
 		MakeCheckSum_2();

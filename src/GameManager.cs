@@ -525,6 +525,16 @@ public class GameManager : MonoBehaviour {
 						Destroy(mLogin);
 						mLogin = null;
 					}
+
+					if (mMenuMain != null) {
+						Destroy(mMenuMain);
+						mMenuMain = null;
+					}
+
+					if (mHelpPopup != null) {
+						Destroy(mHelpPopup);
+						mHelpPopup = null;
+					}
 					
 					if (mGameTip != null) {
 						Destroy(mGameTip);
@@ -675,7 +685,7 @@ public class GameManager : MonoBehaviour {
 					break;
 
 				// The main menu and the top panel are created only when missing, so returning to
-				// the main menu keeps their state unless ReloadMainMenu destroyed mMenuMain first.
+				// the main menu keeps their state unless ReloadMainMenu or a log out destroyed mMenuMain first.
 				case ChangeModeOption.SUB_MODE.SUBMODE_MAINMENU :
 					// Loading 처리
 					if (mLoading != null) {

@@ -6,6 +6,7 @@ public class revival_popup : MonoBehaviour
 	public string sendMethodName;
 	public string sendMethodNameYes;
 	public UISprite hero;
+	bool mbInside = false;	// back acts only while the popup is in
 	
 	void	Start()
 	{
@@ -16,7 +17,7 @@ public class revival_popup : MonoBehaviour
 	
 	void	Update()
 	{
-		if	(Input.GetKeyUp(KeyCode.Escape)	)
+		if	(mbInside && Input.GetKeyUp(KeyCode.Escape)	)
 		{
 			Exit();
 		}
@@ -38,6 +39,7 @@ public class revival_popup : MonoBehaviour
 	{
 		Debug.Log ("Revival Exit");
 		Util_Game.Move_Panel(this.gameObject, true);
+		mbInside = true;
 		// Exit is registered as the cancel handler while the panel is in; OutSide removes it, so
 		// every InSide needs a matching OutSide.
 		androidMng.Instance.Insert_ProcCancel(this.gameObject, "Exit");
@@ -46,6 +48,7 @@ public class revival_popup : MonoBehaviour
 	public void OutSide()
 	{
 		Util_Game.Move_Panel(this.gameObject, false);
+		mbInside = false;
 		androidMng.Instance.Delete_ProcCancel(this.gameObject);
 	}
 }

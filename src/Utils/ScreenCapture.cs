@@ -24,7 +24,7 @@ namespace Utils
 
 		public static void ShareImage(string imagepath)
 		{
-			AndroidSocialGate.StartShareIntent("BRICKS BREAKER WITH FRIENDS", SaveLoad.instance.shareLink, string.Empty);
+			AndroidSocialGate.StartShareIntent("BRICKS BREAKER WITH FRIENDS", SaveLoad.instance.shareLink, imagepath);
 		}
 	}
 }

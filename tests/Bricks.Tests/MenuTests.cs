@@ -185,6 +185,13 @@ public class MenuTests
 		GameObject again = GameObject.Find("001_Title_Panel(Clone)");
 		Assert.NotSame(title, again);
 		Assert.True(again.transform.Find("00_touch_start").gameObject.activeSelf);
+		// the main menu and its help popup went with the log out
+		Assert.Null(Find<menu_main>());
+		Assert.Null(Find<menu_Howto>());
+
+		again.SendMessage("Start_Login");
+		Scene.Frames(4);
+		Assert.Equal("+5", Find<menu_main>().paddle_count.text);
 	}
 
 	// J7
@@ -506,6 +513,6 @@ public class MenuTests
 		System.IO.File.Delete(capture);
 		Scene.Add<popup_weekly>("210_WeeklyPanel").SendMessage("Set_Shared");
 		Assert.True(System.IO.File.Exists(capture));
-		Assert.Contains("StartShareIntent BRICKS BREAKER WITH FRIENDS | " + SaveLoad.instance.shareLink + " | ", AndroidSocialGate.Calls);
+		Assert.Contains("StartShareIntent BRICKS BREAKER WITH FRIENDS | " + SaveLoad.instance.shareLink + " | " + capture, AndroidSocialGate.Calls);
 	}
 }

@@ -25,6 +25,8 @@ public class PlayTests
 		Assert.True(Ball().Get_ActiveLink());
 		Assert.Equal(DataManager.instance.Get_CharHP(0, SaveLoad.instance.chr_level[0]).ToString(), Text("05_hp_value"));
 		Assert.True(BaseGame.GetISplay_time());
+		// the stand-in's 720x1280 screen is 16:9: the panel is not widened as on a 4:3 tablet
+		Assert.Equal(1f, GameObject.FindGameObjectWithTag("GAME_PANEL").transform.localScale.x);
 		Assert.Empty(Scene.Exceptions());
 	}
 
@@ -147,7 +149,7 @@ public class PlayTests
 		Assert.Empty(Scene.Exceptions());
 	}
 
-	// J19: the pause button stops time; resume counts 3, 2, 1 and time goes on
+	// J19: the pause button stops time; resume counts 3, 2, 1 and time goes on; the back key pauses too
 	[Fact]
 	public void Pause_stops_time_and_resume_goes_on_after_a_countdown()
 	{
@@ -171,6 +173,12 @@ public class PlayTests
 		Assert.Equal(1f, Time.timeScale);
 		Engine.RunSeconds(1);
 		Assert.Equal(elapsed + 1.3f, control.elapsedTime, 0.1f);
+
+		// the back key in play pauses too, and the revival popup, not in, takes no part
+		Input.SetKeyUp(KeyCode.Escape);
+		Engine.RunFrame();
+		Assert.True(BaseGame.isPause);
+		Assert.Equal(GAME_STATE.GAME, BaseGame.game_state);
 		Assert.Empty(Scene.Exceptions());
 	}
 
