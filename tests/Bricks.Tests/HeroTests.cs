@@ -18,7 +18,7 @@ public class HeroTests
 	{
 		HeroPanel();
 		RalrevikServer.Account account = RalrevikServer.Get_Account(ACCOUNT);
-		Pay(account, 5000, 100);
+		Scene.Give(account, 5000, 100);
 
 		// buying selects the hero and pays 100 treasure points
 		Row(3).SendMessage("HeroBuy");
@@ -41,7 +41,7 @@ public class HeroTests
 
 		Row(0).SendMessage("SelectbtnClick");
 		Scene.Until(() => SaveLoad.instance.selectchr == 0);
-		Scene.Frames(2);
+		Engine.RunFrames(2);
 		Assert.Equal("Hero_001", account.m_Objects["UserSaveData"].m_Data["_hero"]);
 		Assert.Empty(Scene.Exceptions());
 	}
@@ -59,7 +59,7 @@ public class HeroTests
 		Assert.True(detail._levelupButton.activeSelf);
 		detail.SendMessage("LevelUp");
 		Scene.Until(() => SaveLoad.instance.chr_level[0] == 8);
-		Scene.Frames(2);
+		Engine.RunFrames(2);
 
 		Assert.Equal("8", account.m_Objects["Hero_001"].m_Data["hero_lv"]);
 		Assert.False(detail._levelupButton.activeSelf);
@@ -71,18 +71,18 @@ public class HeroTests
 	{
 		HeroPanel();
 		RalrevikServer.Account account = RalrevikServer.Get_Account(ACCOUNT);
-		Pay(account, 100, 10);
+		Scene.Give(account, 100, 10);
 		menu_popup popup = GameObject.FindWithTag("POPUP_INFO").GetComponent<menu_popup>();
 
 		Row(1).SendMessage("HeroBuy");
 		Panel().SendMessage("Set_BuyChar_Yes");
-		Scene.Frames(3);
+		Engine.RunFrames(3);
 		Assert.True(popup._ruby.activeSelf);
 		Assert.Equal("txt_popup_notenough_en", popup._txt_notenough.spriteName);
 
 		Row(0).SendMessage("levelbtnClick");
 		GameObject.Find("20_chr_levelup").SendMessage("LevelUp");
-		Scene.Frames(3);
+		Engine.RunFrames(3);
 		Assert.True(popup._coin.activeSelf);
 
 		Assert.Equal(0, SaveLoad.instance.chr_buy[1]);
@@ -99,7 +99,7 @@ public class HeroTests
 	{
 		HeroPanel();
 		RalrevikServer.Account account = RalrevikServer.Get_Account(ACCOUNT);
-		Pay(account, 0, 100);
+		Scene.Give(account, 0, 100);
 		SaveLoad.instance.chr_buy[1] = 1;
 		account.m_Objects["Hero_002"].m_Data["_get"] = "1";
 
@@ -110,7 +110,7 @@ public class HeroTests
 		Assert.Equal(0, SaveLoad.instance.selectchr);
 		Assert.Equal("Hero_001", account.m_Objects["UserSaveData"].m_Data["_hero"]);
 		GameObject.Find("popup_confirm(Clone)").SendMessage("ClickNo");
-		Scene.Frames(1);
+		Engine.RunFrames(1);
 
 		RalrevikServer.Refuse = 6;
 		Row(2).SendMessage("HeroBuy");
@@ -128,7 +128,7 @@ public class HeroTests
 	{
 		GameManager manager = ItemPanel();
 		RalrevikServer.Account account = RalrevikServer.Get_Account(ACCOUNT);
-		Pay(account, 5000, 10);
+		Scene.Give(account, 5000, 10);
 		UIButtonMessage button = GameObject.Find("0_main_item_button").GetComponent<UIButtonMessage>();
 
 		// the hunter is shown first
@@ -143,7 +143,7 @@ public class HeroTests
 		ItemMenu().SendMessage("Shop_Item4");
 		button.OnClick();
 		Scene.Until(() => account.Get_Item(2, (int)Ralrevik_ItemID._6_FIRE_BALL) == 1);
-		Scene.Frames(1);
+		Engine.RunFrames(1);
 		gold -= DataManager.instance.Get_ItemPrice((int)Definition_DataType.SHOP_ITEM.ITEM_FIRE);
 		Assert.Equal(1, SaveLoad.instance.shopitem_buy[(int)Definition_DataType.SHOP_ITEM.ITEM_FIRE]);
 		Assert.Equal(gold, SaveLoad.instance.Load_Gold());
@@ -166,7 +166,7 @@ public class HeroTests
 		account.m_Items[(1, 3)] = 0;
 
 		ItemMenu().SendMessage("Set_GameItem");
-		Scene.Frames(120);
+		Engine.RunFrames(120);
 
 		Assert.Equal(0f, GameObject.FindWithTag("NO_PADDLE_PANEL").transform.localPosition.x);
 		Assert.Equal(ChangeModeOption.MAIN_MODE.MODE_TITLE, manager.GetCurMainMode());
@@ -179,7 +179,7 @@ public class HeroTests
 	{
 		ItemPanel();
 		RalrevikServer.Account account = RalrevikServer.Get_Account(ACCOUNT);
-		Pay(account, 5000, 10);
+		Scene.Give(account, 5000, 10);
 		UIButtonMessage button = GameObject.Find("0_main_item_button").GetComponent<UIButtonMessage>();
 
 		ItemMenu().SendMessage("Shop_Skill4");
@@ -194,7 +194,7 @@ public class HeroTests
 		ItemMenu().SendMessage("Shop_Skill3");
 		Assert.Equal("finished", button.functionName);
 		button.OnClick();
-		Scene.Frames(3);
+		Engine.RunFrames(3);
 		Assert.Equal(10, SaveLoad.instance.chr_skill3_level);
 		Assert.Equal(gold, SaveLoad.instance.Load_Gold());
 	}
@@ -204,19 +204,19 @@ public class HeroTests
 	{
 		ItemPanel();
 		RalrevikServer.Account account = RalrevikServer.Get_Account(ACCOUNT);
-		Pay(account, 100, 10);
+		Scene.Give(account, 100, 10);
 		menu_popup popup = GameObject.FindWithTag("POPUP_INFO").GetComponent<menu_popup>();
 		UIButtonMessage button = GameObject.Find("0_main_item_button").GetComponent<UIButtonMessage>();
 
 		button.OnClick();
-		Scene.Frames(3);
+		Engine.RunFrames(3);
 		Assert.True(popup._coin.activeSelf);
 		Assert.Equal(1, SaveLoad.instance.chr_skill3_level);
 
 		popup._coin.SetActive(false);
 		ItemMenu().SendMessage("Shop_Item1");
 		button.OnClick();
-		Scene.Frames(3);
+		Engine.RunFrames(3);
 		Assert.True(popup._coin.activeSelf);
 		Assert.Equal(0, SaveLoad.instance.shopitem_buy[(int)Definition_DataType.SHOP_ITEM.ITEM_HEART]);
 
@@ -232,7 +232,7 @@ public class HeroTests
 		GameManager manager = Scene.LoggedIn();
 		Widgets(Scene.Add<menu_top>("100_Top_Panel")).gameObject.tag = "ITEM_TABLE";
 		Scene.Obj("002_Main_Panel", null, "GAME_MAIN");
-		PopupPanel();
+		Scene.PopupPanel();
 		GameObject row = Scene.Prefab("prefabs/hero_row", root => Widgets(Scene.Add<HeroInfo>("panel", root)));
 		Scene.Prefab("prefabs/004_Charcter_Panel", root =>
 		{
@@ -247,7 +247,7 @@ public class HeroTests
 			Widget<UISprite>("02_popup_chr_leveluptext", popup.gameObject);
 		});
 		manager.Set_Chracter();
-		Scene.Frames(3);
+		Engine.RunFrames(3);
 	}
 
 	// the item panel opened as the main menu's start button opens it, with the loading and the
@@ -256,7 +256,7 @@ public class HeroTests
 	{
 		GameManager manager = Scene.LoggedIn();
 		Widgets(Scene.Add<menu_top>("100_Top_Panel")).gameObject.tag = "ITEM_TABLE";
-		PopupPanel();
+		Scene.PopupPanel();
 		Scene.Prefab("prefabs/009_Loading_Panel", root => Widgets(root.AddComponent<menu_loading>()));
 		Scene.Prefab("prefabs/013_NoPaddle_Panel", root =>
 		{
@@ -281,20 +281,8 @@ public class HeroTests
 			button.AddComponent<UIButtonMessage>().target = root;
 		});
 		manager.Set_GameItem();
-		Scene.Frames(3);
+		Engine.RunFrames(3);
 		return manager;
-	}
-
-	// the popup panel (011_Popup_Panel) that shows "not enough" and "done"
-	static void PopupPanel()
-	{
-		Scene.Prefab("prefabs/011_Popup_Panel", root =>
-		{
-			root.tag = "POPUP_INFO";
-			Widgets(root.AddComponent<menu_popup>());
-			Scene.Obj("02_popup_empty", root);
-			Scene.Obj("03_popup_success", root);
-		});
 	}
 
 	static GameObject Panel() { return GameObject.FindWithTag("GAME_HERO_PANEL"); }
@@ -303,15 +291,6 @@ public class HeroTests
 
 	// the hero list's row of that hero
 	static GameObject Row(int hero) { return GameObject.Find("hero_" + (hero + 1)).transform.Find("panel").gameObject; }
-
-	// the player's gold and rubies, on both sides
-	static void Pay(RalrevikServer.Account account, int gold, int ruby)
-	{
-		account.m_Items[(1, 1)] = gold;
-		account.m_Items[(1, 2)] = ruby;
-		SaveLoad.instance.Save_Gold(gold);
-		SaveLoad.instance.Save_Ruby(ruby);
-	}
 
 	// a child for each widget or object field that the inspector would fill, named for the field
 	static T Widgets<T>(T script) where T : Component
@@ -329,8 +308,7 @@ public class HeroTests
 
 	static Component Widget(System.Type type, string name, GameObject parent)
 	{
-		Component c = Scene.Obj(name, parent).AddComponent(type);
-		if (c is UISprite sprite) sprite.atlas = sprite.gameObject.AddComponent<UIAtlas>();
-		return c;
+		if (type == typeof(UISprite)) return Scene.Sprite(name, parent);
+		return Scene.Obj(name, parent).AddComponent(type);
 	}
 }

@@ -20,12 +20,12 @@ public class MailTests
 		RalrevikServer.Account account = RalrevikServer.Get_Account(ACCOUNT);
 		RalrevikServer.Mail rival = account.m_Mailbox.Single(m => !m.m_FromSeq.Contains("MANAGER"));
 		RalrevikServer.Get_AccountBySeq(rival.m_FromSeq).m_Imgurl = new Uri(Path.Combine(AppContext.BaseDirectory, "notice", "notice_1.png")).AbsoluteUri;
-		menu_main main = MainMenu();
+		menu_main main = Scene.MainPanel();
 		MailPanel();
 
 		main.SendMessage("MailButtonClick");
 		Scene.Until(() => Rows().Length == 3 && Rows().All(r => r.m_labelMessage.text != ""));
-		Scene.Frames(2);
+		Engine.RunFrames(2);
 
 		Assert.Equal(account.m_Mailbox.Select(m => m.m_Text), Rows().Select(r => r.m_labelMessage.text));
 		Assert.Equal(new[] { false, false, true }, Rows().Select(r => r.m_Pic.mainTexture != null));
@@ -48,7 +48,7 @@ public class MailTests
 	{
 		Scene.LoggedIn();
 		RalrevikServer.Account account = RalrevikServer.Get_Account(ACCOUNT);
-		menu_main main = MainMenu();
+		menu_main main = Scene.MainPanel();
 		MailPanel();
 
 		// five refusals are retried: the message is received
@@ -68,7 +68,7 @@ public class MailTests
 
 		account.m_Mailbox.Clear();
 		panel.SendMessage("CloseButtonClick");
-		Scene.Frames(1);
+		Engine.RunFrames(1);
 		main.SendMessage("MailButtonClick");
 		Scene.Until(() => (UnityEngine.Object.FindObjectOfType(typeof(GiftMail_panel)) as GiftMail_panel).noMail.activeSelf);
 		Assert.Empty(Rows());
@@ -80,13 +80,13 @@ public class MailTests
 	{
 		GameManager manager = Scene.LoggedIn();
 		RalrevikServer.Account account = RalrevikServer.Get_Account(ACCOUNT);
-		MainMenu();
+		Scene.MainPanel();
 		TreasurePanel();
 		// points come as a hero bought gives them (shop_chr)
 		SaveLoad.instance.Plus_Treasure(250);
 		manager.Set_Treasure();
 		Scene.Until(() => GameObject.Find("016_Treasure_Panel(Clone)") != null);
-		Scene.Frames(2);
+		Engine.RunFrames(2);
 		GameObject panel = GameObject.Find("016_Treasure_Panel(Clone)");
 		Assert.Equal("+2", panel.GetComponent<menu_treasure>().treasure_map_count.text);
 		long[] before = { account.Get_Item(1, 1), account.Get_Item(1, 2), account.Get_Item(1, 3) };
@@ -120,15 +120,15 @@ public class MailTests
 	public void With_no_treasure_chance_the_lottery_does_not_open()
 	{
 		GameManager manager = Scene.LoggedIn();
-		MainMenu();
+		Scene.MainPanel();
 		TreasurePanel();
 		SaveLoad.instance.Plus_Treasure(50);
 		manager.Set_Treasure();
 		Scene.Until(() => GameObject.Find("016_Treasure_Panel(Clone)") != null);
-		Scene.Frames(2);
+		Engine.RunFrames(2);
 
 		GameObject.Find("016_Treasure_Panel(Clone)").SendMessage("Set_Treasure_Lottery");
-		Scene.Frames(60);
+		Engine.RunFrames(60);
 
 		Assert.Equal(5000, GameObject.Find("03_treasure_lottery").transform.localPosition.x);
 		Assert.Equal((0, 50), (SaveLoad.instance.treasure_count, SaveLoad.instance.treasure_point));
@@ -173,20 +173,6 @@ public class MailTests
 		Assert.Null(RalrevikServer.Get_Account(ACCOUNT));
 	}
 
-	// the scene's main menu (its update off: only the treasure labels) and the top bar
-	static menu_main MainMenu()
-	{
-		menu_top bar = Scene.TopBar(Scene.Obj("100_Top_Panel(Clone)"));
-
-		GameObject menu = Scene.Obj("002_Main_Panel(Clone)", null, "GAME_MAIN");
-		menu_main main = menu.AddComponent<menu_main>();
-		main.enabled = false;
-		main._treasure_text = Scene.Add<tk2dTextMesh>("treasure_text", menu);
-		main._treasure_slider = Scene.Add<UISprite>("treasure_slider", menu);
-		main.treasure_count = Scene.Add<UILabel>("treasure_count", menu);
-		return main;
-	}
-
 	static menu_top TopBar() { return GameObject.FindGameObjectWithTag("ITEM_TABLE").GetComponent<menu_top>(); }
 
 	// the treasure panel: the map's labels and gauge, the lottery popup with its title and three
@@ -199,10 +185,10 @@ public class MailTests
 			treasure.treasurePoint = Scene.Add<UILabel>("treasure_point", root);
 			treasure.treasure_map_count = Scene.Add<UILabel>("treasure_map_count", root);
 			treasure.treasure_progress = Scene.Add<UISprite>("treasure_progress", root);
-			treasure.treasure_ex1 = Atlas(Scene.Add<UISprite>("treasure_ex1", root));
-			treasure.treasure_ex2 = Atlas(Scene.Add<UISprite>("treasure_ex2", root));
-			treasure.treasure_ex3 = Atlas(Scene.Add<UISprite>("treasure_ex3", root));
-			Atlas(Scene.Add<UISprite>("09_treasure_lottery_txt", root));
+			treasure.treasure_ex1 = Scene.Sprite("treasure_ex1", root);
+			treasure.treasure_ex2 = Scene.Sprite("treasure_ex2", root);
+			treasure.treasure_ex3 = Scene.Sprite("treasure_ex3", root);
+			Scene.Sprite("09_treasure_lottery_txt", root);
 			Scene.Obj("02_treasure_map", root);
 
 			GameObject lottery = Scene.Add<Popup_basic>("03_treasure_lottery", root).gameObject;
@@ -222,12 +208,6 @@ public class MailTests
 			Scene.Add<tk2dSprite>("04_tresaure_prize_item", prize);
 			Scene.Add<tk2dSprite>("04_tresaure_prize_item_num", prize);
 		});
-	}
-
-	static UISprite Atlas(UISprite sprite)
-	{
-		sprite.atlas = sprite.gameObject.AddComponent<UIAtlas>();
-		return sprite;
 	}
 
 	// the mail panel: the loading icon, the empty-mail notice, the scroll panel and its grid, and

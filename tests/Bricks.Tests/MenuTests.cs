@@ -94,7 +94,7 @@ public class MenuTests
 		panel.SendMessage("Set_Music");
 		panel.SendMessage("Set_Effect");
 		panel.SendMessage("Set_Push_Notify");
-		Scene.Frames(2);
+		Engine.RunFrames(2);
 
 		Assert.Equal(0, BaseGame.sound.audio_music.volume);
 		Dictionary<string, string> data = RalrevikServer.Get_Account(ACCOUNT).m_Objects["UserSaveData"].m_Data;
@@ -105,7 +105,7 @@ public class MenuTests
 		}
 
 		panel.SendMessage("CloseButtonClick");
-		Scene.Frames(1);
+		Engine.RunFrames(1);
 		Assert.Null(GameObject.Find("007_Option_Panel(Clone)"));
 		Scene.Restart();
 		Assert.True(SaveLoad.instance.Load_Data());
@@ -120,7 +120,7 @@ public class MenuTests
 		GameObject panel = OpenOptions();
 		panel.SendMessage("Set_Music");
 		panel.SendMessage("Set_Music");
-		Scene.Frames(2);
+		Engine.RunFrames(2);
 
 		Assert.Equal(1, SaveLoad.instance.option_sound);
 		Assert.Equal("option_txt_7", panel.GetComponent<menu_option>().option_music.spriteName);
@@ -135,7 +135,7 @@ public class MenuTests
 		Scene.LoggedIn();
 		ToMainMenu();
 		OpenOptions().SendMessage("Set_Lang_JP");
-		Scene.Frames(3);
+		Engine.RunFrames(3);
 
 		Assert.Equal(SaveLoad._eCountryCode.jp, SaveLoad.instance.Get_LangCode());
 		Assert.Equal((int)SaveLoad._eCountryCode.jp, PlayerPrefs.GetInt("save_langcode"));
@@ -153,7 +153,7 @@ public class MenuTests
 		Scene.LoggedIn();
 		ToMainMenu();
 		OpenOptions().SendMessage("viewHowTo");
-		Scene.Frames(1);
+		Engine.RunFrames(1);
 		menu_Howto howto = Find<menu_Howto>();
 		Assert.Equal(0f, howto.transform.localPosition.x);
 		Assert.Equal("image_help_1", howto.helpImg.spriteName);
@@ -164,7 +164,7 @@ public class MenuTests
 		howto.SendMessage("NextHelp");
 		Assert.Equal("image_help_1", howto.helpImg.spriteName);
 
-		Back();
+		Scene.Back();
 		Assert.Null(Find<menu_Howto>());
 		Assert.NotNull(GameObject.Find("007_Option_Panel(Clone)"));
 	}
@@ -176,7 +176,7 @@ public class MenuTests
 		ToMainMenu();
 		GameObject title = GameObject.Find("001_Title_Panel(Clone)");
 		OpenOptions().SendMessage("onLogout");
-		Scene.Frames(2);
+		Engine.RunFrames(2);
 
 		Assert.Equal(ChangeModeOption.MAIN_MODE.MODE_TITLE, manager.GetCurMainMode());
 		Assert.Equal(ChangeModeOption.SUB_MODE.NULL, manager.GetCurSubMode());
@@ -190,7 +190,7 @@ public class MenuTests
 		Assert.Null(Find<menu_Howto>());
 
 		again.SendMessage("Start_Login");
-		Scene.Frames(4);
+		Engine.RunFrames(4);
 		Assert.Equal("+5", Find<menu_main>().paddle_count.text);
 	}
 
@@ -206,12 +206,12 @@ public class MenuTests
 		Assert.Equal("notice_1", panel.notice_image.mainTexture.name);
 
 		panel.SendMessage("btn_close");
-		Scene.Frames(1);
+		Engine.RunFrames(1);
 		Assert.Equal("notice_2", panel.notice_image.mainTexture.name);
 
 		panel.SendMessage("OnActivate", true);
 		panel.SendMessage("btn_close");
-		Scene.Frames(1);
+		Engine.RunFrames(1);
 		Assert.Null(Find<notice>());
 		Assert.Empty(EventData.Instance.m_ArrNotiFile);
 		Scene.Restart();
@@ -229,12 +229,12 @@ public class MenuTests
 		EventData.Instance.m_ArrNotiFile.Insert(0, new Aunp.Data.FileInfo("empty.png", new System.Uri(empty).AbsoluteUri, "", "", 0, 1, 0));
 		EventData.Instance.m_ArrNotiFile[2] = new Aunp.Data.FileInfo("lost.png", "http://notice.example/lost.png", "", "", 0, 1, 0);
 		ToMainMenu();
-		Scene.Frames(1);
+		Engine.RunFrames(1);
 		notice panel = Find<notice>();
 		Assert.Equal(first.getName(), panel.notice_image.mainTexture.name + ".png");
 
 		panel.SendMessage("btn_close");
-		Scene.Frames(1);
+		Engine.RunFrames(1);
 		Assert.Null(Find<notice>());
 		Assert.Empty(EventData.Instance.m_ArrNotiFile);
 	}
@@ -248,11 +248,11 @@ public class MenuTests
 		ExitPanel();
 		Assert.NotNull(Find<notice>());
 
-		Back();
+		Scene.Back();
 		Assert.Null(Find<notice>());
 		Assert.Null(GameObject.Find("211_ExitPanel"));
 
-		Back();
+		Scene.Back();
 		GameObject exit = GameObject.Find("211_ExitPanel");
 		Assert.NotNull(exit);
 		Assert.True(Singleton<AdmobManager>.Instance.banner.visible);
@@ -268,13 +268,13 @@ public class MenuTests
 		Scene.LoggedIn();
 		ExitPanel();
 		BaseGame.game_state = Definition_DataType.GAME_STATE.GAME;
-		Back();
+		Scene.Back();
 		Assert.Null(GameObject.Find("211_ExitPanel"));
 
 		BaseGame.game_state = Definition_DataType.GAME_STATE.NULL;
-		Back();
+		Scene.Back();
 		Assert.NotNull(GameObject.Find("211_ExitPanel"));
-		Back();
+		Scene.Back();
 		Assert.Null(GameObject.Find("211_ExitPanel"));
 		Assert.False(Engine.QuitRequested);
 		Assert.Equal(0, androidMng.Instance.Get_ProcCancelObjCount());
@@ -339,7 +339,7 @@ public class MenuTests
 			CultureInfo.CurrentCulture = new CultureInfo("ja-JP");
 			Application.platform = RuntimePlatform.Android;
 			Scene.Boot();
-			Scene.Frames(5);
+			Engine.RunFrames(5);
 		}
 		finally { CultureInfo.CurrentCulture = culture; }
 
@@ -373,7 +373,7 @@ public class MenuTests
 		BaseGame.playCount = 3;
 		result.SendMessage("DisAppear");
 		Assert.Contains("ShowInterstitialAd", calls);
-		Scene.Frames(2);
+		Engine.RunFrames(2);
 		// closed: the count starts again and the next ad loads
 		Assert.Equal(0, BaseGame.playCount);
 		Assert.Equal("LoadInterstitialAd", calls.Last());
@@ -389,7 +389,7 @@ public class MenuTests
 		main.SendMessage("OpenGPGS");
 		Assert.Equal(GPConnectionState.STATE_CONNECTED, GooglePlayConnection.State);
 		main.SendMessage("OpenGPGS");
-		Scene.Frames(1);
+		Engine.RunFrames(1);
 		GameObject panel = GameObject.Find("207_gpgs_panel(Clone)");
 		panel.SendMessage("Achievement");
 		panel.SendMessage("Leaderboard");
@@ -424,7 +424,7 @@ public class MenuTests
 	{
 		MainMenu();
 		GameObject.Find("001_Title_Panel(Clone)").SendMessage("Start_Login");
-		Scene.Frames(4);
+		Engine.RunFrames(4);
 	}
 
 	// the main menu's button: the option panel under the main panel
@@ -442,7 +442,7 @@ public class MenuTests
 			Scene.Add<tk2dButton>("30_option_exit", root);
 		});
 		GameObject.Find("002_Main_Panel(Clone)").SendMessage("OptionButtonClick");
-		Scene.Frames(1);
+		Engine.RunFrames(1);
 		return GameObject.Find("007_Option_Panel(Clone)");
 	}
 
@@ -491,13 +491,6 @@ public class MenuTests
 	static void ExitPanel()
 	{
 		Scene.Prefab("prefabs/211_ExitPanel", root => root.AddComponent<popup_exit>());
-	}
-
-	// the device's Back key, and a frame for a panel it opens to start
-	static void Back()
-	{
-		Input.SetKeyUp(KeyCode.Escape);
-		Scene.Frames(2);
 	}
 
 	static T Find<T>() where T : Object

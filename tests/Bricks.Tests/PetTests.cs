@@ -16,22 +16,6 @@ public class PetTests
 
 	static string Pet(int index) { return string.Format("Pet_{0:000}", index + 1); }
 
-	// the same count of rubies and coins on both sides
-	static void Give(int rubies, int coins)
-	{
-		Account().m_Items[(1, 2)] = rubies;
-		Account().m_Items[(1, 1)] = coins;
-		SaveLoad.instance.Save_Ruby(rubies);
-		SaveLoad.instance.Save_Gold(coins);
-	}
-
-	static UISprite Sprite(string name, GameObject parent)
-	{
-		UISprite sprite = Scene.Add<UISprite>(name, parent);
-		sprite.atlas = sprite.gameObject.AddComponent<UIAtlas>();
-		return sprite;
-	}
-
 	static GameObject Rendered(string name, GameObject parent)
 	{
 		GameObject go = Scene.Obj(name, parent);
@@ -53,21 +37,21 @@ public class PetTests
 		{
 			GameObject panel = Scene.Obj("panel", root);
 			pet_list_info row = panel.AddComponent<pet_list_info>();
-			row.m_background = Sprite("background", panel);
-			row.m_pet = Sprite("pet", panel);
-			row.m_petgrade = Sprite("grade", panel);
-			row.m_petskill_icon = Sprite("skill", panel);
+			row.m_background = Scene.Sprite("background", panel);
+			row.m_pet = Scene.Sprite("pet", panel);
+			row.m_petgrade = Scene.Sprite("grade", panel);
+			row.m_petskill_icon = Scene.Sprite("skill", panel);
 			row.m_level = Scene.Add<UILabel>("level", panel);
 			row.m_Cur_skillValue = Scene.Add<UILabel>("cur", panel);
 			row.m_Next_skillValue = Scene.Add<UILabel>("next", panel);
-			row.m_levelslider = Sprite("slider", panel);
-			row.m_petName = Sprite("name", panel);
+			row.m_levelslider = Scene.Sprite("slider", panel);
+			row.m_petName = Scene.Sprite("name", panel);
 			row.nextSkill = Scene.Obj("nextSkill", panel);
 			row.btn_Selected = Scene.Obj("btn_Selected", panel);
 			row.btn_Used = Scene.Obj("btn_Used", panel);
-			row.m_LabelSelected = Sprite("label_selected", row.btn_Selected);
-			row.m_LabelUsed = Sprite("label_used", row.btn_Used);
-			row._skillicon = Sprite("skillicon", panel);
+			row.m_LabelSelected = Scene.Sprite("label_selected", row.btn_Selected);
+			row.m_LabelUsed = Scene.Sprite("label_used", row.btn_Used);
+			row._skillicon = Scene.Sprite("skillicon", panel);
 		});
 	}
 
@@ -84,7 +68,7 @@ public class PetTests
 			shop.tab_pet = Scene.Obj("tab_pet", root);
 			shop.tab_hatch = Scene.Obj("tab_hatch", root);
 			shop.tab_guide = Scene.Obj("tab_guide", root);
-			Sprite("0_petitem_hatch_txt", shop.tab_pet);
+			Scene.Sprite("0_petitem_hatch_txt", shop.tab_pet);
 			GameObject list = Scene.Obj("pet_list", shop.tab_pet);
 			list.AddComponent<UIDraggablePanel>();
 			GameObject grid = Scene.Obj("grid", list);
@@ -95,7 +79,7 @@ public class PetTests
 			shop.hatch_ruby_price = new System.Collections.Generic.List<UILabel>();
 			for (int i = 0; i < 4; i++)
 			{
-				Sprite(i + "_pet_hatch_txt", shop.pet_hatch);
+				Scene.Sprite(i + "_pet_hatch_txt", shop.pet_hatch);
 				shop.hatch_ruby_price.Add(Scene.Add<UILabel>(i + "_pet_hatch_price", shop.pet_hatch));
 			}
 			shop._egg = Animator("10_pet_egg", shop.pet_hatch);
@@ -111,23 +95,23 @@ public class PetTests
 			prize.transform.localPosition = Hidden;
 			prize.pet = Scene.Obj("pet", prize.gameObject);
 			prize.gold = Scene.Obj("gold", prize.gameObject);
-			prize._petsprite = Sprite("pet_sprite", prize.pet);
-			prize._gradesprite = Sprite("grade", prize.pet);
+			prize._petsprite = Scene.Sprite("pet_sprite", prize.pet);
+			prize._gradesprite = Scene.Sprite("grade", prize.pet);
 			Rendered("04_text_new", prize.pet);
 			Rendered("04_text_upgrade", prize.pet);
 			prize._gold = Scene.Add<tk2dSprite>("gold_sprite", prize.gold);
 
 			Pet_Detail_Info detail = Scene.Add<Pet_Detail_Info>("40_pet_levelup", root);
 			GameObject d = detail.gameObject;
-			detail._petsprite = Sprite("pet", d);
-			detail._petMainSkill_Icon = Sprite("mainskill", d);
-			detail._gradesprite = Sprite("grade", d);
-			detail._nameTxtSpr = Sprite("name", d);
-			detail._levelslider = Sprite("slider", d);
-			detail._friends_hero = Sprite("friend", d);
+			detail._petsprite = Scene.Sprite("pet", d);
+			detail._petMainSkill_Icon = Scene.Sprite("mainskill", d);
+			detail._gradesprite = Scene.Sprite("grade", d);
+			detail._nameTxtSpr = Scene.Sprite("name", d);
+			detail._levelslider = Scene.Sprite("slider", d);
+			detail._friends_hero = Scene.Sprite("friend", d);
 			detail._friends_Qmark = Scene.Obj("qmark", d);
-			detail._skillicon1 = Sprite("skill1", d);
-			detail._skillicon2 = Sprite("skill2", d);
+			detail._skillicon1 = Scene.Sprite("skill1", d);
+			detail._skillicon2 = Scene.Sprite("skill2", d);
 			detail._leveltext = Scene.Add<tk2dTextMesh>("level", d);
 			detail._skillvalue1text = Scene.Add<tk2dTextMesh>("value1", d);
 			detail._skillvalue2text = Scene.Add<tk2dTextMesh>("value2", d);
@@ -136,28 +120,9 @@ public class PetTests
 			detail._levelupDone = Scene.Obj("levelup_done", d);
 			detail._levelupNextValue = Scene.Obj("levelup_next", d);
 		});
-		Scene.Prefab("prefabs/011_Popup_Panel", root =>
-		{
-			root.tag = "POPUP_INFO";
-			root.transform.localPosition = Hidden;
-			menu_popup popup = root.AddComponent<menu_popup>();
-			popup._coin = Scene.Obj("coin", root);
-			popup._ruby = Scene.Obj("ruby", root);
-			popup._txt_notenough = Sprite("txt_notenough", root);
-			popup._txt_ok = Sprite("txt_ok", root);
-			popup._txt_success = Sprite("txt_success", root);
-			Scene.Obj("02_popup_empty", root);
-			Scene.Obj("03_popup_success", root);
-		});
+		Scene.PopupPanel();
 
-		menu_top top = Scene.TopBar(Scene.Obj("100_Top_Panel(Clone)"));
-		// the main panel behind: only its treasure points are drawn here
-		menu_main main = Scene.Add<menu_main>("002_Main_Panel(Clone)");
-		main.enabled = false;
-		main.tag = "GAME_MAIN";
-		main._treasure_text = Scene.Add<tk2dTextMesh>("treasure_text", main.gameObject);
-		main._treasure_slider = Scene.Add<UISprite>("treasure_slider", main.gameObject);
-		main.treasure_count = Scene.Add<UILabel>("treasure_count", main.gameObject);
+		Scene.MainPanel();
 	}
 
 	// logs in and opens the pet panel as the main menu's pet button does; a player who owns more
@@ -193,7 +158,7 @@ public class PetTests
 	public void Hatching_an_egg_takes_its_rubies_and_adds_and_equips_a_new_pet()
 	{
 		shop_pet shop = Open();
-		Give(50, 0);
+		Scene.Give(Account(), 0, 50);
 		shop.SendMessage("HatchTabClick");
 		Assert.Equal("40", shop.hatch_ruby_price[0].text);
 
@@ -212,7 +177,7 @@ public class PetTests
 		Assert.True(Find<MeshRenderer>("04_text_new").enabled);
 		Assert.Equal("10", Find<UILabel>("ruby").text);
 		Assert.Equal(1, SaveLoad.instance.treasure_count);
-		Scene.Frames(1);
+		Engine.RunFrames(1);
 		Assert.Equal("1", Row(index).m_level.text);
 		Assert.Empty(Scene.Exceptions());
 	}
@@ -222,7 +187,7 @@ public class PetTests
 	public void A_pet_drawn_again_goes_up_a_level_below_10_and_pays_coins_at_10()
 	{
 		shop_pet shop = Open((0, 9));
-		Give(40, 0);
+		Scene.Give(Account(), 0, 40);
 
 		// the random egg, 30 rubies; this seed draws pet 1
 		UnityEngine.Random.seed = 14;
@@ -234,7 +199,7 @@ public class PetTests
 		Assert.True(Find<MeshRenderer>("04_text_upgrade").enabled);
 		Assert.False(Find<MeshRenderer>("04_text_new").enabled);
 		// the level-up that follows an upgrade selects the pet again
-		Scene.Frames(30);
+		Engine.RunFrames(30);
 
 		// the normal egg, 10 rubies, draws pet 1 again
 		UnityEngine.Random.seed = 14;
@@ -260,7 +225,7 @@ public class PetTests
 
 		Row(4).SendMessage("SelectbtnClick");
 		Scene.Until(() => SaveLoad.instance.selectpet == 4);
-		Scene.Frames(1);
+		Engine.RunFrames(1);
 
 		Assert.Equal(Pet(4), Account().m_Objects["UserSaveData"].m_Data["_pet"]);
 		Assert.True(Row(4).btn_Used.activeSelf);
@@ -273,14 +238,14 @@ public class PetTests
 	public void Levelling_up_a_pet_takes_its_gold_and_raises_its_level()
 	{
 		Open();
-		Give(0, 1000);
+		Scene.Give(Account(), 1000, 0);
 		Row(0).SendMessage("levelbtnClick");
 		Pet_Detail_Info detail = Find<Pet_Detail_Info>("40_pet_levelup");
 		Assert.Equal("300", detail._price.text);
 
 		detail.SendMessage("Set_LevelUp");
 		Scene.Until(() => SaveLoad.instance.pet_level[0] == 2);
-		Scene.Frames(1);
+		Engine.RunFrames(1);
 
 		Assert.Equal("2", Account().m_Objects[Pet(0)].m_Data["pet_lv"]);
 		Assert.Equal(700, Account().Get_Item(1, 1));
@@ -296,17 +261,17 @@ public class PetTests
 	public void Too_little_currency_changes_nothing()
 	{
 		shop_pet shop = Open();
-		Give(39, 299);
+		Scene.Give(Account(), 299, 39);
 		menu_popup popup = GameObject.FindGameObjectWithTag("POPUP_INFO").GetComponent<menu_popup>();
 
 		shop.SendMessage("Set_PetHatch1");
-		Scene.Frames(5);
+		Engine.RunFrames(5);
 		Assert.True(Shown("011_Popup_Panel(Clone)"));
 		Assert.True(popup._ruby.activeSelf);
 
 		Row(0).SendMessage("levelbtnClick");
 		GameObject.Find("40_pet_levelup").SendMessage("Set_LevelUp");
-		Scene.Frames(5);
+		Engine.RunFrames(5);
 		Assert.True(popup._coin.activeSelf);
 
 		Assert.Equal(39, Account().Get_Item(1, 2));
@@ -323,7 +288,7 @@ public class PetTests
 	public void A_hatch_the_server_refuses_shows_its_error()
 	{
 		shop_pet shop = Open();
-		Give(50, 0);
+		Scene.Give(Account(), 0, 50);
 		RalrevikServer.Refuse = 6;
 
 		shop.SendMessage("Set_PetHatch1");

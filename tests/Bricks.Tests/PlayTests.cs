@@ -14,7 +14,7 @@ public class PlayTests
 	[Fact]
 	public void A_round_starts_with_the_board_of_its_level_file()
 	{
-		Round();
+		Scene.Round();
 
 		Assert.Equal(GAME_STATE.GAME, BaseGame.game_state);
 		Assert.Equal(1, BaseGame.GetPlaywavelevel());
@@ -23,7 +23,7 @@ public class PlayTests
 		var built = Tiles().Select(t => (t.blockScript.MyType, t.Tile.transform.localPosition.x, t.Tile.transform.localPosition.y));
 		Assert.Equal(expected.OrderBy(e => e.ToString()), built.OrderBy(e => e.ToString()));
 		Assert.True(Ball().Get_ActiveLink());
-		Assert.Equal(DataManager.instance.Get_CharHP(0, SaveLoad.instance.chr_level[0]).ToString(), Text("05_hp_value"));
+		Assert.Equal(DataManager.instance.Get_CharHP(0, SaveLoad.instance.chr_level[0]).ToString(), Scene.Text("05_hp_value"));
 		Assert.True(BaseGame.GetISplay_time());
 		// the stand-in's 720x1280 screen is 16:9: the panel is not widened as on a 4:3 tablet
 		Assert.Equal(1f, GameObject.FindGameObjectWithTag("GAME_PANEL").transform.localScale.x);
@@ -34,7 +34,7 @@ public class PlayTests
 	[Fact]
 	public void A_launched_ball_breaks_blocks_for_score_and_combo()
 	{
-		Round();
+		Scene.Round();
 		touch_script touch = GameObject.Find("BaseTouch").GetComponent<touch_script>();
 		Input.mousePosition = new Vector3(300, 100, 0);
 		touch.SendMessage("OnPress", true);
@@ -53,8 +53,8 @@ public class PlayTests
 		// the second break in a row adds 20 a break of the combo, and the partner pet 0 its stat
 		int pet = (int)DataManager.instance.Get_PetStat(0, SaveLoad.instance.pet_level[0]);
 		Assert.Equal(40 + 40 + 2 * 20 + pet, BaseGame.GetPlayScore());
-		Assert.Equal((120 + pet).ToString(), Text("03_score_value"));
-		Assert.Equal("+ 40", Text("10_combo_text"));
+		Assert.Equal((120 + pet).ToString(), Scene.Text("03_score_value"));
+		Assert.Equal("+ 40", Scene.Text("10_combo_text"));
 
 		// the tenth break in a row shows the combo panel until its clip's end frame
 		foreach (PlayingTile tile in Tiles().Take(8)) Hit(tile);
@@ -74,7 +74,7 @@ public class PlayTests
 	[Fact]
 	public void The_last_block_of_a_wave_loads_the_next_wave()
 	{
-		Round();
+		Scene.Round();
 		GameControl control = BaseGame.gamecontrol;
 		List<PlayingTile> wave = Tiles().OrderByDescending(t => t.blockScript.MyType).ToList();
 		foreach (PlayingTile tile in wave.Take(wave.Count - 1)) Hit(tile);
@@ -101,7 +101,7 @@ public class PlayTests
 	[Fact]
 	public void The_timer_runs_down_to_the_end_of_the_round()
 	{
-		Round();
+		Scene.Round();
 		GameControl control = BaseGame.gamecontrol;
 		float start = control.elapsedTime;
 		Engine.RunSeconds(10);
@@ -111,7 +111,7 @@ public class PlayTests
 
 		control.elapsedTime = 111f;
 		Engine.RunSeconds(1);
-		Assert.Equal("7", Text("03_warning_Count"));
+		Assert.Equal("7", Scene.Text("03_warning_Count"));
 		Assert.True(GameObject.Find("00_warning_back").activeSelf);
 
 		Engine.RunSeconds(6);
@@ -126,7 +126,7 @@ public class PlayTests
 	[Fact]
 	public void A_lost_ball_costs_time_then_the_round()
 	{
-		Round();
+		Scene.Round();
 		GameControl control = BaseGame.gamecontrol;
 		control.elapsedTime = 10f;
 		Lose();
@@ -138,7 +138,7 @@ public class PlayTests
 		Assert.Equal(GAME_STATE.GAMEEND, BaseGame.game_state);
 
 		Scene.Reset();
-		Round(4);
+		Scene.Round(4);
 		BaseGame.gamecontrol.elapsedTime = 100f;
 		Lose();
 		Assert.Equal(GAME_STATE.GAME, BaseGame.game_state);
@@ -153,7 +153,7 @@ public class PlayTests
 	[Fact]
 	public void Pause_stops_time_and_resume_goes_on_after_a_countdown()
 	{
-		Round();
+		Scene.Round();
 		GameControl control = BaseGame.gamecontrol;
 		GameObject panel = GameObject.FindGameObjectWithTag("GAME_PAUSE_PANEL");
 		GameObject.Find("04_pause_button").GetComponent<tk2dButton>().OnClick();
@@ -186,7 +186,7 @@ public class PlayTests
 	[Fact]
 	public void Retry_starts_a_new_round()
 	{
-		Round();
+		Scene.Round();
 		foreach (PlayingTile tile in Tiles().Take(3)) Hit(tile);
 		BaseGame.gamecontrol.elapsedTime = 50f;
 		GameObject.Find("04_pause_button").GetComponent<tk2dButton>().OnClick();
@@ -210,7 +210,7 @@ public class PlayTests
 	[Fact]
 	public void Quit_ends_the_round_and_asks_for_the_main_menu()
 	{
-		GameManager manager = Round();
+		GameManager manager = Scene.Round();
 		// the main menu's rank row has loaded the player's rank, which the result compares with
 		UserRank.Instance.GetMyRank(rank => { });
 		Engine.RunFrames(2);
@@ -236,7 +236,7 @@ public class PlayTests
 	[Fact]
 	public void A_broken_blocks_item_falls_to_the_paddle_that_catches_it()
 	{
-		Round();
+		Scene.Round();
 		byte[] level = ((TextAsset)Resources.Load("game_data/level_1_" + BaseGame.GetLoadmaplevel())).bytes;
 		int cell = Enumerable.Range(0, 13 * 25).First(c => level[c] != 0 && level[13 * 25 + c] != 0);
 		ITEM_KIND kind = (ITEM_KIND)level[13 * 25 + cell];
@@ -258,7 +258,7 @@ public class PlayTests
 	[Fact]
 	public void Each_item_kind_caught_changes_its_state()
 	{
-		Round();
+		Scene.Round();
 		BoardControl board = BaseGame.boardcontrol;
 		GameControl control = BaseGame.gamecontrol;
 		tk2dSpriteAnimator head = GameObject.Find("mover_bar").GetComponent<tk2dSpriteAnimator>();
@@ -292,7 +292,7 @@ public class PlayTests
 		Catch(ITEM_KIND.COIN);
 		Catch(ITEM_KIND.COIN_DIA);
 		Assert.Equal(DataManager.instance.get_Coin() + DataManager.instance.get_DiaCoin(0), BaseGame.GetPlayGold());
-		Assert.Equal(BaseGame.GetPlayGold().ToString(), Text("01_gold_value"));
+		Assert.Equal(BaseGame.GetPlayGold().ToString(), Scene.Text("01_gold_value"));
 		control.elapsedTime = 50f;
 		Catch(ITEM_KIND.HEART_SMALL);
 		Catch(ITEM_KIND.HEART_BIG);
@@ -309,7 +309,7 @@ public class PlayTests
 	[Fact]
 	public void The_paddle_gun_shoots_its_volleys_and_ends()
 	{
-		Round();
+		Scene.Round();
 		tk2dSpriteAnimator[] guns = { GameObject.Find("0_mover_gune").GetComponent<tk2dSpriteAnimator>(), GameObject.Find("1_mover_gune").GetComponent<tk2dSpriteAnimator>() };
 		Catch(ITEM_KIND.GUNE);
 		Engine.RunSeconds(0.6f);
@@ -341,7 +341,7 @@ public class PlayTests
 	{
 		// helper 1 is the chick; its sprite collection is art, which the test builds as the scene's prefab
 		Scene.Prefab("pet_resources/pet_3_sprite Data/pet_3_sprite", root => root.AddComponent<tk2dSpriteCollectionData>());
-		Round(0, () => BaseGame.helper_number = 1);
+		Scene.Round(0, () => BaseGame.helper_number = 1);
 		pet_script pet = BaseGame.petscript;
 		tk2dSpriteAnimator clip = pet.GetComponent<tk2dSpriteAnimator>();
 		Assert.True(pet.Get_Active());
@@ -365,7 +365,7 @@ public class PlayTests
 	[Fact]
 	public void The_bear_gun_takes_the_last_block_and_goes()
 	{
-		Round();
+		Scene.Round();
 		List<PlayingTile> wave = Tiles();
 		foreach (PlayingTile tile in wave.Take(wave.Count - 1)) Hit(tile);
 		gune_script gun = Gun();
@@ -387,13 +387,13 @@ public class PlayTests
 	[Fact]
 	public void The_shield_guards_for_its_time_and_goes()
 	{
-		Round();
+		Scene.Round();
 		GameObject shield = GameObject.Find("wall_shild");
 		Assert.True(BaseGame.inShildTime);
 		Assert.True(shield.collider.enabled);
 		Engine.RunSeconds(29.5f);
 		Assert.True(BaseGame.inShildTime);
-		Assert.Equal("1", Text("shieldRemainTime"));
+		Assert.Equal("1", Scene.Text("shieldRemainTime"));
 		Engine.RunSeconds(1f);
 		Assert.False(BaseGame.inShildTime);
 		Assert.False(shield.collider.enabled);
@@ -405,7 +405,7 @@ public class PlayTests
 	[Fact]
 	public void The_hero_skills_laser_and_alchemy_come_at_their_time()
 	{
-		Round(6);
+		Scene.Round(6);
 		tk2dSpriteAnimator head = GameObject.Find("mover_bar").GetComponent<tk2dSpriteAnimator>();
 		tk2dSpriteAnimator lazer = GameObject.Find("mover_lazer").GetComponent<tk2dSpriteAnimator>();
 		Scene.Until(() => head.IsPlaying("chr7_head_normal_lazer"), 60 * 6);
@@ -422,7 +422,7 @@ public class PlayTests
 		Assert.Empty(Scene.Exceptions());
 
 		Scene.Reset();
-		Round(7);
+		Scene.Round(7);
 		Scene.Until(() => BaseGame.boardcontrol.bisAlchemy, 60 * 6);
 		Engine.RunSeconds(5.5f);
 		Assert.False(BaseGame.boardcontrol.bisAlchemy);
@@ -434,7 +434,7 @@ public class PlayTests
 	[Fact]
 	public void Eight_letters_run_show_time_through_its_bonus_stage()
 	{
-		Round();
+		Scene.Round();
 		BoardControl board = BaseGame.boardcontrol;
 		GameControl control = BaseGame.gamecontrol;
 		foreach (ITEM_KIND letter in new[] { ITEM_KIND.BONUS_1, ITEM_KIND.BONUS_2, ITEM_KIND.BONUS_3, ITEM_KIND.BONUS_4, ITEM_KIND.BONUS_6, ITEM_KIND.BONUS_7, ITEM_KIND.BONUS_8 })
@@ -479,14 +479,14 @@ public class PlayTests
 	[Fact]
 	public void The_show_time_button_starts_show_time_from_its_stock()
 	{
-		Round(0, () =>
+		Scene.Round(0, () =>
 		{
 			SaveLoad.instance.shopitem_buy[5] = 1;
 			RalrevikServer.Get_Account("tester@mail.example").m_Items[(2, 10)] = 1;
 		});
 		GameObject button = GameObject.Find("17_BtnShowTime");
 		Assert.True(button.renderer.enabled);
-		Assert.Equal("1", Text("ShowTimeNum"));
+		Assert.Equal("1", Scene.Text("ShowTimeNum"));
 
 		button.GetComponent<tk2dButton>().OnClick();
 		Assert.True(BaseGame.boardcontrol.bisBonusEvent);
@@ -503,7 +503,7 @@ public class PlayTests
 	[Fact]
 	public void The_angry_hunter_shoots_five_waves_then_gives_the_balls()
 	{
-		Round(0, () => SaveLoad.instance.shopitem_buy[7] = 1);
+		Scene.Round(0, () => SaveLoad.instance.shopitem_buy[7] = 1);
 		BoardControl board = BaseGame.boardcontrol;
 		Assert.True(BaseGame.useAngryHunter);
 		Assert.Empty(board.ballList);
@@ -517,194 +517,6 @@ public class PlayTests
 		Assert.Equal(5, board.ballList.Count);
 		Assert.False(board.bisBonusStage);
 		Assert.Empty(Scene.Exceptions());
-	}
-
-	// ---- the scene ----
-
-	// a logged-in player asks GameManager for a round; runs until the ready animation is over
-	static GameManager Round(int hero = 0, System.Action bought = null)
-	{
-		GameManager manager = Scene.LoggedIn();
-		SaveLoad.instance.selectchr = hero;
-		if (bought != null) bought();
-		GameScene();
-		manager.SendMessage("ChangeMode", new ChangeModeOption(ChangeModeOption.MAIN_MODE.MODE_GAME, ChangeModeOption.SUB_MODE.NULL));
-		Scene.Until(() => BaseGame.game_state == GAME_STATE.GAME, 1200);
-		return manager;
-	}
-
-	// the prefabs that GameManager's MODE_GAME makes, each with the few objects its scripts find
-	static void GameScene()
-	{
-		Scene.Prefab("prefabs/100_Top_Panel", root => Scene.TopBar(root));
-		Scene.Prefab("prefabs/GameControl", root => root.AddComponent<GameControl>());
-		Scene.Prefab("prefabs/203_Pause_Panel", root =>
-		{
-			root.tag = "GAME_PAUSE_PANEL";
-			root.transform.localPosition = new Vector3(5000, 0, 0);
-			Button("01_pause_resume", root, "Set_Continue");
-			Button("03_pause_exit", root, "Set_MainMenu");
-		});
-		Scene.Prefab("prefabs/205_Result_Panel", root =>
-		{
-			root.tag = "GAME_RESULT_PANEL";
-			root.transform.localPosition = new Vector3(5000, 0, 0);
-			root.AddComponent<game_result>();
-			// what the result (issue 15's) shows for a player without bonuses
-			Scene.Obj("02_result_detail", root);
-			foreach (string name in new[] { "03_result_score", "05_result_best_score", "05_result_get_level", "05_result_get_level_box_text", "05_result_get_coin" })
-				Scene.Add<tk2dTextMesh>(name, root);
-			Scene.Add<UISprite>("10_result_best_text", root);
-			Scene.Add<UISprite>("10_result_chr", root);
-		});
-		Scene.Prefab("prefabs/206_Levelup_Panel", root => root.tag = "GAME_LEVELUP_PANEL");
-		Scene.Prefab("prefabs/game_startani_ready", root =>
-		{
-			root.tag = "GAME_START_ANI_READY";
-			root.AddComponent<tk2dSpriteAnimator>();
-		});
-		GameObject effect = Scene.Prefab("prefabs/test_effect", root => root.AddComponent<tk2dSpriteAnimator>());
-		Scene.Prefab("prefabs/GameEffect_Manager", root => root.AddComponent<effect_sprite>().Effect_Prefabs = effect);
-		Scene.Prefab("prefabs/200_Game_Panel", GamePanel);
-	}
-
-	static void GamePanel(GameObject root)
-	{
-		root.tag = "GAME_PANEL";
-		Scene.Add<background_script>("00_game_background", root);
-		for (int i = 1; i <= 5; i++) Scene.Obj("05_background_layer" + i, root);
-		for (int i = 1; i <= 4; i++) Scene.Add<MeshRenderer>("0" + (4 + i) + "_background_light" + i, root);
-		Scene.Add<tk2dButton>("20_item_button", root);
-		Button("04_pause_button", root, "Set_Pause");
-		Scene.Add<tk2dSprite>("03_game_effect_glass", root);
-		Scene.Add<BoxCollider>("wall_bottom", root);
-		Scene.Add<tk2dSprite>("warningwall", root).gameObject.AddComponent<WarningWall>();
-		// the end of a round (issue 15's) opens the revival popup
-		revival_popup revival = Scene.Add<revival_popup>("16_1up_popup_panel", root);
-		revival.transform.localPosition = new Vector3(5000, 0, 0);
-		revival.hero = Scene.Add<UISprite>("hero", revival.gameObject);
-
-		// the head-up display
-		foreach (string name in new[] { "03_score_value", "01_gold_value", "05_hp_value", "00_wave_value", "03_warning_Count", "ShowTimeNum" })
-			Scene.Add<tk2dTextMesh>(name, root);
-		foreach (string name in new[] { "00_wave_img", "05_item_life_level", "05_chr_life_level", "hp_background", "hp_foreground", "00_warning_back", "warning_effect", "02_warning_effect1", "10_showtime_effect" })
-			Scene.Add<tk2dSprite>(name, root);
-		foreach (string name in new[] { "01_warning_effect0", "20_bonus_effect", "30_bonus_shoot_effect" })
-			Scene.Add<tk2dSpriteAnimator>(name, root);
-		Scene.Add<UISlider>("05_hp_progress", root);
-		Scene.Obj("05_game_life_effect", root);
-		for (int i = 0; i < 10; i++) Scene.Add<tk2dTextMesh>((10 + i) + "_combo_text", root);
-		for (int i = 1; i <= 8; i++)
-		{
-			Scene.Add<tk2dSprite>("0" + i + "_alphabet", root);
-			Scene.Add<tk2dSpriteAnimator>("0" + i + "_alphabet_effect", root);
-		}
-		GameObject combo = Scene.Add<combopanel_script>("12_combo_panel", root).gameObject;
-		Scene.Add<tk2dSpriteAnimator>("00_combo_panel", combo);
-		for (int i = 0; i < 7; i++) Scene.Add<MeshRenderer>("01_combo_effect" + i, combo);
-		GameObject wave = Scene.Add<wavebonus_script>("13_wave_bonus", root).gameObject;
-		Scene.Add<tk2dSpriteAnimator>("00_wave_panel", wave);
-		Scene.Add<tk2dSprite>("01_wave_bonus_score", wave);
-		Scene.Add<UISprite>("02_wave_bonus_icon", wave);
-		showtimebtn_script showtime = Scene.Add<showtimebtn_script>("17_BtnShowTime", root);
-		showtime.gameObject.AddComponent<tk2dButton>().messageName = "Btn_ShowTime";
-		showtime.gameObject.AddComponent<UISprite>();
-		showtime.progressbar = Scene.Obj("progressbar", showtime.gameObject);
-
-		// the board, its shield and the bear gun
-		BoardControl board = Scene.Add<BoardControl>("BoardControl", root);
-		board.transform.localScale = new Vector3(650, 1250, 1);
-		board.ParentGameObject = Scene.Obj("00_board_tiles", root);
-		GameObject block = Scene.Prefab("prefabs/test_block", b =>
-		{
-			b.AddComponent<BoxCollider>();
-			b.AddComponent<tk2dSpriteAnimator>();
-			b.AddComponent<block_script>();
-		});
-		board.Block_List = Enumerable.Repeat(block, 10).ToArray();
-		board.Item_Prefabs = Scene.Prefab("prefabs/test_item", i =>
-		{
-			i.AddComponent<BoxCollider>();
-			i.AddComponent<tk2dSprite>();
-			i.AddComponent<item_script>();
-		});
-		board.Ball_prefabs = Scene.Prefab("prefabs/test_ball", b =>
-		{
-			b.AddComponent<tk2dSprite>();
-			b.AddComponent<SphereCollider>();
-			b.AddComponent<Rigidbody>();
-			ball_script ball = b.AddComponent<ball_script>();
-			ball.particle = Scene.Obj("particle", b);
-			ball.particle.AddComponent<ParticleEmitter>();
-			ball.particle.AddComponent<MeshRenderer>();
-		});
-		shild_script shild = Scene.Add<shild_script>("wall_shild", root);
-		shild.gameObject.AddComponent<BoxCollider>();
-		shild.back = Scene.Obj("shild_back", shild.gameObject);
-		Scene.Add<tk2dSpriteAnimator>("worm_ani", shild.gameObject);
-		Scene.Add<tk2dTextMesh>("shieldRemainTime", root);
-		Scene.Add<tk2dSpriteAnimator>("01_gune_animation", root).gameObject.AddComponent<gune_script>();
-		Scene.Add<BoxCollider>("02_gune_collider", root);
-		Scene.Add<BoxCollider>("line_speedstop", root).gameObject.AddComponent<speed_line>().transform.position = new Vector3(0, 520, 0);
-
-		// the paddle: the hero, its pet, its effects and guns
-		Scene.Add<touch_script>("BaseTouch", root);
-		Scene.Obj("01_touch_btn_img", root);
-		GameObject bar = Scene.Add<tk2dSpriteAnimator>("mover_bar", root).gameObject;
-		bar.transform.localPosition = new Vector3(0, -380, 0);
-		bar.AddComponent<BoxCollider>();
-		bar.AddComponent<bar_script>();
-		Scene.Obj("mover_other", bar);
-		Scene.Add<tk2dSpriteAnimator>("mover_body", bar);
-		GameObject moverPet = Scene.Add<tk2dSprite>("mover_pet", bar).gameObject;
-		Scene.Add<tk2dSpriteAnimator>("moverpet_animation", moverPet);
-		Scene.Add<tk2dSprite>("mover_bar_effect0", bar);
-		Scene.Add<MeshRenderer>("mover_effect1", bar);
-		Scene.Add<BoxCollider>("mover_magnetcollider", bar);
-		Scene.Add<tk2dTextMesh>("RevivalCount", bar);
-		Scene.Add<tk2dSpriteAnimator>("getCoinEff", bar);
-		Scene.Add<tk2dSpriteAnimator>("continueEff", bar);
-		for (int i = 0; i < 10; i++) Scene.Add<tk2dTextMesh>((10 + i) + "_addscore_text", root);
-		GameObject die = Scene.Obj("11_die_action", root);
-		Scene.Add<tk2dSprite>("01_die_petsprite", die);
-		Scene.Add<pet_moving_script>("mover_petmove", root);
-		bar_ready_script ready = Scene.Add<tk2dSpriteAnimator>("00_mover_ready", root).gameObject.AddComponent<bar_ready_script>();
-		ready.path_jump_parent = Scene.Obj("path_jump", ready.gameObject);
-		for (int i = 0; i < 3; i++) Scene.Obj("path_" + i, ready.path_jump_parent);
-		GameObject shadow = Scene.Obj("01_ready_shdow", root);
-		Scene.Add<MeshRenderer>("ready_shadow_big", shadow);
-		Scene.Add<MeshRenderer>("ready_shadow_small", shadow);
-
-		GameObject padgune = Scene.Obj("padgune", root);
-		padgune_script pad = padgune.AddComponent<padgune_script>();
-		pad.bullet_parent = Scene.Obj("bullets", root);
-		pad.bullet_prefabs = Scene.Prefab("prefabs/test_bullet", b =>
-		{
-			b.AddComponent<BoxCollider>();
-			b.AddComponent<bullet_script>();
-		});
-		Scene.Add<tk2dSpriteAnimator>("0_mover_gune", bar);
-		Scene.Add<tk2dSpriteAnimator>("1_mover_gune", bar);
-		lazer_script lazer = Scene.Add<lazer_script>("lazer", root);
-		lazer.lazer_parent = Scene.Obj("lazers", root);
-		lazer.lazer_prefabs = Scene.Prefab("prefabs/test_lazer", l =>
-		{
-			l.tag = "lazer_obj";
-			l.AddComponent<BoxCollider>();
-			l.AddComponent<lazershot_script>();
-		});
-		Scene.Add<tk2dSpriteAnimator>("mover_lazer", bar);
-
-		// the pet helper
-		pet_script pet = Scene.Add<tk2dSpriteAnimator>("pet_animation", root).gameObject.AddComponent<pet_script>();
-		pet.birdEffect_2 = Scene.Obj("bird_effect_2", pet.gameObject);
-		foreach (string name in new[] { "pet_uisprite", "pet_waponsprite", "pet_waponsprite1", "pet_waponsprite2", "pet4_effect", "pet_afterimage" })
-			Scene.Add<tk2dSprite>(name, root);
-		// the bombs' colliders go with them
-		Scene.Add<SphereCollider>("pet_bombcollider", root.transform.Find("pet_waponsprite").gameObject);
-		Scene.Add<SphereCollider>("pet_linecollider", root.transform.Find("pet_waponsprite").gameObject);
-		Scene.Add<SphereCollider>("pet_bombcollider1", root.transform.Find("pet_waponsprite1").gameObject);
-		Scene.Add<SphereCollider>("pet_bombcollider2", root.transform.Find("pet_waponsprite2").gameObject);
 	}
 
 	static List<PlayingTile> Tiles() { return BoardControl.PlayingTiles.Where(t => t.blockScript.Get_Active()).ToList(); }
@@ -764,19 +576,10 @@ public class PlayTests
 
 	static gune_script Gun() { return GameObject.Find("01_gune_animation").GetComponent<gune_script>(); }
 
-	static string Text(string name) { return GameObject.Find(name).GetComponent<tk2dTextMesh>().text; }
-
 	// the ball's hit on the block, as physics would report it
 	static void Hit(PlayingTile tile)
 	{
 		GameObject ball = BaseGame.boardcontrol.ballList[0];
 		tile.Tile.SendMessage("OnCollisionEnter", new Collision(ball, new ContactPoint(tile.Tile.transform.position, ball.collider)));
-	}
-
-	static tk2dButton Button(string name, GameObject parent, string message)
-	{
-		tk2dButton button = Scene.Add<tk2dButton>(name, parent);
-		button.messageName = message;
-		return button;
 	}
 }

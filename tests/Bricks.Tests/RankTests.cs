@@ -18,7 +18,7 @@ public class RankTests
 		SaveLoad.instance.SetCheckDay(false);
 		UserRank.Instance.StartSetRank(null, null, 50000, "Hero_002", "Pet_004", 7);
 		UserRank.Instance.GetAllRank(null, null);
-		Scene.Frames(3);
+		Engine.RunFrames(3);
 		Engine.Log.Clear();
 
 		RankPanel();
@@ -35,8 +35,8 @@ public class RankTests
 		Assert.Equal("5", rows[4].userRanking.text);
 		Assert.Equal(new Color(1f, 1f, 0f, 1f), rows[4].back.color);
 
-		MyRank mine = MyRankPanel();
-		Scene.Frames(3);
+		MyRank mine = Scene.MyRankBox();
+		Engine.RunFrames(3);
 		Assert.Equal(new[] { "tester", "50,000", "5", "7", "hero_2", "pet_4" },
 			new[] { mine.username.text, mine.userscore.text, mine.userRanking.text, mine.userlevel.text, mine.userchar.spriteName, mine.userpet.spriteName });
 		Assert.Empty(Scene.Exceptions());
@@ -53,16 +53,16 @@ public class RankTests
 		next.userscore = Label("userscore", next.gameObject);
 		next.textureImg = Scene.Add<UITexture>("textureImg", next.gameObject);
 
-		Scene.Frames(2);
+		Engine.RunFrames(2);
 		Assert.Equal("8. Brisk", next.username.text);
 		Assert.Equal("2,100", next.userscore.text);
 
 		BaseGame.SetPlayScore(5000);
-		Scene.Frames(2);
+		Engine.RunFrames(2);
 		Assert.Equal("7. Quill", next.username.text);
 
 		BaseGame.SetPlayScore(100000);
-		Scene.Frames(2);
+		Engine.RunFrames(2);
 		Assert.Equal("2. Kitebird", next.username.text);
 		Assert.Equal("152,300", next.userscore.text);
 	}
@@ -93,7 +93,7 @@ public class RankTests
 
 		RankPanel();
 		Scene.Until(() => me.Get_Item(1, 2) != rubies);
-		Scene.Frames(3);
+		Engine.RunFrames(3);
 		RewardRank[] top = Enumerable.Range(1, 3).Select(i => GameObject.Find("rank" + i).GetComponent<RewardRank>()).ToArray();
 		Assert.Equal(new[] { "Moonbeam", "Kitebird", "tester" }, top.Select(r => r._Name.text));
 		Assert.Equal(new[] { "184,500", "152,300", "130,000" }, top.Select(r => r._Score.text));
@@ -106,7 +106,7 @@ public class RankTests
 		Assert.Equal(rubies + 30, SaveLoad.instance.Load_Ruby());
 
 		GameObject.Find("210_WeeklyPanel").SendMessage("On_Ok");
-		Scene.Frames(2);
+		Engine.RunFrames(2);
 		Assert.Equal((rubies + 30).ToString(), GameObject.Find("ruby").GetComponent<UILabel>().text);
 		Assert.Null(GameObject.Find("210_WeeklyPanel"));
 		Assert.NotNull(GameObject.Find("208_DailyPanel"));
@@ -130,15 +130,15 @@ public class RankTests
 		long had = me.Get_Item(1, 1), rubies = me.Get_Item(1, 2);
 
 		RankPanel();
-		Scene.Frames(30);
+		Engine.RunFrames(30);
 		Assert.Equal(had + coins, me.Get_Item(1, 1));
 		Assert.Equal(rubies, me.Get_Item(1, 2));
 
 		GameObject.Find("210_WeeklyPanel").SendMessage("On_Ok");
-		Scene.Frames(2);
+		Engine.RunFrames(2);
 		GameObject.Find("208_DailyPanel").SendMessage("Close");
 		RankPanel();
-		Scene.Frames(30);
+		Engine.RunFrames(30);
 		Assert.Null(GameObject.Find("210_WeeklyPanel"));
 		Assert.Equal(had + coins, me.Get_Item(1, 1));
 	}
@@ -154,24 +154,24 @@ public class RankTests
 		long coins = me.Get_Item(1, 1);
 
 		RankPanel();
-		Scene.Frames(2);
+		Engine.RunFrames(2);
 		GameObject.Find("208_DailyPanel").SendMessage("On_Ok");
 		Scene.Until(() => me.Get_Item(1, 1) != coins);
-		Scene.Frames(3);
+		Engine.RunFrames(3);
 		Assert.Equal(coins + 1000, me.Get_Item(1, 1));
 		Assert.Equal(coins + 1000, SaveLoad.instance.Load_Gold());
 		Assert.Equal(string.Format("{0:#,0}", coins + 1000), top.gold_Label.text);
 
 		// the main menu again the same day: no gift
 		RankPanel();
-		Scene.Frames(2);
+		Engine.RunFrames(2);
 		Assert.Null(GameObject.Find("208_DailyPanel"));
 
 		// the next day
 		RalrevikServer.ClockOffset = TimeSpan.FromDays(1);
 		Scene.Set(SaveLoad.instance, "m_checkDate", DateTime.Now.AddDays(-1).ToString("yyyyMMdd"));
 		RankPanel();
-		Scene.Frames(2);
+		Engine.RunFrames(2);
 		GameObject.Find("208_DailyPanel").SendMessage("On_Ok");
 		Scene.Until(() => me.Get_Item(1, 1) != coins + 1000);
 		Assert.Equal(coins + 2000, me.Get_Item(1, 1));
@@ -189,7 +189,7 @@ public class RankTests
 		long coins = me.Get_Item(1, 1);
 
 		RankPanel();
-		Scene.Frames(2);
+		Engine.RunFrames(2);
 		GameObject.Find("208_DailyPanel").SendMessage("On_Ok");
 		Scene.Until(() => Scene.PopupText() != null);
 		Assert.Equal("Error : " + (int)Ralrevik_Error.E_EVENT_NOT_AVAILABLE, Scene.PopupText());
@@ -204,7 +204,7 @@ public class RankTests
 		MyRank mine = OpenNameInput();
 		Type("#a#ce7");
 		Keyboard().SendMessage("Input_done");
-		Scene.Frames(4);
+		Engine.RunFrames(4);
 
 		Assert.Equal("Ace7", RalrevikServer.Get_Account(ACCOUNT).m_Nickname);
 		Assert.Equal("Ace7", GameObject.Find("020_RankInfo_Panel(Clone)").GetComponent<RankDetailInfo>()._userNickName.text);
@@ -220,14 +220,14 @@ public class RankTests
 		OpenNameInput();
 		Type("ab");
 		Keyboard().SendMessage("Input_done");
-		Scene.Frames(4);
+		Engine.RunFrames(4);
 		Assert.Equal("tester", RalrevikServer.Get_Account(ACCOUNT).m_Nickname);
 		Assert.NotNull(Keyboard());
 
 		Type("cdefghijklmn");
 		Assert.Equal("abcdefghijkl", GameObject.Find("InputLabel").GetComponent<UILabel>().text);
 		Keyboard().SendMessage("Input_done");
-		Scene.Frames(4);
+		Engine.RunFrames(4);
 		Assert.Equal("abcdefghijkl", RalrevikServer.Get_Account(ACCOUNT).m_Nickname);
 	}
 
@@ -236,11 +236,11 @@ public class RankTests
 	{
 		Scene.LoggedIn();
 		NicknamePanels();
-		MyRank mine = MyRankPanel();
-		Scene.Frames(2);
+		MyRank mine = Scene.MyRankBox();
+		Engine.RunFrames(2);
 		mine.gameObject.SendMessage("OnBoxClick");
 		GameObject.Find("020_RankInfo_Panel(Clone)").SendMessage("EditNameClick");
-		Scene.Frames(2);
+		Engine.RunFrames(2);
 		return mine;
 	}
 
@@ -319,22 +319,6 @@ public class RankTests
 		panel.mPanel = Scene.Add<UIDraggablePanel>("mPanel", panel.gameObject);
 		panel.mGrid = Scene.Add<UIGrid>("mGrid", panel.mPanel.gameObject);
 		return panel;
-	}
-
-	static MyRank MyRankPanel()
-	{
-		MyRank mine = Scene.Add<MyRank>("MyRank_panel");
-		GameObject root = mine.gameObject;
-		mine.userrank = Scene.Add<UISprite>("userrank", root);
-		mine.userchar = Scene.Add<UISprite>("userchar", root);
-		mine.userpet = Scene.Add<UISprite>("userpet", root);
-		mine.userlevel = Scene.Add<UILabel>("userlevel", root);
-		mine.username = Scene.Add<UILabel>("username", root);
-		mine.userscore = Scene.Add<UILabel>("userscore", root);
-		mine.userRanking = Scene.Add<UILabel>("userRanking", root);
-		mine.textureImg = Scene.Add<UITexture>("textureImg", root);
-		mine.LoadingBar = Scene.Obj("LoadingBar", root);
-		return mine;
 	}
 
 	// the weekly popup: last week's top 3 rows and my last week's rank

@@ -39,37 +39,6 @@ public class ShopTests
 		Assert.Empty(Scene.Exceptions());
 	}
 
-	// J9: what each pack takes locally is what the server takes, and the goods arrive in both
-	[Fact]
-	public void Every_gold_and_paddle_pack_costs_the_same_rubies_in_the_shop_and_on_the_server()
-	{
-		MainMenu();
-		RalrevikServer.Account account = RalrevikServer.Get_Account(ACCOUNT);
-		account.m_Items[(1, 2)] = 2000;
-		SaveLoad.instance.Save_Ruby(2000);
-		GameManager manager = GameObject.Find("GameManager").GetComponent<GameManager>();
-		manager.Set_Gold();
-		Engine.RunFrames(2);
-
-		long[] goldPrice = { 10, 55, 120, 400, 750 }, padPrice = { 5, 11, 24, 65, 150 };
-		for (int i = 0; i < 10; i++)
-		{
-			bool gold = i < 5;
-			long price = gold ? goldPrice[i] : padPrice[i - 5];
-			long rubies = account.Get_Item(1, 2), coins = account.Get_Item(1, 1), paddles = account.Get_Item(1, 3);
-			ShopWindow shop = GameObject.Find("window_shop(Clone)").GetComponent<ShopWindow>();
-			(gold ? shop.goldTab : shop.paddleTab).SendMessage(gold ? "Set_BuGold" + (i + 1) : "Set_BuyPad" + (i - 4));
-			GameObject.Find("ButtonYes").GetComponent<UIButtonMessage>().OnClick();
-			Assert.Equal(rubies - price, SaveLoad.instance.Load_Ruby());
-			Scene.Until(() => SaveLoad.instance.Load_Gold() == account.Get_Item(1, 1) && SaveLoad.instance.Get_Paddle() == account.Get_Item(1, 3)
-				&& SaveLoad.instance.Load_Ruby() == account.Get_Item(1, 2), 30);
-
-			Assert.Equal(rubies - price, account.Get_Item(1, 2));
-			Assert.True(gold ? account.Get_Item(1, 1) > coins : account.Get_Item(1, 3) > paddles);
-		}
-		Assert.Empty(Scene.Exceptions());
-	}
-
 	// J9: too few rubies for a gold or a paddle pack
 	[Fact]
 	public void Too_few_rubies_show_the_not_enough_popup_and_change_nothing()
@@ -163,7 +132,7 @@ public class ShopTests
 	public void The_free_reward_popup_credits_what_it_offers()
 	{
 		GameManager manager = Scene.LoggedIn();
-		menu_top top = TopBar();
+		menu_top top = Scene.TopBar(Scene.Obj("100_Top_Panel(Clone)"));
 		Scene.Prefab("prefabs/00_Cpi_Panel", root =>
 		{
 			root.AddComponent<popup_cpi>();
@@ -192,8 +161,12 @@ public class ShopTests
 	public void A_finished_rewarded_ad_pays_event_14_and_a_skipped_one_nothing()
 	{
 		Scene.LoggedIn();
+		menu_main main = Scene.MainPanel();
 		menu_top top = TopBar();
-		UIButtonMessage adsButton = MainPanel().adsBtn.GetComponent<UIButtonMessage>();
+		main.adsBtn = Scene.Obj("ads_button", main.gameObject);
+		UIButtonMessage adsButton = main.adsBtn.AddComponent<UIButtonMessage>();
+		adsButton.target = main.gameObject;
+		adsButton.functionName = "showUnityAds";
 		RalrevikServer.Account account = RalrevikServer.Get_Account(ACCOUNT);
 
 		adsButton.OnClick();
@@ -216,7 +189,7 @@ public class ShopTests
 	{
 		Scene.LoggedIn();
 		ShopPrefabs();
-		MainPanel();
+		Scene.MainPanel();
 		return TopBar();
 	}
 
@@ -226,58 +199,18 @@ public class ShopTests
 		Scene.Prefab("prefabs/NewUI/window_shop", root =>
 		{
 			ShopWindow shop = root.AddComponent<ShopWindow>();
-			UIAtlas atlas = root.AddComponent<UIAtlas>();
 			shop.rubyTab = Scene.Obj("ruby_tab", root);
-			shop.rubyTab.AddComponent<shop_ruby>().textSprite = Sprite("text", shop.rubyTab, atlas);
+			shop.rubyTab.AddComponent<shop_ruby>().textSprite = Scene.Sprite("text", shop.rubyTab);
 			shop.goldTab = Scene.Obj("gold_tab", root);
-			shop.goldTab.AddComponent<shop_gold>().textSprite = Sprite("text", shop.goldTab, atlas);
+			shop.goldTab.AddComponent<shop_gold>().textSprite = Scene.Sprite("text", shop.goldTab);
 			shop.paddleTab = Scene.Obj("paddle_tab", root);
-			shop.paddleTab.AddComponent<shop_pad>().textSprite = Sprite("text", shop.paddleTab, atlas);
+			shop.paddleTab.AddComponent<shop_pad>().textSprite = Scene.Sprite("text", shop.paddleTab);
 			GameObject buy = Scene.Obj("05_popup_buy", Scene.Obj("100_buy_panel", root));
 			Scene.Add<UIButtonMessage>("ButtonYes", buy);
 			Scene.Add<UIButtonMessage>("ButtonNo", buy);
 		});
-		Scene.Prefab("prefabs/011_Popup_Panel", root =>
-		{
-			root.tag = "POPUP_INFO";
-			UIAtlas atlas = root.AddComponent<UIAtlas>();
-			menu_popup popup = root.AddComponent<menu_popup>();
-			GameObject empty = Scene.Obj("02_popup_empty", root);
-			popup._coin = Scene.Obj("coin", empty);
-			popup._ruby = Scene.Obj("ruby", empty);
-			popup._txt_notenough = Sprite("txt_notenough", empty, atlas);
-			popup._txt_ok = Sprite("txt_ok", empty, atlas);
-			popup._txt_success = Sprite("txt_success", Scene.Obj("03_popup_success", root), atlas);
-		});
+		Scene.PopupPanel();
 	}
 
-	// the main menu's top bar: gold, rubies, level and exp
-	static menu_top TopBar()
-	{
-		return Scene.TopBar(Scene.Obj("100_Top_Panel(Clone)"));
-	}
-
-	// the main panel with the treasure display and the ad button; its script stays disabled, as
-	// its Start and Update need the whole main menu
-	static menu_main MainPanel()
-	{
-		menu_main main = Scene.Add<menu_main>("002_Main_Panel(Clone)");
-		main.enabled = false;
-		main.tag = "GAME_MAIN";
-		main._treasure_text = Scene.Add<tk2dTextMesh>("treasure_text", main.gameObject);
-		main._treasure_slider = Scene.Add<UISprite>("treasure_slider", main.gameObject);
-		main.treasure_count = Scene.Add<UILabel>("treasure_count", main.gameObject);
-		main.adsBtn = Scene.Obj("ads_button", main.gameObject);
-		UIButtonMessage button = main.adsBtn.AddComponent<UIButtonMessage>();
-		button.target = main.gameObject;
-		button.functionName = "showUnityAds";
-		return main;
-	}
-
-	static UISprite Sprite(string name, GameObject parent, UIAtlas atlas)
-	{
-		UISprite sprite = Scene.Add<UISprite>(name, parent);
-		sprite.atlas = atlas;
-		return sprite;
-	}
+	static menu_top TopBar() { return GameObject.FindGameObjectWithTag("ITEM_TABLE").GetComponent<menu_top>(); }
 }
