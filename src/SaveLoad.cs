@@ -440,7 +440,6 @@ public class SaveLoad
 
 	public int Load_Gold() { return m_gold; }
 	public void Save_Gold(int _gold) { m_gold = _gold; Save_Data(); }
-	public void Plus_Gold(int _gold) { m_gold += _gold; Save_Data(); }
 
 	/// <summary>
 	/// Takes _gold when there is that much; otherwise takes nothing and answers false.

@@ -159,8 +159,8 @@ public class touch_script : MonoBehaviour
 				Click_LeftArrow ();
 			}
 		} else {
-			// Relies on GAME_STATE ordering: every state from READY to INIT keeps the touch image
-			// under the paddle.
+			// Relies on GAME_STATE ordering: every state from READY through GAMERESULT keeps the touch
+			// image under the paddle.
 			if (BaseGame.game_state >= Definition_DataType.GAME_STATE.READY && BaseGame.game_state <= Definition_DataType.GAME_STATE.GAMERESULT) {
 				if(bar_ui_transform != null)
 					bar_ui_transform.localPosition = new Vector3 (bar_transform.localPosition.x, posY, 0);

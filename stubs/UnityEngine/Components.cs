@@ -79,12 +79,7 @@ namespace UnityEngine
 
 	public class Animation : Behaviour
 	{
-		public string playing { get; private set; }
-		public bool Play(string animation)
-		{
-			playing = animation;
-			return true;
-		}
+		public bool Play(string animation) { return true; }
 	}
 
 	public class Camera : Behaviour

@@ -17,9 +17,8 @@ namespace UnityEngine
 		static readonly List<Action> s_posted = new List<Action>();
 		static readonly Dictionary<(Type, string), MethodInfo[]> s_methods = new Dictionary<(Type, string), MethodInfo[]>();
 
-		// every line that Debug wrote; Echo also prints each to the console
+		// every line that Debug wrote
 		public static readonly List<string> Log = new List<string>();
-		public static bool Echo;
 
 		// set by Application.Quit
 		public static bool QuitRequested;
@@ -313,13 +312,11 @@ namespace UnityEngine
 		}
 
 		internal static void Invoke(MonoBehaviour owner, string name, float time) { s_invokes.Add((owner, name, Time.time + time)); }
-		internal static void CancelInvoke(MonoBehaviour owner) { s_invokes.RemoveAll(i => i.owner == (object)owner); }
 
 		internal static void Write(string kind, object message)
 		{
 			string line = kind + message;
 			Log.Add(line);
-			if (Echo) Console.WriteLine(line);
 		}
 
 		// one running coroutine: a stack of enumerators (a yielded IEnumerator runs nested)

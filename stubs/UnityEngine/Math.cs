@@ -32,7 +32,6 @@ namespace UnityEngine
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
 		public float magnitude { get { return Magnitude(this); } }
-		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 		public static float Magnitude(Vector3 v) { return (float)Math.Sqrt(v.x * v.x + v.y * v.y + v.z * v.z); }
 		public static float Distance(Vector3 a, Vector3 b) { return Magnitude(a - b); }
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
@@ -100,7 +99,6 @@ namespace UnityEngine
 	public struct Bounds
 	{
 		public Vector3 center, size;
-		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
 	}
 
 	public static class Mathf
@@ -119,11 +117,7 @@ namespace UnityEngine
 		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
-		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
-		public static float Round(float f) { return (float)Math.Round(f); }
-		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 	}
 
 	// Random.seed makes a run repeatable
@@ -132,7 +126,6 @@ namespace UnityEngine
 		static System.Random s_random = new System.Random();
 		static int s_seed;
 		public static int seed { get { return s_seed; } set { s_seed = value; s_random = new System.Random(value); } }
-		public static float value { get { return (float)s_random.NextDouble(); } }
 		// max excluded for ints, included for floats, as in Unity
 		public static int Range(int min, int max) { return max <= min ? min : s_random.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)s_random.NextDouble() * (max - min); }

@@ -185,7 +185,6 @@ namespace UnityEngine
 		}
 		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag) { return Engine.Live().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.Live().Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
 	}
 
 	public class Component : Object
@@ -237,10 +236,7 @@ namespace UnityEngine
 		internal bool m_awake, m_started;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 		public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
-		public void CancelInvoke() { Engine.CancelInvoke(this); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -277,8 +273,6 @@ namespace UnityEngine
 			if (was != m_gameObject.activeInHierarchy) Engine.ActiveChanged(m_gameObject, !was);
 		}
 		public Transform root { get { return m_parent == null ? this : m_parent.root; } }
-		public int childCount { get { return m_children.Count; } }
-		public Transform GetChild(int index) { return m_children[index]; }
 		public IEnumerator GetEnumerator() { return m_children.ToList().GetEnumerator(); }
 
 		// a child by name, or by a path of child names; inactive children count

@@ -15,8 +15,6 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
 		public static float smoothDeltaTime { get { return deltaTime; } }
-		public static float unscaledDeltaTime { get { return 1f / 60f; } }
-		public static float realtimeSinceStartup { get; private set; }
 		public static float fixedDeltaTime = 0.02f;
 		public static int frameCount { get; private set; }
 
@@ -25,22 +23,20 @@ namespace UnityEngine
 			frameCount++;
 			deltaTime = timeScale / 60f;
 			time += deltaTime;
-			realtimeSinceStartup += 1f / 60f;
 		}
 		internal static void Reset()
 		{
-			time = 0; deltaTime = 0; realtimeSinceStartup = 0; frameCount = 0; timeScale = 1f;
+			time = 0; deltaTime = 0; frameCount = 0; timeScale = 1f;
 		}
 	}
 
-	// SetKeyUp / SetKeyDown and mousePosition are set by the caller; keys last one frame
+	// SetKeyUp and mousePosition are set by the caller; keys last one frame
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> s_down = new HashSet<KeyCode>(), s_up = new HashSet<KeyCode>();
 		public static Vector3 mousePosition;
 		public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return s_up.Contains(key); }
-		public static void SetKeyDown(KeyCode key) { s_down.Add(key); }
 		public static void SetKeyUp(KeyCode key) { s_up.Add(key); }
 		internal static void EndFrame() { s_down.Clear(); s_up.Clear(); }
 	}
@@ -59,7 +55,6 @@ namespace UnityEngine
 		public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "bricks-data");
 		// the app's cache folder, which is always there
 		public static string temporaryCachePath { get { return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "bricks-cache")).FullName; } }
-		public static string loadedLevelName { get; private set; } = "";
 
 		public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
 		public static void Quit()
@@ -71,7 +66,6 @@ namespace UnityEngine
 		public static void LoadLevel(string name)
 		{
 			Debug.Log("Application.LoadLevel " + name);
-			loadedLevelName = name;
 			Engine.UnloadScene();
 		}
 		public static void LoadLevel(int index) { LoadLevel(index.ToString()); }
@@ -120,31 +114,16 @@ namespace UnityEngine
 		}
 
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value); }
 		public static int GetInt(string key, int defaultValue = 0)
 		{
 			return Values().TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number && e.TryGetInt32(out int v) ? v : defaultValue;
-		}
-		public static float GetFloat(string key, float defaultValue = 0f)
-		{
-			return Values().TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? e.GetSingle() : defaultValue;
 		}
 		public static string GetString(string key, string defaultValue = "")
 		{
 			return Values().TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue;
 		}
 		public static bool HasKey(string key) { return Values().ContainsKey(key); }
-		public static void DeleteKey(string key)
-		{
-			if (Values().Remove(key)) File.WriteAllText(s_path, JsonSerializer.Serialize(s_values));
-		}
-		public static void DeleteAll()
-		{
-			Values().Clear();
-			if (File.Exists(s_path)) File.Delete(s_path);
-		}
-		public static void Save() { }
 	}
 
 	public static class SystemInfo
@@ -157,7 +136,7 @@ namespace UnityEngine
 		public static void Vibrate() { Debug.Log("Handheld.Vibrate"); }
 	}
 
-	public enum RuntimePlatform { LinuxPlayer, WindowsEditor, Android, IPhonePlayer }
+	public enum RuntimePlatform { LinuxPlayer, Android }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4 }

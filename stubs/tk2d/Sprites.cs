@@ -10,21 +10,18 @@ public abstract class tk2dBaseSprite : MonoBehaviour
 	public Color color = Color.white;
 	public bool FlipX;
 	public bool FlipY;
-	// the sprite last set, by name or by id (the other is then unknown: null or -1)
+	// the sprite last set by name (null after one set by id)
 	public string spriteName;
-	public int spriteId = -1;
 
 	// there is no collection data to look the name up in, so every name is taken
 	public bool SetSprite(string name)
 	{
 		spriteName = name;
-		spriteId = -1;
 		return true;
 	}
 
 	public void SetSprite(int id)
 	{
-		spriteId = id;
 		spriteName = null;
 	}
 }
