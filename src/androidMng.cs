@@ -124,8 +124,6 @@ public class androidMng : MonoBehaviour
         Instance.Read_CountryCode();
 		Instance.Read_Account();
 		Instance.Read_C2DM();
-		// login_script.Awake loaded the texts before this Start picked the language
-		Textmanager.Instance.InitTextManager(m_strLangSetting);
 
         Singleton<NativeManager>.Instance.billingInit();
         Singleton<NativeManager>.Instance.loadStore();

@@ -1,6 +1,6 @@
 // Stand-in for 2D Toolkit (not its code): sprites, text meshes, sprite collections and the button,
-// as the game's scripts use them. Nothing is drawn: a sprite holds what the code sets (sprite name
-// or id, colour, flips) and has the MeshRenderer that the code shows and hides.
+// as the game's scripts use them. Nothing is drawn: a sprite holds what the code sets (sprite name,
+// colour, flips) and has the MeshRenderer that the code shows and hides.
 using System.Collections.Generic;
 using UnityEngine;
 

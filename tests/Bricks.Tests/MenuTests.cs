@@ -345,8 +345,6 @@ public class MenuTests
 
 		Assert.Equal("jp", androidMng.Instance.Get_LangSetting());
 		Assert.Equal("jp", androidMng.Instance.Get_StrCountryCode());
-		// the texts were asked for in that language; there is only the English file
-		Assert.Contains(Engine.Log, l => l.EndsWith("no asset at Data/TextData_jp"));
 		Assert.NotEmpty(Textmanager.Instance.Textlist);
 		Assert.Contains(Engine.Log, l => l.Contains("Billing init complete"));
 		Assert.Contains("LoadInterstitialAd", SA_Singleton<AndroidAdMobController>.instance.Calls);
