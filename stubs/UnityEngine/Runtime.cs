@@ -33,12 +33,13 @@ namespace UnityEngine
 	// SetKeyUp and mousePosition are set by the caller; keys last one frame
 	public static class Input
 	{
-		static readonly HashSet<KeyCode> s_down = new HashSet<KeyCode>(), s_up = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> s_up = new HashSet<KeyCode>();
 		public static Vector3 mousePosition;
-		public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
+		// nothing presses a key down here
+		public static bool GetKeyDown(KeyCode key) { return false; }
 		public static bool GetKeyUp(KeyCode key) { return s_up.Contains(key); }
 		public static void SetKeyUp(KeyCode key) { s_up.Add(key); }
-		internal static void EndFrame() { s_down.Clear(); s_up.Clear(); }
+		internal static void EndFrame() { s_up.Clear(); }
 	}
 
 	public static class Screen
