@@ -38,10 +38,9 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
 		}
 	}
 
-	public void OnDestroy()
+	public void OnApplicationQuit()
 	{
-		// Any instance being destroyed makes Instance return null from then on, not only at
-		// application quit.
+		// From quit on, Instance returns null, so that no object destroyed after it makes a new one.
 		applicationIsQuitting = true;
 	}
 }

@@ -472,6 +472,7 @@ public class androidMng : MonoBehaviour
 		{
 			AndroidJavaObject jo = new AndroidJavaObject("com.ring.test.MainActivity");
 			jo.CallStatic("checkAudio", "qqq");
+			jo.Dispose();
 		}
 	}
 	

@@ -70,8 +70,8 @@ namespace Utils
 			{
 				using (AndroidJavaObject locale = cls_Locale.CallStatic<AndroidJavaObject>("getDefault"))
 				{
-					string country = locale.Call<string>("getDisplayCountry");
-					return GetLanguageCode(country);
+					string country = locale.Call<string>("getCountry");
+					return country.ToLower();
 				}
 			}
 		}

@@ -36,7 +36,7 @@ namespace Utils
 						{
 							using (AndroidJavaObject cr = activity.Call<AndroidJavaObject>("getContentResolver"))
 							{
-								using (AndroidJavaObject secure = new AndroidJavaObject("android.provider.Settings.Secure"))
+								using (AndroidJavaObject secure = new AndroidJavaObject("android.provider.Settings$Secure"))
 								{
 									string andoridID = secure.CallStatic<string>("getString", cr, secure.GetStatic<string>("ANDROID_ID"));
 									if (!string.IsNullOrEmpty(andoridID))

@@ -127,7 +127,10 @@ namespace Utils
 			CryptoStream cryptoStream = new CryptoStream(memoryStream, decryptor, CryptoStreamMode.Read);
 			
 			byte[] plainText = new byte[cipherText.Length];
-			int decryptedCount = cryptoStream.Read(plainText, 0, plainText.Length);
+			// a read may give less than the whole message: read until the stream ends
+			int decryptedCount = 0, read;
+			while ((read = cryptoStream.Read(plainText, decryptedCount, plainText.Length - decryptedCount)) > 0)
+				decryptedCount += read;
 			
 			memoryStream.Close();
 			cryptoStream.Close();

@@ -340,6 +340,7 @@ public class MenuTests
 			Application.platform = RuntimePlatform.Android;
 			Scene.Boot();
 			Engine.RunFrames(5);
+			Assert.Equal("jp", Utils.DeviceLanguage.GetCountry());
 		}
 		finally { CultureInfo.CurrentCulture = culture; }
 
@@ -349,6 +350,23 @@ public class MenuTests
 		Assert.Contains(Engine.Log, l => l.Contains("Billing init complete"));
 		Assert.Contains("LoadInterstitialAd", SA_Singleton<AndroidAdMobController>.instance.Calls);
 		Assert.Contains("SendEvent GameStart jp 1 1", SA_Singleton<AndroidGoogleAnalytics>.instance.Calls);
+	}
+
+	[Fact]
+	public void A_scene_placed_ad_manager_gone_with_its_scene_is_made_anew()
+	{
+		AdmobManager placed = Scene.Add<AdmobManager>("AdmobManager");
+		Assert.Same(placed, Singleton<AdmobManager>.Instance);
+		Application.LoadLevel("Game");
+		Assert.NotNull(Singleton<AdmobManager>.Instance);
+		Assert.NotSame(placed, Singleton<AdmobManager>.Instance);
+	}
+
+	[Fact]
+	public void A_message_of_many_blocks_decrypts_whole()
+	{
+		string text = "BRICKS BREAKER WITH FRIENDS " + new string('a', 90);
+		Assert.Equal(text, Utils.EnDecryption.AES_128DeCryptor(Utils.EnDecryption.AES_128EnCryptor(text)));
 	}
 
 	[Fact]
