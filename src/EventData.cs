@@ -6,6 +6,8 @@ public class EventData : Base
 	static EventData _instance;
 
 	int m_nEventID;
+	// the invite milestone (10, 20, 40) whose flag is being set; 0 while invite_num is
+	int m_nInviteFlag;
 // 이벤트 목록
 	private static int _EVENT_DAY = 7;
 	private static int _EVENT_LEVELUP = 8;
@@ -194,11 +196,18 @@ public class EventData : Base
 	public void GetInvitePerEventIndemnity(onCallBackBaseResult func, GameObject loadicon)
 	{
 		Connect(func, loadicon);
-		sendUserSaveDataInviteEdit ();
 		Count = 0;
+		m_nInviteFlag = 0;
+		sendUserSaveDataInviteEdit ();
 	}
 	void sendUserSaveDataInviteEdit()
 	{
+		// a failed flag edit is sent again as the flag, not as one more invite
+		if(m_nInviteFlag > 0)
+		{
+			sendUserSaveDataInviteEdit(m_nInviteFlag);
+			return;
+		}
 		Count++;
 		JalreTia.RalrevikPacket.Instance.sendObjectEdit(new JalreTia.RalrevikPacket.onGameRalrevikResultPacket(callbackUserSaveDataInviteEdit), 1, "UserSaveData" , "invite_num" , JalreTia.RalrevikPacket.Instance.m_ObjUserSaveData.getDataToInt("invite_num") + 1);
 	}
@@ -323,6 +332,7 @@ public class EventData : Base
 
 	void sendUserSaveDataInviteEdit( int num )
 	{
+		m_nInviteFlag = num;
 		if (num == 10) {
 			JalreTia.RalrevikPacket.Instance.sendObjectEdit (new JalreTia.RalrevikPacket.onGameRalrevikResultPacket (callbackUserSaveDataInviteEdit), 1, "UserSaveData", "invite_10", 1);
 		} else if (num == 20) {
@@ -382,9 +392,8 @@ public class EventData : Base
 	{
 		Connect(func, loadicon);
 		m_nEventID = _EVENT_LEVELUP;
-		sendGetLevelUpEventIndemnity();
-		
 		Count = 0;
+		sendGetLevelUpEventIndemnity();
 	}
 	void sendGetLevelUpEventIndemnity()
 	{
@@ -441,9 +450,8 @@ public class EventData : Base
 		{
 			m_nEventID = _EVENT_RANK_1 + 3;
 		}
-		sendGetRankEventIndemnity();
-		
 		Count = 0;
+		sendGetRankEventIndemnity();
 	}
 	void sendGetRankEventIndemnity()
 	{
@@ -542,8 +550,8 @@ public class EventData : Base
 		Connect(func, loadicon);
 			
 
-		sendGetNoticeFileInfo();
 		Count = 0;
+		sendGetNoticeFileInfo();
 	}
 	void sendGetNoticeFileInfo()
 	{

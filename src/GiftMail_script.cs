@@ -53,8 +53,10 @@ public class GiftMail_script : MonoBehaviour {
 	
 	void GameUserInfo(BasePacket packet)
 	{		
-		// Cast assumes a non-null reply; there is no error check here.
+		// A failed or timed-out request hands a null packet.
 		Aunp.Packet.UserInfoPacket pk = (Aunp.Packet.UserInfoPacket)packet;
+		if(pk == null)
+			return;
 		
 		Aunp.Data.UserInfo info = pk.getResult(0);
 

@@ -101,7 +101,7 @@ public class MyRank :  MonoBehaviour {
 			userrank.gameObject.SetActive(true);
 
 			userrank.spriteName = "ranking_text_" + info.getRank();
-			userpet.MakePixelPerfect();
+			userrank.MakePixelPerfect();
 		}
 	}
 	//랭킹이름을 터치했을 경우 자신의 상세정보를 보여줌 

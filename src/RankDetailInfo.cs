@@ -117,12 +117,14 @@ public class RankDetailInfo : MonoBehaviour
             Debug.Log("imgUrl : " + JalreTia.RalrevikPacket.Instance.m_MyRank.getImgurl());
             Debug.Log("point : " + JalreTia.RalrevikPacket.Instance.m_MyRank.getPoint());
         }
-        _gameUserData.NickNameSend(new Base.onCallBackBaseResult(onSendNickName), GameObject.FindGameObjectWithTag("LOADING_ICON"), nick, JalreTia.RalrevikPacket.Instance.m_MyRank.getImgurl());
+        // Without my rank, "null" has the public info built from the saved data, as on first login.
+        _gameUserData.NickNameSend(new Base.onCallBackBaseResult(onSendNickName), GameObject.FindGameObjectWithTag("LOADING_ICON"), nick, null != JalreTia.RalrevikPacket.Instance.m_MyRank ? JalreTia.RalrevikPacket.Instance.m_MyRank.getImgurl() : "null");
     }
 
     void onSendNickName(int resultcode)
     {
-        // The loading icon shown here is hidden in UserInfo once the refresh ends.
+        // The loading icon shown here is hidden by NickNameSend's own end (Base.CallBackFunc)
+        // when this returns, and again in UserInfo.
         Util_Game.Move_Panel(GameObject.FindGameObjectWithTag("LOADING_ICON"), true);
         if (resultcode != 0)
         {

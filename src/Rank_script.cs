@@ -198,9 +198,8 @@ public class Rank_script : MonoBehaviour
 	{
 		if (score >= 0L)
 		{
-			// The cast to int wraps scores above int.MaxValue. The format prints 0 as "0" and
-			// 1234567 as "1,234,567".
-			this.userscore.text = string.Format("{0:###,###,###,##0}", (int)score);
+			// The format prints 0 as "0" and 1234567 as "1,234,567".
+			this.userscore.text = string.Format("{0:###,###,###,##0}", score);
 		}
 		else
 		{

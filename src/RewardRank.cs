@@ -26,7 +26,7 @@ public class RewardRank : MonoBehaviour {
 		// A rank missing from the data leaves the row blank and sends no request.
 		if(!UserPreWeekRank.Instance.WorldPreWeekrankData.ContainsKey(_rank))
 			return;
-		_Score.text = UserPreWeekRank.Instance.WorldPreWeekrankData[rank].getPoint().ToString("#,#");
+		_Score.text = UserPreWeekRank.Instance.WorldPreWeekrankData[rank].getPoint().ToString("#,0");
 		_Name.text = UserPreWeekRank.Instance.WorldPreWeekrankData[rank].getNickname();
 		// The first request fetches user info by authseq. Its callback then requests that user's
 		// objects.
@@ -35,13 +35,18 @@ public class RewardRank : MonoBehaviour {
 	
 	private void RankUserInfo(Aunp.Base.BasePacket packet){
 		Aunp.Packet.UserInfoPacket UIP = (Aunp.Packet.UserInfoPacket)packet;
-		// Only the first result is read.
-		Aunp.Data.UserInfo Info = UIP.getResult(0);
+		// Only the first result is read; a failed request (a null packet or an error with no
+		// result) leaves the row as it is.
+		Aunp.Data.UserInfo Info = UIP == null ? null : UIP.getResult(0);
+		if(Info == null)
+			return;
 		JalreTia.RalrevikPacket.Instance.sendUserObjectInfo(new JalreTia.RalrevikPacket.onGameRalrevikResultPacket(UserObjectInfo),Info.getAuthseq());
 	}
 	
 	private void UserObjectInfo(Aunp.Base.BasePacket packet){
 		Aunp.Packet.ObjectInfoPacket OIP = (Aunp.Packet.ObjectInfoPacket)packet;
+		if(OIP == null)
+			return;
 		
 		// Only the user object fills the row. If several arrive, the last one wins.
 		for(int i=0; i<OIP.getItemCount(); i++){

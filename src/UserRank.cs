@@ -182,7 +182,7 @@ public class UserRank : Base
 		for (int i = 0; i < WorldrankData.Count; i++)
 		{
 			RalrevikPacket.Instance.sendUserObjectInfo((result) => {
-				if (result.getError () == (int)Ralrevik_Error.E_SUCCESS_NON_ERROR) {
+				if (result != null && result.getError () == (int)Ralrevik_Error.E_SUCCESS_NON_ERROR) {
 					Aunp.Packet.ObjectInfoPacket pk = (Aunp.Packet.ObjectInfoPacket)result;
 					string authKey = pk.getAuthSeq();
 					
@@ -406,9 +406,6 @@ public class UserRank : Base
 		}
 		
 		Count = 0;
-		// The callback runs before remaintime is set, so a caller reading RemainTimeUpdate inside
-		// it still sees the old value.
-		CallBackFunc (errorCode);
 
 		RankExtraPacket pk = (RankExtraPacket)packet;
 		if( pk.getItemCount() > 0 )
@@ -422,6 +419,8 @@ public class UserRank : Base
 				lasttime = Time.time;
 			}
 		}
+		// The callback runs after remaintime is set, so a caller may show RemainTimeUpdate in it.
+		CallBackFunc (errorCode);
 	}
 
 	public string RemainTimeUpdate()

@@ -130,7 +130,7 @@ public class login_script : MonoBehaviour
 		if (resultcode != 0)
 		{
 			Util_Game.Move_Panel(this.mLoadingIcon, false);
-			popup.Popmessage.Popup(new popup_confirm.onConfirmCallback(this.GameExit), Textmanager.Instance.getRalrevikErrorText(resultcode));
+			popup.Popmessage.PopupLoginError(new popup_confirm.onConfirmCallback(this.GameExit), Textmanager.Instance.getRalrevikErrorText(resultcode));
 		}
 		else if (JalreTia.RalrevikPacket.Instance.m_bFirstLogin)
 		{
@@ -148,6 +148,11 @@ public class login_script : MonoBehaviour
 		if (resultcode == 0)
 		{
 			this.GetRankRemainTime();
+		}
+		else
+		{
+			Util_Game.Move_Panel(this.mLoadingIcon, false);
+			popup.Popmessage.PopupLoginError(new popup_confirm.onConfirmCallback(this.GameExit), Textmanager.Instance.getRalrevikErrorText(resultcode));
 		}
 	}
 
@@ -175,6 +180,8 @@ public class login_script : MonoBehaviour
 	{
 		if (resultcode != 0)
 		{
+			Util_Game.Move_Panel(this.mLoadingIcon, false);
+			popup.Popmessage.PopupLoginError(new popup_confirm.onConfirmCallback(this.GameExit), Textmanager.Instance.getRalrevikErrorText(resultcode));
 			return;
 		}
 		UserRank.Instance.GetAllRank(new Base.onCallBackBaseResult(this.allRank), null);

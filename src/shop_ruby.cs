@@ -121,8 +121,8 @@ public class shop_ruby : MonoBehaviour {
 	public void BuyRuby_Success(string orderId)
 	{
 		MarketPurchase mp = new MarketPurchase();
-		// The loading icon stays visible through server verification. Only BuyRuby_Complete,
-		// Failed or Cancel hide it, so a nonzero verify result leaves it showing.
+		// The loading icon stays visible through server verification; MarketPurchase hides it once
+		// callBackVerify has run, whatever the result.
 		mp.MarketPurchaseSend(callBackVerify, GameObject.FindGameObjectWithTag("LOADING_ICON"), skuCode, orderId);
 	}
 

@@ -112,7 +112,7 @@ namespace JalreTia
 
 		// the game's clock for days and weeks; a test may move it
 		public static TimeSpan ClockOffset;
-		// a test sets it: the next Refuse requests don't find the account and answer E_NO_ACCOUNT
+		// a test sets it: the next Refuse requests (an account's, and the box lists) answer E_NO_ACCOUNT
 		public static int Refuse;
 		static DateTime Now { get { return DateTime.Now + ClockOffset; } }
 
@@ -559,6 +559,7 @@ namespace JalreTia
 		// price as text
 		public static RandomBoxInfoPacket Random_Box_Info(int type)
 		{
+			if (Refuse > 0) { Refuse--; return new RandomBoxInfoPacket(NO_ACCOUNT, null); }
 			Box[] boxes = s_boxes.Where(b => b.type == type).ToArray();
 			if (boxes.Length == 0) return new RandomBoxInfoPacket(UNKNOWN, null);
 			return new RandomBoxInfoPacket(OK, boxes.Select(b => new RandomBox(b.idx, b.type, b.name, b.price.ToString(), b.payType, b.payId, (int)b.price)));

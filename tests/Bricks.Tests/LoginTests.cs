@@ -56,6 +56,39 @@ public class LoginTests
 		Scene.Until(() => Scene.PopupText() != null);
 		Assert.Equal(Textmanager.Instance.getRalrevikErrorText((int)Ralrevik_Error.E_NO_ACCOUNT), Scene.PopupText());
 		Assert.Equal(ChangeModeOption.MAIN_MODE.MODE_LOGIN, manager.GetCurMainMode());
+		// its OK closes the game
+		GameObject.Find("popup_confirm(Clone)").SendMessage("ClickNo");
+		Assert.True(Engine.QuitRequested);
+	}
+
+	// the first login's nickname, or the egg list after it, refused six times: the error shows
+	// in place of the loading icon and its OK closes the game
+	[Fact]
+	public void A_refused_nickname_or_egg_list_on_the_first_login_shows_the_error()
+	{
+		GameManager manager = Scene.Boot();
+		// the rank is registered just before the nickname is sent
+		Scene.Until(() => RalrevikServer.Get_Account(ACCOUNT) != null && RalrevikServer.Get_RankPoint(RalrevikServer.Get_Account(ACCOUNT).m_AuthSeq, 1, true) >= 0);
+		RalrevikServer.Refuse = 6;
+		Refused(manager);
+		Assert.Equal("", RalrevikServer.Get_Account(ACCOUNT).m_Nickname);
+
+		Scene.Reset();
+		manager = Scene.Boot();
+		// the nickname's answer came and my info is asked; then the reset time, the notices, the eggs
+		Scene.Until(() => RalrevikPacket.Instance.m_MyUserInfo != null && RalrevikPacket.Instance.m_MyUserInfo.getNickname() == "tester");
+		RalrevikServer.Refuse = 6;
+		Refused(manager);
+	}
+
+	static void Refused(GameManager manager)
+	{
+		Scene.Until(() => Scene.PopupText() != null);
+		Assert.Equal(Textmanager.Instance.getRalrevikErrorText((int)Ralrevik_Error.E_NO_ACCOUNT), Scene.PopupText());
+		Assert.Equal(5000, GameObject.FindGameObjectWithTag("LOADING_ICON").transform.localPosition.x);
+		GameObject.Find("popup_confirm(Clone)").SendMessage("ClickNo");
+		Assert.True(Engine.QuitRequested);
+		Assert.Equal(ChangeModeOption.MAIN_MODE.MODE_LOGIN, manager.GetCurMainMode());
 	}
 
 	[Fact]

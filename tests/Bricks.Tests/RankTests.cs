@@ -72,6 +72,11 @@ public class RankTests
 	public void The_reset_timer_counts_down_in_days_then_in_time()
 	{
 		RalrevikServer.ClockOffset = WeekEnd() - TimeSpan.FromHours(51) - DateTime.Now;
+		// a caller may show the time in the fetch's own callback
+		string shown = null;
+		UserRank.Instance.RankRemainTime(code => shown = UserRank.Instance.RemainTimeUpdate(), null);
+		Engine.RunFrame();
+		Assert.Equal("2 Day", shown);
 		Scene.LoggedIn();
 		Assert.Equal("2 Day", UserRank.Instance.RemainTimeUpdate());
 
@@ -195,6 +200,68 @@ public class RankTests
 		Assert.Equal("Error : " + (int)Ralrevik_Error.E_EVENT_NOT_AVAILABLE, Scene.PopupText());
 		Assert.Equal(coins, me.Get_Item(1, 1));
 		Assert.True(SaveLoad.instance.CheckDay());
+	}
+
+	// EventData's invite reward: the tenth invite sets its flag and pays event 140 (10 rubies),
+	// though the server refuses the flag's first edit
+	[Fact]
+	public void The_tenth_invite_pays_its_reward_when_its_flag_is_set_on_a_retry()
+	{
+		Scene.LoggedIn();
+		RalrevikServer.Account me = RalrevikServer.Get_Account(ACCOUNT);
+		System.Collections.Generic.Dictionary<string, string> data = me.m_Objects["UserSaveData"].m_Data;
+		data["invite_num"] = "9";
+		RalrevikPacket.Instance.sendUserObjectInfo(null, RalrevikPacket.Instance.AUTHSEQ);
+		Engine.RunFrame();
+		long rubies = me.Get_Item(1, 2);
+
+		int result = -100;
+		EventData.Instance.GetInvitePerEventIndemnity(code => result = code, null);
+		// the count's edit is answered and the objects are asked; the flag's edit follows
+		Engine.RunFrame();
+		RalrevikServer.Refuse = 1;
+		Scene.Until(() => result != -100);
+		Assert.Equal(0, result);
+		Assert.Equal(new[] { "10", "1" }, new[] { data["invite_num"], data["invite_10"] });
+		Assert.Equal(rubies + 10, me.Get_Item(1, 2));
+	}
+
+	// J21: a top-3 row whose player info the server refuses keeps its name and score
+	[Fact]
+	public void A_weekly_row_whose_player_info_is_refused_keeps_its_name_and_score()
+	{
+		UserPreWeekRank.Instance.GetPreWeekRank(null, null);
+		Engine.RunFrame();
+		RewardRank row = RewardRow("rank1", Scene.Obj("weekly")).GetComponent<RewardRank>();
+		RalrevikServer.Refuse = 1;
+		row.SendMessage("SetRank", 1);
+		Engine.RunFrames(3);
+		Assert.Equal(new[] { "Moonbeam", "176,200" }, new[] { row._Name.text, row._Score.text });
+		Assert.Empty(Scene.Exceptions());
+	}
+
+	// J24: my rank did not load (its requests were refused): the name typed is sent all the same,
+	// with the public info built from the saved data
+	[Fact]
+	public void A_nickname_is_sent_when_my_rank_did_not_load()
+	{
+		Scene.LoggedIn();
+		NicknamePanels();
+		RalrevikServer.Account me = RalrevikServer.Get_Account(ACCOUNT);
+		string info = me.m_Imgurl;
+		RalrevikServer.Refuse = 6;
+		MyRank mine = Scene.MyRankBox();
+		Engine.RunFrames(8);
+		Assert.Null(RalrevikPacket.Instance.m_MyRank);
+
+		mine.gameObject.SendMessage("OnBoxClick");
+		GameObject.Find("020_RankInfo_Panel(Clone)").SendMessage("EditNameClick");
+		Engine.RunFrames(2);
+		Type("ace7");
+		Keyboard().SendMessage("Input_done");
+		Engine.RunFrames(4);
+		Assert.Equal(new[] { "ace7", info }, new[] { me.m_Nickname, me.m_Imgurl });
+		Assert.Empty(Scene.Exceptions());
 	}
 
 	// J24: my rank's detail, its name button, the keyboard
