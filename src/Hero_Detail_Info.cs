@@ -105,7 +105,7 @@ public class Hero_Detail_Info : MonoBehaviour {
 			{
                 _levelupprice.text = string.Format("{0:#,#}", DataManager.instance.Get_CharLevelUpPrice(Hero_index));
 				_levelupNextHP.SetActive(true);
-				_levelupNextSKILL.SetActive(true);
+				_levelupNextSKILL.SetActive(Hero_index != 0);
 				_levelupButton.SetActive(true);
         
 				_levelupDone.SetActive(false); 

@@ -103,8 +103,9 @@ public class menu_loading : MonoBehaviour {
 				mGameController.SendMessage("ChangeMode", new ChangeModeOption(ChangeModeOption.MAIN_MODE.MODE_GAME, ChangeModeOption.SUB_MODE.NULL) );
 				break;
 		}
-		// Back to NULL so the next Set_NextStep call is accepted. Any step other than GAME is
-		// dropped without action.
+		// Back to NULL so the next Set_NextStep call is accepted, and the next load waits for its
+		// own booster reply. Any step other than GAME is dropped without action.
+		connected = false;
 		Init_Value();
 	}
 }

@@ -204,6 +204,7 @@ public class menu_treasure : MonoBehaviour
 			tk2dSpriteAnimator box_btn = GameObject.Find(i+"_treasure_box_btn").GetComponent<tk2dSpriteAnimator>() ;
 			
 			box_btn.transform.localScale = new Vector3(1, 1, 1);
+			box_btn.transform.localRotation = Quaternion.identity;
 			
 			MeshRenderer treasure_item 			= GameObject.Find(i+"_treasure_item").GetComponent<MeshRenderer> ();
 			MeshRenderer treasure_select_item	= GameObject.Find(i+"_treasure_selected_item").GetComponent<MeshRenderer> ();
@@ -358,10 +359,14 @@ public class menu_treasure : MonoBehaviour
 
 	void callBackTreasureSelected(int resultcode)
 	{
-		// Result codes outside 0 to 1000 are ignored. m_bTreasureConnect stays false, so the box
-		// keeps shaking.
+		// Result codes outside 0 to 1000 are errors and the server took no points: the map comes
+		// back, the lottery closes, and the shake stops as no box is selected any more.
 		if(resultcode < 0 || 1000 <resultcode)
 		{
+			SaveLoad.instance.treasure_count++;
+			m_bBoxSelect = false;
+			androidMng.Instance.Delete_ProcCancel(GameObject.Find("03_treasure_lottery"));
+			Hide_Treasure_Result();
 			return;	
 		}
 		
@@ -373,6 +378,7 @@ public class menu_treasure : MonoBehaviour
 	// Treasure Handling
 	private void Box_Shake_Update()
 	{	
+		if(!m_bBoxSelect) return;
 		if(m_nBox_state> 6 && m_bTreasureConnect)
 		{
 			

@@ -57,6 +57,8 @@ public class HeroTests
 		Row(0).SendMessage("levelbtnClick");
 		Hero_Detail_Info detail = GameObject.Find("20_chr_levelup").GetComponent<Hero_Detail_Info>();
 		Assert.True(detail._levelupButton.activeSelf);
+		// the first hero has no next-level skill line
+		Assert.False(detail._levelupNextSKILL.activeSelf);
 		detail.SendMessage("LevelUp");
 		Scene.Until(() => SaveLoad.instance.chr_level[0] == 8);
 		Engine.RunFrames(2);

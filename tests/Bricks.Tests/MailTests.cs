@@ -135,6 +135,39 @@ public class MailTests
 		Assert.Equal(50, RalrevikServer.Get_Account(ACCOUNT).Get_Item(2, 4));
 	}
 
+	// a refused draw gives the chance back, closes the lottery and stops the box; the chance draws again
+	[Fact]
+	public void A_refused_draw_gives_the_chance_back_and_the_lottery_opens_again()
+	{
+		GameManager manager = Scene.LoggedIn();
+		RalrevikServer.Account account = RalrevikServer.Get_Account(ACCOUNT);
+		Scene.MainPanel();
+		TreasurePanel();
+		SaveLoad.instance.Plus_Treasure(150);
+		manager.Set_Treasure();
+		Scene.Until(() => GameObject.Find("016_Treasure_Panel(Clone)") != null);
+		Engine.RunFrames(2);
+		GameObject panel = GameObject.Find("016_Treasure_Panel(Clone)");
+		GameObject lottery = GameObject.Find("03_treasure_lottery");
+
+		RalrevikServer.Refuse = 6;
+		panel.SendMessage("Set_Treasure_Lottery");
+		Assert.Equal(0, lottery.transform.localPosition.x);
+		panel.SendMessage("Set_Treasure_Box1");
+		Scene.Until(() => lottery.transform.localPosition.x == 5000);
+		Engine.RunFrames(30);
+		Assert.Null(GameObject.Find("1_treasure_box_btn").GetComponent<TweenRotation>());
+		Assert.Equal(1, SaveLoad.instance.treasure_count);
+		Assert.Equal("+1", panel.GetComponent<menu_treasure>().treasure_map_count.text);
+		Assert.Equal(150, account.Get_Item(2, 4));
+
+		panel.SendMessage("Set_Treasure_Lottery");
+		panel.SendMessage("Set_Treasure_Box1");
+		Scene.Until(() => GameObject.Find("10_treasure_prize").transform.localPosition.x == 0);
+		Assert.Equal(50, account.Get_Item(2, 4));
+		Assert.Empty(Scene.Exceptions());
+	}
+
 	// J27
 	[Fact]
 	public void DropOut_makes_the_server_forget_the_account()
