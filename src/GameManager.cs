@@ -1019,14 +1019,14 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void getGift(string type, int count) {
-		// Each gift creates a new panel; its name includes type so the lookups below find it, but
-		// two gifts of the same type share a name and Find may return either.
+		// Each gift creates a new panel named for its type; the messages go to this new panel, as
+		// two gifts of the same type share a name.
 		GameObject cpipanel = (GameObject)Instantiate(Resources.Load("prefabs/00_Cpi_Panel"));
 		cpipanel.gameObject.name = "Cpi_Panel_" + type;
 		
 		// DontRequireReceiver lets the panel lack these methods without an error.
-		GameObject.Find("Cpi_Panel_" + type).SendMessage("setType", type, SendMessageOptions.DontRequireReceiver);
-		GameObject.Find("Cpi_Panel_" + type).SendMessage("setCount", count, SendMessageOptions.DontRequireReceiver);
+		cpipanel.SendMessage("setType", type, SendMessageOptions.DontRequireReceiver);
+		cpipanel.SendMessage("setCount", count, SendMessageOptions.DontRequireReceiver);
 	}
 	
 	// Help 페이지 이동

@@ -245,12 +245,9 @@ public class HeroInfo : MonoBehaviour
 
         SetInfo();
 
-        // isNewHero is checked after SetInfo(herotype) has already saved the key, so from then on
-        // it returns false here.
-        if (isNewHero())
-        {
-            newImg.SetActive(false);
-        }      
+        // The badge's key was saved when SetInfo(herotype) showed it, so a tap hides the badge
+        // without asking isNewHero, which is false by now.
+        newImg.SetActive(false);
     }
 
     void levelbtnClick(GameObject btn)
@@ -260,10 +257,7 @@ public class HeroInfo : MonoBehaviour
         // The detail panel is found by object name and must exist in the scene.
         GameObject.Find("20_chr_levelup").GetComponent<Hero_Detail_Info>().Show((int)m_type);
 
-        if (isNewHero())
-        {
-            newImg.SetActive(false);
-        }
+        newImg.SetActive(false);
     }
 
     void HeroBuy()

@@ -32,7 +32,8 @@ public class MenuItem_Icon : MonoBehaviour {
 	void Update () 
 	{
 		// The icon is rebuilt when its type, its item or the selected hero changes; resetting
-		// prelevel to 0 below forces the level label to refresh too.
+		// prelevel to -1 below (0 for a booster, whose level is set to -1) forces the level label
+		// to refresh too, as no level is below 0.
 		if (pretype != type || preitem != item || pre_chr != SaveLoad.instance.selectchr)
 		{
 			pretype = type;
@@ -54,7 +55,7 @@ public class MenuItem_Icon : MonoBehaviour {
 				// the skill.
 				if (BuyIconBoxFlag && level < 10) level += 1;
 		
-				prelevel = 0;
+				prelevel = -1;
 				break;
 			case Definition_DataType.MENUITEM_ICON_TYPE._BOOSTER:
 				objItem1.SetActive(true);
@@ -76,7 +77,7 @@ public class MenuItem_Icon : MonoBehaviour {
 				level = SaveLoad.instance.chr_skill4_level[SaveLoad.instance.selectchr];
 				if (BuyIconBoxFlag && level < 20) level += 1;
 		
-				prelevel = 0;
+				prelevel = -1;
 				break;
 			case Definition_DataType.MENUITEM_ICON_TYPE._STAMINA:
                     objItem1.SetActive(false);                
@@ -89,7 +90,7 @@ public class MenuItem_Icon : MonoBehaviour {
 				objItem2_item.spriteName = "item_stamina_"+level;
 				objItem2_item.MakePixelPerfect();
 				
-				prelevel = 0;
+				prelevel = -1;
 				break;
 			case Definition_DataType.MENUITEM_ICON_TYPE._BLOCK:
 				objItem1.SetActive(false);
@@ -107,7 +108,7 @@ public class MenuItem_Icon : MonoBehaviour {
 					objItem2_item.spriteName = "item_block_1_"+(level+1);
 				objItem2_item.MakePixelPerfect();
 				
-				prelevel = 0;
+				prelevel = -1;
 				break;
 			case Definition_DataType.MENUITEM_ICON_TYPE._LIFE:
 				objItem1.SetActive(false);
@@ -120,7 +121,7 @@ public class MenuItem_Icon : MonoBehaviour {
 				objItem2_item.spriteName = "item_life_"+level;
 				objItem2_item.MakePixelPerfect();
 
-				prelevel = 0;
+				prelevel = -1;
 				break;
 			}
 		}

@@ -59,8 +59,10 @@ public class cloud : MonoBehaviour {
 	
 	private void Set_CloundEnd()
 	{
+		// A finished tween disables itself; Reset and enabled play it again with the new path.
 		gameObject.GetComponent<TweenPosition>().Reset();
 		Set_CloudMove(false);
+		gameObject.GetComponent<TweenPosition>().enabled = true;
 	}
 	
 }

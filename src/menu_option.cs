@@ -151,8 +151,6 @@ public class menu_option : MonoBehaviour {
 	}
 	void Set_Lang_JP()
 	{
-		// Check_Lang_JP plays the same sound, so JP plays it twice.
-		BaseGame.sound.Play_OneShot(CM_SOUND.SOUND_ITEMSELECT);	
 		Check_Lang_JP();
 		
 		SaveLoad.instance.Set_LangCode( (int)SaveLoad._eCountryCode.jp );
@@ -285,13 +283,14 @@ public class menu_option : MonoBehaviour {
 	
 	void CloseButtonClick()
 	{
-		// Saves before leaving so toggles made in this panel persist even without a server reply.
-		SaveLoad.instance.Save_Data();
 		BaseGame.sound.Play_OneShot(CM_SOUND.SOUND_SELECT);	
 		Set_OptionBack();
 	}
 	void Set_OptionBack()
 	{
+		// Saves before leaving, by the close button or the back key, so toggles made in this panel
+		// persist even without a server reply.
+		SaveLoad.instance.Save_Data();
 		GameObject.Destroy(this.gameObject);
 		androidMng.Instance.Delete_ProcCancel();	
 	}

@@ -41,6 +41,8 @@ public class notice : MonoBehaviour {
 			EventData.Instance.FileClear();
 			SaveLoad.instance.Save_Data();
 			
+			// An earlier notice may have registered the cancel handler.
+			androidMng.Instance.Delete_ProcCancel (this.gameObject);
 			GameObject.Destroy (this.gameObject);
     	}
     	else
@@ -57,6 +59,7 @@ public class notice : MonoBehaviour {
 				}else{
 					EventData.Instance.FileClear();
 					SaveLoad.instance.Save_Data();
+					androidMng.Instance.Delete_ProcCancel (this.gameObject);
 					GameObject.Destroy (this.gameObject);
 				}
 			}else{
@@ -73,7 +76,9 @@ public class notice : MonoBehaviour {
 			
 				main.SetActive(true);
 				
-				androidMng.Instance.Insert_ProcCancel (this.gameObject, "close");
+				// Registered once, though each notice shown comes here.
+				if(androidMng.Instance.Get_ProcCancelObj(this.gameObject) < 0)
+					androidMng.Instance.Insert_ProcCancel (this.gameObject, "close");
 			}
 		}	
 	}

@@ -43,7 +43,7 @@ public class popup_randomItem : MonoBehaviour
 	
 	void btn_yes()
 	{
-
+		androidMng.Instance.Delete_ProcCancel(this.gameObject);
 		Destroy(this.gameObject);
 	}
 }
