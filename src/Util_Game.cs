@@ -166,8 +166,8 @@ public class Util_Game : MonoBehaviour {
 		
 		// This is a swap-based sort. After it, gLinePos[0..copycount) is in descending order of y.
 		for(i=copycount-1; i >= 0; i--) {
-			for(j=0; j < copycount; j++) {
-				if(j != i && gLinePos[j] < gLinePos[i]) {
+			for(j=0; j < i; j++) {
+				if(gLinePos[j] < gLinePos[i]) {
 					float temp;
 					temp = gLinePos[j];	
 					gLinePos[j] = gLinePos[i];

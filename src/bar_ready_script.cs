@@ -241,8 +241,9 @@ public class bar_ready_script : MonoBehaviour
 						Move_LocalPosX( BaseGame.barscript.transform, -450.0f ) ;
 						Move_LocalPosX( BaseGame.petMove.transform, -390.0f ) ;
 						// The character starts on the first path point, and the MOVE1 loop then
-						// tweens to each point in turn.
+						// tweens to each point in turn, from the first again on each intro.
 						Move_LocalPosXY( transform, jump_path[0].x, jump_path[0].y ) ;
+						_jump_index = 0 ;
 						Set_CommonAction( ready_state) ;
 						Set_ShadowEnable( false, true) ;
 						Set_ReadyState( Definition_DataType.READY_STATE.MOVE1 ) ;
@@ -258,8 +259,6 @@ public class bar_ready_script : MonoBehaviour
 						_move1.delay = 0.0f ;
 						_move1.method = UITweener.Method.Linear ;
 						_move1.onFinished = delegate(UITweener tween) {
-							// _jump_index is never reset in the code shown, so a second intro in
-							// the same instance starts from where the last one stopped.
 							if( ++_jump_index < jump_path.Length)
 								Set_ReadyState( Definition_DataType.READY_STATE.MOVE1 ) ;
 							else

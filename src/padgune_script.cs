@@ -72,6 +72,8 @@ public class padgune_script : MonoBehaviour
         m_isActive = _isActive;
         if (_isActive)
         {
+            // The shots are counted afresh, also where a bonus stage starts the loop at once.
+            gun_count = 0;
             for (int i = 0; i < 2; ++i)
             {
                 m_gune[i].renderer.enabled = true;
@@ -166,8 +168,7 @@ public class padgune_script : MonoBehaviour
                 GUNSHOT_MAX = GUNSHOT_MAX + 5;
             }
 
-            // The count is reset only when the start clip finishes, so the loop phase always
-            // begins counting from zero.
+            // The loop phase begins counting from zero.
             gun_count = 0;
             ani.Play("paddle_gune_shot_loop");
             ani.AnimationEventTriggered = Delegate_GuneEvent;

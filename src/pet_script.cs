@@ -64,6 +64,7 @@ public class pet_script : MonoBehaviour
         Update_Idletime();
         Update_invoke();
         Updata_attatTime();
+        Update_DestroyWapen();
         if (Input.GetKeyDown(KeyCode.Q))
         {
             GameObject.Find("wall_shild").GetComponent<shild_script>().enabled = false;
@@ -453,11 +454,11 @@ public class pet_script : MonoBehaviour
                         _range = Vector3.Distance(this.transform.position, _targetPos_Middle);
 
                         // Under one unit away counts as arrived; the recursion into IDLE also
-                        // avoids starting a zero-length tween. Note _time stays 5 here, so the
-                        // outer call still adds a tween after the inner IDLE returns.
+                        // avoids starting a zero-length tween, and the outer call adds none.
                         if (_range < 1.0f)
                         {
                             Set_StateAction(Definition_DataType.PET_STATE.IDLE);
+                            _time = 0.0f;
                         }
                         else
                         {
@@ -1380,7 +1381,7 @@ public class pet_script : MonoBehaviour
 
         // The pet-thrown chick bomb has its collider turned off again here; every other path
         // leaves the main bomb collider on at radius 50, overriding the smaller radius set at
-        // creation.
+        // creation, until Update_DestroyWapen switches it off.
         if (isPet && pet_type == Definition_DataType.PET_KIND.CHICK)
         {
             pet_bombCollider.enabled = false;

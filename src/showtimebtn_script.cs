@@ -81,7 +81,7 @@ public class showtimebtn_script : MonoBehaviour
 		{
 			// Pet 17 shortens the gauge by its stat, and character 2 takes another 20% off. With a
 			// stat of 10: 50 → 40 → 32.
-			bar_showtime_Maxcount	-=	DataManager.instance.Get_PetStat(m_pet, SaveLoad.instance.pet_level[m_pet]);
+			bar_showtime_Maxcount	=	50.0f	-	DataManager.instance.Get_PetStat(m_pet, SaveLoad.instance.pet_level[m_pet]);
 			if	(SaveLoad.instance.selectchr == 2)	bar_showtime_Maxcount	-=	bar_showtime_Maxcount	*	20	/	100;
 		}
 		

@@ -70,9 +70,10 @@ public class touch_script : MonoBehaviour
 
 	}
 
-	void OnApplicationPause(bool focus)
+	// Unity passes true when the app is suspended and false when it comes back.
+	void OnApplicationPause(bool paused)
 	{
-		if (!focus) {
+		if (paused) {
 			BaseGame.gamecontrol.Set_Pause();
 		} else {
 			BaseGame.gamecontrol.Set_Continue();

@@ -13,7 +13,10 @@ public class UISprite : UIWidget
 
 	public UIAtlas atlas;
 	public string spriteName;
-	public float fillAmount = 1f;
+	[SerializeField] float mFillAmount = 1f;
+
+	// NGUI keeps the fill within 0..1
+	public float fillAmount { get { return mFillAmount; } set { mFillAmount = Mathf.Clamp01(value); } }
 
 	public virtual Type type { get { return Type.Simple; } }
 

@@ -179,6 +179,17 @@ public class PlayTests
 		Engine.RunFrame();
 		Assert.True(BaseGame.isPause);
 		Assert.Equal(GAME_STATE.GAME, BaseGame.game_state);
+
+		// the app suspended pauses, and goes on when it comes back (Unity passes true on suspend)
+		GameObject.Find("01_pause_resume").GetComponent<tk2dButton>().OnClick();
+		Engine.RunFrames(90);
+		GameObject touch = GameObject.Find("BaseTouch");
+		touch.SendMessage("OnApplicationPause", true);
+		Assert.True(BaseGame.isPause);
+		Assert.Equal(0f, panel.transform.localPosition.x);
+		touch.SendMessage("OnApplicationPause", false);
+		Assert.False(BaseGame.isPause);
+		Assert.Equal(5000f, panel.transform.localPosition.x);
 		Assert.Empty(Scene.Exceptions());
 	}
 
@@ -203,6 +214,14 @@ public class PlayTests
 		Scene.Until(() => BaseGame.game_state == GAME_STATE.GAME, 1200);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(Ball().Get_ActiveLink());
+		Assert.Empty(Scene.Exceptions());
+
+		// hero 4's ready intro jumps along its path again in the retried round
+		Scene.Reset();
+		Scene.Round(4);
+		GameObject.Find("04_pause_button").GetComponent<tk2dButton>().OnClick();
+		BaseGame.gamecontrol.SendMessage("ReTryGame");
+		Scene.Until(() => BaseGame.game_state == GAME_STATE.GAME, 1200);
 		Assert.Empty(Scene.Exceptions());
 	}
 
@@ -333,6 +352,27 @@ public class PlayTests
 		Engine.RunFrame();
 		Assert.All(guns, g => Assert.True(g.IsPlaying("paddle_gune_shot_end")));
 		Assert.Empty(Scene.Exceptions());
+
+		// in the angry hunter's bonus stage the guns shoot at once, and a gun caught again there
+		// gives its full volleys again
+		Scene.Reset();
+		Scene.Round(0, () => SaveLoad.instance.shopitem_buy[7] = 1);
+		guns = new[] { GameObject.Find("0_mover_gune").GetComponent<tk2dSpriteAnimator>(), GameObject.Find("1_mover_gune").GetComponent<tk2dSpriteAnimator>() };
+		Catch(ITEM_KIND.GUNE);
+		Assert.All(guns, g => Assert.True(g.IsPlaying("paddle_gune_shot_loop")));
+		for (int volley = 0; volley < 3; volley++)
+		{
+			foreach (tk2dSpriteAnimator gun in guns) Event(gun, "gune_shot");
+			Engine.RunSeconds(0.5f);
+		}
+		Catch(ITEM_KIND.GUNE);
+		for (int volley = 0; volley < 7; volley++)
+		{
+			foreach (tk2dSpriteAnimator gun in guns) Event(gun, "gune_shot");
+			Engine.RunSeconds(0.5f);
+			Assert.All(guns, g => Assert.True(g.IsPlaying("paddle_gune_shot_loop")));
+		}
+		Assert.Empty(Scene.Exceptions());
 	}
 
 	// J16: the pet helper chosen before the round comes in, attacks at its time, and goes back to idling
@@ -350,14 +390,26 @@ public class PlayTests
 		Scene.Until(() => clip.IsPlaying("pet_3_action1"), 60 * 6);
 		// its throw frame sends the bomb to the lowest block, where the bomb's collider breaks it
 		Event(clip, "fire");
-		Engine.RunSeconds(0.8f);
 		SphereCollider bomb = GameObject.Find("pet_bombcollider").GetComponent<SphereCollider>();
-		Assert.True(bomb.enabled);
+		Scene.Until(() => bomb.enabled, 60);
 		PlayingTile lowest = Tiles().Single(t => t.Tile.transform.position == bomb.transform.position);
 		lowest.Tile.SendMessage("OnTriggerEnter", bomb);
 		Assert.False(lowest.blockScript.Get_Active());
+		// two frames after the landing the bomb's collider is off again
+		Engine.RunFrames(2);
+		Assert.False(bomb.enabled);
 
 		Scene.Until(() => clip.IsPlaying("pet_3_idle") || clip.IsPlaying("pet_3_move"), 120);
+		// from idling, a move to a spot where the pet already stands is no move: it idles on and
+		// leaves no tween to fight its next move
+		Scene.Until(() => clip.IsPlaying("pet_3_idle") && pet.gameObject.GetComponent<TweenPosition>() == null, 60 * 30);
+		UnityEngine.Random.seed = 7;
+		float x = UnityEngine.Random.Range(-200f, 200f);
+		UnityEngine.Random.seed = 7;
+		pet.transform.position = new Vector3(x, bar_script.obj_player.position.y - 150f, bar_script.obj_player.position.z - 2f);
+		pet.Set_StateAction(PET_STATE.MOVE);
+		Assert.True(clip.IsPlaying("pet_3_idle"));
+		Assert.Null(pet.gameObject.GetComponent<TweenPosition>());
 		Assert.Empty(Scene.Exceptions());
 	}
 
@@ -380,6 +432,22 @@ public class PlayTests
 		// the next wave slides in, which sends the gun away
 		Engine.RunFrame();
 		Assert.Equal(GUNE_STATE.NULL, gun.Get_State());
+		Assert.Empty(Scene.Exceptions());
+	}
+
+	// J16: the bear gun's zigzag aim takes the lowest row from one end and the row above from the other
+	[Fact]
+	public void The_bear_guns_zigzag_aim_turns_at_each_row()
+	{
+		Scene.Round();
+		Util_Game.InitZigZagPos();
+		Vector3 first = Util_Game.Check_ZigZagPos_TilePos();
+		List<PlayingTile> lowest = Tiles().Where(t => t.Tile.transform.position.y == first.y).ToList();
+		Assert.Equal(lowest.Min(t => t.Tile.transform.position.x), first.x);
+		foreach (PlayingTile tile in lowest) Hit(tile);
+		Vector3 second = Util_Game.Check_ZigZagPos_TilePos();
+		Assert.True(second.y > first.y);
+		Assert.Equal(Tiles().Where(t => t.Tile.transform.position.y == second.y).Max(t => t.Tile.transform.position.x), second.x);
 		Assert.Empty(Scene.Exceptions());
 	}
 
@@ -498,6 +566,32 @@ public class PlayTests
 		Assert.Empty(Scene.Exceptions());
 	}
 
+	// J16: with pet 17 the show-time button's wait after each show is 50 seconds less the pet's stat,
+	// the second time as the first
+	[Fact]
+	public void Pet_17_shortens_the_show_time_wait_the_same_each_time()
+	{
+		Scene.Round(0, () =>
+		{
+			SaveLoad.instance.selectpet = 17;
+			SaveLoad.instance.pet_level[17] = 10;
+			SaveLoad.instance.shopitem_buy[5] = 3;
+		});
+		GameObject button = GameObject.Find("17_BtnShowTime");
+		UISprite gauge = button.GetComponent<UISprite>();
+		float wait = 50f - DataManager.instance.Get_PetStat(17, 10);
+		for (int show = 0; show < 2; show++)
+		{
+			button.GetComponent<tk2dButton>().OnClick();
+			Assert.True(BaseGame.boardcontrol.bisBonusEvent);
+			ShowTime();
+			Engine.RunSeconds(10);
+			Assert.Equal(1f - 10f / wait, gauge.fillAmount, 0.01f);
+			Scene.Until(() => gauge.fillAmount == 0, 60 * 60);
+		}
+		Assert.Empty(Scene.Exceptions());
+	}
+
 	// J16: the angry hunter bought before the round takes the first ball's place: its bear gun shoots five
 	// waves empty, then the balls come
 	[Fact]
@@ -565,6 +659,20 @@ public class PlayTests
 			else Engine.RunFrame();
 		}
 		Assert.True(done());
+	}
+
+	// a show time started runs through its bomb and bonus stage back to play
+	static void ShowTime()
+	{
+		BoardControl board = BaseGame.boardcontrol;
+		Scene.Until(() => board.bisBonusStage, 60 * 6);
+		StopBoard();
+		Event(GameObject.Find("00_wave_panel").GetComponent<tk2dSpriteAnimator>(), "wave_end");
+		Scene.Until(() => Gun().Get_State() == GUNE_STATE.GUNE_FEVER, 60 * 2);
+		Fever(() => Gun().Get_State() == GUNE_STATE.NULL);
+		StopBoard();
+		Event(GameObject.Find("00_wave_panel").GetComponent<tk2dSpriteAnimator>(), "wave_end");
+		Assert.False(board.bisBonusEvent);
 	}
 
 	// the ball falls on the bottom wall
