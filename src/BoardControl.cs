@@ -495,6 +495,7 @@ public class BoardControl : MonoBehaviour
 
         if (bisBonusStage) {
             cs.Set_Action();
+            return;
         }
         // Uses shop slot 3 plus the granted count. The granted count is spent first, and nothing
         // is spent on the bonus stage.
@@ -988,10 +989,9 @@ public class BoardControl : MonoBehaviour
     }
     public void Add_MyBall(Definition_DataType.ADDBALL_TYPE _type, bool flag)
     {
-        // Checks with > rather than >=, so the list can grow to ball_maxcount + 1. With a maximum
-        // of 10, an 11th ball is still added. ballList[0] must exist, because the new ball copies
-        // its velocity.
-        if (ballList.Count > ball_maxcount)
+        // At ball_maxcount balls (10) no more is added. ballList[0] must exist, because the new
+        // ball copies its velocity.
+        if (ballList.Count >= ball_maxcount)
             return;
 
         GameObject obj = Instantiate(Ball_prefabs) as GameObject;

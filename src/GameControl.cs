@@ -235,7 +235,8 @@ public class GameControl : MonoBehaviour
 
 		if(isWarningAni)
 		{
-			if(obj_warning.transform.localPosition.y == warningCheckPos)
+			// The text shows while the bouncing effect is above the check position.
+			if(obj_warning.transform.localPosition.y >= warningCheckPos)
 			{
 				warning_txt_sprite.gameObject.SetActive(true);
 				warning_txt_sprite.gameObject.transform.localPosition = new Vector3(obj_warning.transform.localPosition.x, obj_warning.transform.localPosition.y + 50, 0f);
@@ -1345,6 +1346,8 @@ public class GameControl : MonoBehaviour
 
 		if(_isView)
 		{
+			// Each stage start calls this; the pair is added only if none exists, so tweens don't stack.
+			if(objwarning.GetComponent<TweenRotation>() != null) { return; }
 			TweenRotation tween1 = objwarning.AddComponent<TweenRotation>();
 			tween1.from = new Vector3(0f,0f,90);
 			tween1.to = new Vector3(0f,0f,-90);

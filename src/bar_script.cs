@@ -352,7 +352,11 @@ public class bar_script : MonoBehaviour
 		bar_anim.Play(Get_HeadAniName(Definition_DataType.BAR_TYPE.NORMAL, Definition_DataType.BAR_STATE.IDLE));
 		bar_bodyanim.Play(Get_BodyAniName(Definition_DataType.BAR_STATE.IDLE));
 		
-		if (SaveLoad.instance.selectpet != -1) {
+		// Pet 20 shows only its animated child, as Init_Bar leaves it.
+		if (SaveLoad.instance.selectpet == 20) {
+			petRenderer.enabled = false;
+		}
+		else if (SaveLoad.instance.selectpet != -1) {
 			temp.SetSprite ("pet_" + (SaveLoad.instance.selectpet+1));
 		}
 
@@ -455,6 +459,7 @@ public class bar_script : MonoBehaviour
 			float _distance;
 			if (_direct < 0) {
 				_distance = _current_pos + _pos * (i + 1);
+				bar_bodyeffect [i].FlipX = false;
 			} else {
 				_distance = _current_pos + (-(_pos * (i + 1)));
 				bar_bodyeffect [i].FlipX = true;

@@ -66,8 +66,8 @@ public class game_levelup : MonoBehaviour {
         GameObject obj = GameObject.Find("05_levelup_effect");
         if (_isView == true)
         {
-            // Each call adds new tween components to the effect object. Rotation ping-pongs 0–180
-            // degrees over 2 s, and scale ping-pongs toward 0.7 over 0.6 s.
+            // Each call adds new tween components to the effect object, and hiding removes them.
+            // Rotation ping-pongs 0–180 degrees over 2 s, and scale ping-pongs toward 0.7 over 0.6 s.
             TweenRotation_Add t = obj.AddComponent<TweenRotation_Add>();
             t.from = new Vector3(0, 0, 0);
             t.to = new Vector3(0, 0, 180);
@@ -80,6 +80,11 @@ public class game_levelup : MonoBehaviour {
             s.duration = 0.6f;
             s.style = UITweener.Style.PingPong;
             s.method = UITweener.Method.Linear;
+        }
+        else
+        {
+            Destroy(obj.GetComponent<TweenRotation_Add>());
+            Destroy(obj.GetComponent<TweenScale>());
         }
     }
 

@@ -1060,7 +1060,8 @@ public class pet_script : MonoBehaviour
                     _textpath[1] = new Vector3(_textpath[0].x + _calcuspaceX, _textpath[0].y + _calcuspaceY, _textpath[0].z);
                 }
 
-                TweenRotation_Add tr = pet_waponsprite.gameObject.AddComponent<TweenRotation_Add>();
+                TweenRotation_Add tr = pet_waponsprite.gameObject.GetComponent<TweenRotation_Add>();
+                if (tr == null) tr = pet_waponsprite.gameObject.AddComponent<TweenRotation_Add>();
                 tr.from = new Vector3(0.0f, 0.0f, 0.0f);
                 tr.to = new Vector3(0.0f, 0.0f, 359.0f);
                 tr.duration = 0.4f;
@@ -1163,21 +1164,24 @@ public class pet_script : MonoBehaviour
                 pet_waponsprite.transform.renderer.enabled = true;
 
 
-                TweenRotation_Add tr = pet_waponsprite.gameObject.AddComponent<TweenRotation_Add>();
+                TweenRotation_Add tr = pet_waponsprite.gameObject.GetComponent<TweenRotation_Add>();
+                if (tr == null) tr = pet_waponsprite.gameObject.AddComponent<TweenRotation_Add>();
                 tr.from = new Vector3(0.0f, 0.0f, 0.0f);
                 tr.to = new Vector3(0.0f, 0.0f, 359.0f);
                 tr.duration = 0.4f;
                 tr.style = UITweener.Style.Loop;
                 tr.method = UITweener.Method.Linear;
 
-                TweenRotation_Add tr1 = pet_waponsprite1.gameObject.AddComponent<TweenRotation_Add>();
+                TweenRotation_Add tr1 = pet_waponsprite1.gameObject.GetComponent<TweenRotation_Add>();
+                if (tr1 == null) tr1 = pet_waponsprite1.gameObject.AddComponent<TweenRotation_Add>();
                 tr1.from = new Vector3(0.0f, 0.0f, 0.0f);
                 tr1.to = new Vector3(0.0f, 0.0f, 359.0f);
                 tr1.duration = 0.4f;
                 tr1.style = UITweener.Style.Loop;
                 tr1.method = UITweener.Method.Linear;
 
-                TweenRotation_Add tr2 = pet_waponsprite2.gameObject.AddComponent<TweenRotation_Add>();
+                TweenRotation_Add tr2 = pet_waponsprite2.gameObject.GetComponent<TweenRotation_Add>();
+                if (tr2 == null) tr2 = pet_waponsprite2.gameObject.AddComponent<TweenRotation_Add>();
                 tr2.from = new Vector3(0.0f, 0.0f, 0.0f);
                 tr2.to = new Vector3(0.0f, 0.0f, 359.0f);
                 tr2.duration = 0.4f;

@@ -304,11 +304,12 @@ public class touch_script : MonoBehaviour
 				float clampX = bar_transform.position.x;
 				clampX = Mathf.Max(clampX, -m_maxPosition);
 				clampX = Mathf.Min(clampX, m_maxPosition);
-				bar_transform.position = new Vector3(clampX, basechr_pos.y, basechr_pos.z);
+				bar_transform.position = new Vector3(clampX, basechr_pos.y + headDownPix, basechr_pos.z);
 				// After clamping, the drag restarts from the edge so reversing direction moves the
-				// paddle at once instead of first paying back the overshoot.
+				// paddle at once instead of first paying back the overshoot. The base keeps its
+				// height without the head-down offset, as the drag adds it.
 				pressPoint = _currentPoint;
-				basechr_pos = bar_transform.position;
+				basechr_pos.x = clampX;
 			}
 		}
 	}
