@@ -78,16 +78,9 @@ public class MailTests
 	[Fact]
 	public void A_lottery_spends_one_chance_and_the_chosen_box_pays_the_servers_prize_into_SaveLoad_and_the_top_bar()
 	{
-		GameManager manager = Scene.LoggedIn();
-		RalrevikServer.Account account = RalrevikServer.Get_Account(ACCOUNT);
-		Scene.MainPanel();
-		TreasurePanel();
 		// points come as a hero bought gives them (shop_chr)
-		SaveLoad.instance.Plus_Treasure(250);
-		manager.Set_Treasure();
-		Scene.Until(() => GameObject.Find("016_Treasure_Panel(Clone)") != null);
-		Engine.RunFrames(2);
-		GameObject panel = GameObject.Find("016_Treasure_Panel(Clone)");
+		GameObject panel = OpenTreasure(250);
+		RalrevikServer.Account account = RalrevikServer.Get_Account(ACCOUNT);
 		Assert.Equal("+2", panel.GetComponent<menu_treasure>().treasure_map_count.text);
 		long[] before = { account.Get_Item(1, 1), account.Get_Item(1, 2), account.Get_Item(1, 3) };
 
@@ -119,15 +112,7 @@ public class MailTests
 	[Fact]
 	public void With_no_treasure_chance_the_lottery_does_not_open()
 	{
-		GameManager manager = Scene.LoggedIn();
-		Scene.MainPanel();
-		TreasurePanel();
-		SaveLoad.instance.Plus_Treasure(50);
-		manager.Set_Treasure();
-		Scene.Until(() => GameObject.Find("016_Treasure_Panel(Clone)") != null);
-		Engine.RunFrames(2);
-
-		GameObject.Find("016_Treasure_Panel(Clone)").SendMessage("Set_Treasure_Lottery");
+		OpenTreasure(50).SendMessage("Set_Treasure_Lottery");
 		Engine.RunFrames(60);
 
 		Assert.Equal(5000, GameObject.Find("03_treasure_lottery").transform.localPosition.x);
@@ -139,15 +124,8 @@ public class MailTests
 	[Fact]
 	public void A_refused_draw_gives_the_chance_back_and_the_lottery_opens_again()
 	{
-		GameManager manager = Scene.LoggedIn();
+		GameObject panel = OpenTreasure(150);
 		RalrevikServer.Account account = RalrevikServer.Get_Account(ACCOUNT);
-		Scene.MainPanel();
-		TreasurePanel();
-		SaveLoad.instance.Plus_Treasure(150);
-		manager.Set_Treasure();
-		Scene.Until(() => GameObject.Find("016_Treasure_Panel(Clone)") != null);
-		Engine.RunFrames(2);
-		GameObject panel = GameObject.Find("016_Treasure_Panel(Clone)");
 		GameObject lottery = GameObject.Find("03_treasure_lottery");
 
 		RalrevikServer.Refuse = 6;
@@ -210,6 +188,19 @@ public class MailTests
 
 	// the treasure panel: the map's labels and gauge, the lottery popup with its title and three
 	// boxes (each with its effect, its item and the chosen item), and the prize popup
+	// logged in on the main menu with these treasure points, the treasure panel opened
+	static GameObject OpenTreasure(int points)
+	{
+		GameManager manager = Scene.LoggedIn();
+		Scene.MainPanel();
+		TreasurePanel();
+		SaveLoad.instance.Plus_Treasure(points);
+		manager.Set_Treasure();
+		Scene.Until(() => GameObject.Find("016_Treasure_Panel(Clone)") != null);
+		Engine.RunFrames(2);
+		return GameObject.Find("016_Treasure_Panel(Clone)");
+	}
+
 	static void TreasurePanel()
 	{
 		Scene.Prefab("prefabs/016_Treasure_Panel", root =>
