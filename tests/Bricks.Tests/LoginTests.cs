@@ -108,7 +108,7 @@ public class LoginTests
 		Assert.Equal(Textmanager.Instance.getRalrevikErrorText(10001), Scene.PopupText());
 	}
 
-	// J3: a sub mode is committed once its panels are made and Initialize has run
+	// a sub mode is committed once its panels are made and Initialize has run
 	[Fact]
 	public void ChangeMode_commits_the_main_mode_at_once_and_the_sub_mode_after_Initialize()
 	{
@@ -143,7 +143,6 @@ public class LoginTests
 		Assert.Contains(Engine.Log, l => l.Contains("no asset at Prefabs/002_Main_Panel"));
 	}
 
-	// J4
 	[Fact]
 	public void The_title_shows_the_art_of_the_hour_and_its_touch_asks_for_the_main_menu()
 	{

@@ -5,14 +5,13 @@ using JalreTia;
 using UnityEngine;
 using Xunit;
 
-// J22 gift mail, J23 treasure lottery, J27 account deletion
+// gift mail, treasure lottery, account deletion
 public class MailTests
 {
 	const string ACCOUNT = "tester@mail.example";
 
 	public MailTests() { Scene.Reset(); }
 
-	// J22
 	[Fact]
 	public void The_mailbox_lists_the_messages_with_their_senders_and_accepting_one_adds_its_goods_and_removes_it()
 	{
@@ -74,7 +73,6 @@ public class MailTests
 		Assert.Empty(Rows());
 	}
 
-	// J23
 	[Fact]
 	public void A_lottery_spends_one_chance_and_the_chosen_box_pays_the_servers_prize_into_SaveLoad_and_the_top_bar()
 	{
@@ -146,7 +144,6 @@ public class MailTests
 		Assert.Empty(Scene.Exceptions());
 	}
 
-	// J27
 	[Fact]
 	public void DropOut_makes_the_server_forget_the_account()
 	{

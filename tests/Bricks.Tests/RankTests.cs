@@ -10,7 +10,7 @@ public class RankTests
 
 	public RankTests() { Scene.Reset(); }
 
-	// J20: the server's eight rivals and the player, who sets 50,000 with hero 2, pet 4, level 7
+	// the server's eight rivals and the player, who sets 50,000 with hero 2, pet 4, level 7
 	[Fact]
 	public void The_world_list_shows_the_servers_ranks_in_order_and_my_rank_shows_mine()
 	{
@@ -42,7 +42,7 @@ public class RankTests
 		Assert.Empty(Scene.Exceptions());
 	}
 
-	// J20: the play score climbs past the rivals (Brisk 2,100, Quill 7,600, ..., Kitebird 152,300)
+	// the play score climbs past the rivals (Brisk 2,100, Quill 7,600, ..., Kitebird 152,300)
 	[Fact]
 	public void The_next_target_is_the_nearest_score_above_the_play_score()
 	{
@@ -67,7 +67,7 @@ public class RankTests
 		Assert.Equal("152,300", next.userscore.text);
 	}
 
-	// J20: login asks for the time to the weekly reset; the main menu shows it every frame
+	// login asks for the time to the weekly reset; the main menu shows it every frame
 	[Fact]
 	public void The_reset_timer_counts_down_in_days_then_in_time()
 	{
@@ -89,7 +89,7 @@ public class RankTests
 		Assert.InRange(TimeSpan.Parse(UserRank.Instance.RemainTimeUpdate()).TotalSeconds, left - 31, left - 29);
 	}
 
-	// J21: the player set 130,000 last week, third behind Moonbeam and Kitebird
+	// the player set 130,000 last week, third behind Moonbeam and Kitebird
 	[Fact]
 	public void The_weekly_popup_shows_last_weeks_top_3_and_pays_my_rank_then_opens_the_daily_gift()
 	{
@@ -117,7 +117,7 @@ public class RankTests
 		Assert.NotNull(GameObject.Find("208_DailyPanel"));
 	}
 
-	// J21: 50,000 is rank 5 last week, or rank 55 behind 50 more players, or nothing when set two
+	// 50,000 is rank 5 last week, or rank 55 behind 50 more players, or nothing when set two
 	// weeks ago; the main menu opened again the same week shows no weekly popup and pays no more
 	[Theory]
 	[InlineData(1, 0, 10000)]
@@ -148,7 +148,7 @@ public class RankTests
 		Assert.Equal(had + coins, me.Get_Item(1, 1));
 	}
 
-	// J21: a new player's gift is due today
+	// a new player's gift is due today
 	[Fact]
 	public void The_daily_gift_pays_event_7_once_a_day()
 	{
@@ -182,7 +182,7 @@ public class RankTests
 		Assert.Equal(coins + 2000, me.Get_Item(1, 1));
 	}
 
-	// J21: the device thinks the gift is due but the server paid it today already
+	// the device thinks the gift is due but the server paid it today already
 	[Fact]
 	public void A_daily_gift_the_server_refuses_shows_its_error_and_pays_nothing()
 	{
@@ -226,7 +226,7 @@ public class RankTests
 		Assert.Equal(rubies + 10, me.Get_Item(1, 2));
 	}
 
-	// J21: a top-3 row whose player info the server refuses keeps its name and score
+	// a top-3 row whose player info the server refuses keeps its name and score
 	[Fact]
 	public void A_weekly_row_whose_player_info_is_refused_keeps_its_name_and_score()
 	{
@@ -240,7 +240,7 @@ public class RankTests
 		Assert.Empty(Scene.Exceptions());
 	}
 
-	// J24: my rank did not load (its requests were refused): the name typed is sent all the same,
+	// my rank did not load (its requests were refused): the name typed is sent all the same,
 	// with the public info built from the saved data
 	[Fact]
 	public void A_nickname_is_sent_when_my_rank_did_not_load()
@@ -264,7 +264,7 @@ public class RankTests
 		Assert.Empty(Scene.Exceptions());
 	}
 
-	// J24: my rank's detail, its name button, the keyboard
+	// my rank's detail, its name button, the keyboard
 	[Fact]
 	public void A_nickname_typed_on_the_keyboard_becomes_the_servers_nickname()
 	{
@@ -280,7 +280,7 @@ public class RankTests
 		Assert.Null(GameObject.Find("00_inputId_Panel(Clone)"));
 	}
 
-	// J24: done does nothing under 3 characters; keys past 12 are dropped
+	// done does nothing under 3 characters; keys past 12 are dropped
 	[Fact]
 	public void The_keyboard_refuses_fewer_than_3_characters_and_keeps_12_at_most()
 	{

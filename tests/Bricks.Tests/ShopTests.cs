@@ -4,14 +4,14 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-// J9 gold and paddles for rubies, J10 rubies for money, J11 free rewards
+// gold and paddles for rubies, rubies for money, free rewards
 public class ShopTests
 {
 	const string ACCOUNT = "tester@mail.example";
 
 	public ShopTests() { Scene.Reset(); }
 
-	// J9: the top bar's gold button opens the shop on its gold tab; a pack bought there
+	// the top bar's gold button opens the shop on its gold tab; a pack bought there
 	[Fact]
 	public void A_gold_pack_takes_its_rubies_and_adds_its_gold_in_SaveLoad_and_on_the_server()
 	{
@@ -39,7 +39,7 @@ public class ShopTests
 		Assert.Empty(Scene.Exceptions());
 	}
 
-	// J9: too few rubies for a gold or a paddle pack
+	// too few rubies for a gold or a paddle pack
 	[Fact]
 	public void Too_few_rubies_show_the_not_enough_popup_and_change_nothing()
 	{
@@ -71,7 +71,7 @@ public class ShopTests
 		Assert.Equal(paddles, SaveLoad.instance.Get_Paddle());
 	}
 
-	// J10: the billing stand-in as it is answers unpaid, in the shop window and in the round's shop
+	// the billing stand-in as it is answers unpaid, in the shop window and in the round's shop
 	[Fact]
 	public void An_unpaid_ruby_pack_ends_in_the_failure_popup_and_adds_no_rubies()
 	{
@@ -100,7 +100,7 @@ public class ShopTests
 		Assert.Empty(Scene.Exceptions());
 	}
 
-	// J10: the test's own call sets the billing stand-in to paid
+	// the test's own call sets the billing stand-in to paid
 	[Fact]
 	public void A_paid_ruby_pack_reaches_the_server_with_its_order_id_and_is_credited_once()
 	{
@@ -127,7 +127,7 @@ public class ShopTests
 		Assert.Empty(Scene.Exceptions());
 	}
 
-	// J11: the free-reward popup, for rubies and for coins
+	// the free-reward popup, for rubies and for coins
 	[Fact]
 	public void The_free_reward_popup_credits_what_it_offers()
 	{
@@ -156,7 +156,7 @@ public class ShopTests
 		Assert.Null(GameObject.Find("Cpi_Panel_coin"));
 	}
 
-	// J11: the main menu's ad button; a finished ad pays event 14, a skipped one nothing
+	// the main menu's ad button; a finished ad pays event 14, a skipped one nothing
 	[Fact]
 	public void A_finished_rewarded_ad_pays_event_14_and_a_skipped_one_nothing()
 	{
