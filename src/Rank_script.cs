@@ -93,7 +93,7 @@ public class Rank_script : MonoBehaviour
 	{
 		// The previous entry is kept so that score and name are rewritten only when the row now
 		// holds a different player (authseq changed).
-		Rank rankData = this.m_rankData;
+		Rank previousRankData = this.m_rankData;
 		this.m_rankData = this.GetRankData();
 		if (this.m_rankData == null)
 		{
@@ -102,9 +102,9 @@ public class Rank_script : MonoBehaviour
 		else
 		{
 			this.ObjectNoData.SetActive(false);
-			if (rankData != null)
+			if (previousRankData != null)
 			{
-				if (rankData.getAuthseq() != this.m_rankData.getAuthseq())
+				if (previousRankData.getAuthseq() != this.m_rankData.getAuthseq())
 				{
 					this.setScore(this.m_rankData.getPoint());
 					this.setUserName(this.m_rankData.getNickname());
@@ -120,27 +120,26 @@ public class Rank_script : MonoBehaviour
 			// in parts 1 to 3, or Split indexing or int.Parse throws.
 			if (this.m_rankData.getImgurl().Contains("null"))
 			{
-				string text = "kr,1,1,1";
-				string[] array = text.Split(new char[]
+				string[] defaultParts = "kr,1,1,1".Split(new char[]
 				{
 					','
 				});
-				this.setCountry(array[0]);
-				this.setLevel(int.Parse(array[1]));
-				this.setChar(int.Parse(array[2]));
-				this.setPet(int.Parse(array[3]));
+				this.setCountry(defaultParts[0]);
+				this.setLevel(int.Parse(defaultParts[1]));
+				this.setChar(int.Parse(defaultParts[2]));
+				this.setPet(int.Parse(defaultParts[3]));
 				this.ObjectLoading.SetActive(false);
 			}
 			else
 			{
-				string[] array2 = this.m_rankData.getImgurl().Split(new char[]
+				string[] parts = this.m_rankData.getImgurl().Split(new char[]
 				{
 					','
 				});
-				this.setCountry(array2[0]);
-				this.setLevel(int.Parse(array2[1]));
-				this.setChar(int.Parse(array2[2]));
-				this.setPet(int.Parse(array2[3]));
+				this.setCountry(parts[0]);
+				this.setLevel(int.Parse(parts[1]));
+				this.setChar(int.Parse(parts[2]));
+				this.setPet(int.Parse(parts[3]));
 				this.ObjectLoading.SetActive(false);
 			}
 			// The local player's row is drawn yellow. Other rows alternate grey on odd index and
@@ -283,7 +282,7 @@ public class Rank_script : MonoBehaviour
     {
         UITexture cTextureScript = textureImg.GetComponent<UITexture>();
         // A new material is created on every call, so each flag change allocates one.
-        Material newMaterial = new Material(Shader.Find("Unlit/Transparent Colored")) as Material;
+        Material newMaterial = new Material(Shader.Find("Unlit/Transparent Colored"));
         cTextureScript.material = newMaterial;
         // Flags load from Resources as "flag/<code>-hd". An unknown code falls back to the default
         // flag.
@@ -292,7 +291,7 @@ public class Rank_script : MonoBehaviour
         {
             newTexture = Resources.Load("flag/default_country-hd") as Texture2D;
         }
-        cTextureScript.material.mainTexture = (Texture)newTexture;
+        cTextureScript.material.mainTexture = newTexture;
     }
 
 	private void OnBoxClick()
@@ -307,8 +306,8 @@ public class Rank_script : MonoBehaviour
         {
             this.username.text = RalrevikPacket.Instance.m_MyUserInfo.getNickname();
         }
-		GameObject gameObject = (GameObject) UnityEngine.Object.Instantiate(Resources.Load("prefabs/020_RankInfo_Panel"));
-		RankDetailInfo component = gameObject.GetComponent<RankDetailInfo>();
-		component.Show_panel(this.username.text, userlevel.text, this.userscore.text, this.userchar.spriteName, this.userpet.spriteName, this.textureImg.GetComponent<UITexture>().mainTexture, false);
+		GameObject infoPanel = (GameObject) UnityEngine.Object.Instantiate(Resources.Load("prefabs/020_RankInfo_Panel"));
+		RankDetailInfo detailInfo = infoPanel.GetComponent<RankDetailInfo>();
+		detailInfo.Show_panel(this.username.text, userlevel.text, this.userscore.text, this.userchar.spriteName, this.userpet.spriteName, this.textureImg.GetComponent<UITexture>().mainTexture, false);
 	}
 }
