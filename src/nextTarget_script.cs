@@ -115,7 +115,7 @@ public class nextTarget_script : MonoBehaviour
 			
 			switch(object_info.getmObjectType())
 			{
-				case 1:
+				case (int)JalreTia.Ralrevik_ObjectType._1_USER:
 				{
 					setCountry(object_info.getDataToString("countrycode"));
 				}
@@ -148,18 +148,18 @@ public class nextTarget_script : MonoBehaviour
 		UITexture texture = textureImg.GetComponent<UITexture>();
 		
 		// A new material is created on every call, so each change of target allocates one.
-		Material tempmat = new Material( Shader.Find("Unlit/Transparent Colored") as Shader);		
+		Material tempmat = new Material( Shader.Find("Unlit/Transparent Colored"));		
 		
 		texture.material = tempmat;
 		
-		Texture2D TwoDTextures = Resources.Load("flag/"+code+"-hd") as Texture2D;
-		if( TwoDTextures == null)
+		Texture2D flagTexture = Resources.Load("flag/"+code+"-hd") as Texture2D;
+		if( flagTexture == null)
 		{
 			// Falls back to the default flag when no resource matches the code.
-			TwoDTextures = Resources.Load("flag/default_country-hd") as Texture2D;
+			flagTexture = Resources.Load("flag/default_country-hd") as Texture2D;
 		}
 
-		texture.material.mainTexture = TwoDTextures as Texture;
+		texture.material.mainTexture = flagTexture;
 	}
 
 	public void setNick(string name)
