@@ -34,23 +34,23 @@ public class RewardRank : MonoBehaviour {
 	}
 	
 	private void RankUserInfo(Aunp.Base.BasePacket packet){
-		Aunp.Packet.UserInfoPacket UIP = (Aunp.Packet.UserInfoPacket)packet;
+		Aunp.Packet.UserInfoPacket userInfoPacket = (Aunp.Packet.UserInfoPacket)packet;
 		// Only the first result is read; a failed request (a null packet or an error with no
 		// result) leaves the row as it is.
-		Aunp.Data.UserInfo Info = UIP == null ? null : UIP.getResult(0);
+		Aunp.Data.UserInfo Info = userInfoPacket == null ? null : userInfoPacket.getResult(0);
 		if(Info == null)
 			return;
 		JalreTia.RalrevikPacket.Instance.sendUserObjectInfo(new JalreTia.RalrevikPacket.onGameRalrevikResultPacket(UserObjectInfo),Info.getAuthseq());
 	}
 	
 	private void UserObjectInfo(Aunp.Base.BasePacket packet){
-		Aunp.Packet.ObjectInfoPacket OIP = (Aunp.Packet.ObjectInfoPacket)packet;
-		if(OIP == null)
+		Aunp.Packet.ObjectInfoPacket objectInfoPacket = (Aunp.Packet.ObjectInfoPacket)packet;
+		if(objectInfoPacket == null)
 			return;
 		
 		// Only the user object fills the row. If several arrive, the last one wins.
-		for(int i=0; i<OIP.getItemCount(); i++){
-			Aunp.Data.ObjectInfo Info = OIP.getResult(i);
+		for(int i=0; i<objectInfoPacket.getItemCount(); i++){
+			Aunp.Data.ObjectInfo Info = objectInfoPacket.getResult(i);
 			
 			if(Info.getmObjectType() == (int)JalreTia.Ralrevik_ObjectType._1_USER){
 				_Level.text = Info.getDataToInt("week_lv").ToString();
@@ -77,13 +77,13 @@ public class RewardRank : MonoBehaviour {
 		tempMaterial = new Material(Shader.Find("Unlit/Transparent Colored"));
 		textureImg.material = tempMaterial;
 		
-		var result = Resources.Load("flag/" + countryName + "-hd") as Texture2D;
+		var flagTexture = Resources.Load("flag/" + countryName + "-hd") as Texture2D;
 		shaderMaterial = textureImg.material;
 		
-		if(result == null){
-			result = Resources.Load("flag/" + "default_country" + "-hd") as Texture2D;
+		if(flagTexture == null){
+			flagTexture = Resources.Load("flag/" + "default_country" + "-hd") as Texture2D;
 		}
-		shaderMaterial.mainTexture = result;
+		shaderMaterial.mainTexture = flagTexture;
 		
 	}
 	#endregion
