@@ -432,16 +432,16 @@ public class UserRank : Base
 			remaintime = remaintime - (long)((Time.time - lasttime) * 1000);
 			lasttime = Time.time;
 
-			string[] ss = Aunp.Utils.TimeUtils.getMillsToTime(remaintime).Split(' ');
+			string[] parts = Aunp.Utils.TimeUtils.getMillsToTime(remaintime).Split(' ');
 
 			// Expects the formatted text to be "days rest"; a positive day count shows only the
 			// days.
-			if(int.Parse(ss[0]) > 0)
+			if(int.Parse(parts[0]) > 0)
 			{
-				return int.Parse(ss[0]) + " Day";
+				return int.Parse(parts[0]) + " Day";
 			}
 
-			return ss[1];
+			return parts[1];
 		}
 
 		return "0";

@@ -21,14 +21,14 @@ public class gameIdInput : MonoBehaviour
 	public void Set_Text(bool bDuplicate)
 	{
 		string cur_lang = androidMng.Instance.Get_LangSetting();
-        UISprite s;
-        s = GameObject.Find("TitleText").GetComponent<UISprite>();
-        s.spriteName = "txt_newid_" + cur_lang;
+        UISprite titleSprite;
+        titleSprite = GameObject.Find("TitleText").GetComponent<UISprite>();
+        titleSprite.spriteName = "txt_newid_" + cur_lang;
         // Falls back to the English sprite when the atlas has none for the current language.
-        UIAtlas.Sprite spriteInfo = s.atlas.GetSprite(s.spriteName);
+        UIAtlas.Sprite spriteInfo = titleSprite.atlas.GetSprite(titleSprite.spriteName);
         if (spriteInfo == null)
-            s.spriteName = "txt_newid_en";
-        s.MakePixelPerfect();
+            titleSprite.spriteName = "txt_newid_en";
+        titleSprite.MakePixelPerfect();
 
         // The duplicate-name notice is visible only when bDuplicate is true.
         sameID.gameObject.SetActive(bDuplicate);
