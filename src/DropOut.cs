@@ -44,7 +44,7 @@ public class DropOut : Base
 
 			
 
-            if (iResult != 0)
+            if (iResult != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				//오류 재시도
 				if(Count > 5){

@@ -58,7 +58,7 @@ public class EventData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -108,7 +108,7 @@ public class EventData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -161,7 +161,7 @@ public class EventData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -218,7 +218,7 @@ public class EventData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -260,7 +260,7 @@ public class EventData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -355,7 +355,7 @@ public class EventData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -407,7 +407,7 @@ public class EventData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -465,7 +465,7 @@ public class EventData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -513,7 +513,7 @@ public class EventData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -565,7 +565,7 @@ public class EventData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{

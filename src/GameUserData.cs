@@ -44,7 +44,7 @@ public class GameUserData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -86,7 +86,7 @@ public class GameUserData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -141,7 +141,7 @@ public class GameUserData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -183,7 +183,7 @@ public class GameUserData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -229,7 +229,7 @@ public class GameUserData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -302,7 +302,7 @@ public class GameUserData : Base
 		if (packet != null) 
 		{
 			result = packet.getError ();
-			if (result != 0) 
+			if (result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR) 
 			{
 				if (Count > 5)
 				{
@@ -345,7 +345,7 @@ public class GameUserData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -401,7 +401,7 @@ public class GameUserData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -443,7 +443,7 @@ public class GameUserData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -500,7 +500,7 @@ public class GameUserData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -556,7 +556,7 @@ public class GameUserData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{

@@ -50,7 +50,7 @@ public class PetData : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -87,7 +87,7 @@ public class PetData : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -128,7 +128,7 @@ public class PetData : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -181,7 +181,7 @@ public class PetData : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -240,7 +240,7 @@ public class PetData : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -294,7 +294,7 @@ public class PetData : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -329,7 +329,7 @@ public class PetData : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -376,7 +376,7 @@ public class PetData : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -409,7 +409,7 @@ public class PetData : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -460,7 +460,7 @@ public class PetData : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -511,7 +511,7 @@ public class PointShop : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -546,7 +546,7 @@ public class PointShop : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -596,7 +596,7 @@ public class TreasureSelect : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -647,7 +647,7 @@ public class TreasureSelect : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -691,7 +691,7 @@ public class TreasureSelect : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -759,7 +759,7 @@ public class UserFriendsRank : Base {
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -824,7 +824,7 @@ public class UserLogin : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -868,7 +868,7 @@ public class UserLogin : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -903,7 +903,7 @@ public class UserLogin : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -940,7 +940,7 @@ public class UserLogin : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -976,7 +976,7 @@ public class UserLogin : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -1013,7 +1013,7 @@ public class UserLogin : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -1051,7 +1051,7 @@ public class UserLogin : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -1096,7 +1096,7 @@ public class UserLogin : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -1163,7 +1163,7 @@ public class UserPreWeekRank : Base {
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -1217,7 +1217,7 @@ public class UserPreWeekRank : Base {
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					callBackRank( null );
