@@ -126,7 +126,7 @@ public class RankDetailInfo : MonoBehaviour
         // The loading icon shown here is hidden by NickNameSend's own end (Base.CallBackFunc)
         // when this returns, and again in UserInfo.
         Util_Game.Move_Panel(GameObject.FindGameObjectWithTag("LOADING_ICON"), true);
-        if (resultcode != 0)
+        if (resultcode != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
         {
             return;
         }
@@ -146,7 +146,7 @@ public class RankDetailInfo : MonoBehaviour
         if (packet != null)
         {
             rescode = packet.getError();
-            if (0 != rescode)
+            if ((int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR != rescode)
             {
                 // The first send sets Count to 1. Retries continue while Count is at most 5, so at
                 // most 6 requests are sent in total.

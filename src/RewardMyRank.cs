@@ -72,7 +72,7 @@ public class RewardMyRank : MonoBehaviour {
 	
 	private void RankEventIndemnity(int resultcode){
 		// Any nonzero result leaves the stored week unchanged.
-		if(resultcode != 0)
+		if(resultcode != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			return;
 		
 		Utils.Log.t("RankEventIndemnity : resultcode = " + resultcode);

@@ -127,7 +127,7 @@ public class login_script : MonoBehaviour
 
 	private void onLoginEnd(int resultcode)
 	{
-		if (resultcode != 0)
+		if (resultcode != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 		{
 			Util_Game.Move_Panel(this.mLoadingIcon, false);
 			popup.Popmessage.PopupLoginError(new popup_confirm.onConfirmCallback(this.GameExit), Textmanager.Instance.getRalrevikErrorText(resultcode));
@@ -145,7 +145,7 @@ public class login_script : MonoBehaviour
 
 	private void onSendNickName(int resultcode)
 	{
-		if (resultcode == 0)
+		if (resultcode == (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 		{
 			this.GetRankRemainTime();
 		}
@@ -178,7 +178,7 @@ public class login_script : MonoBehaviour
 
 	private void HatchList(int resultcode)
 	{
-		if (resultcode != 0)
+		if (resultcode != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 		{
 			Util_Game.Move_Panel(this.mLoadingIcon, false);
 			popup.Popmessage.PopupLoginError(new popup_confirm.onConfirmCallback(this.GameExit), Textmanager.Instance.getRalrevikErrorText(resultcode));
@@ -193,7 +193,7 @@ public class login_script : MonoBehaviour
 	/// </summary>
 	private void allRank(int resultcode)
 	{
-		if (resultcode != 0)
+		if (resultcode != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 		{
 			UserRank.Instance.GetAllRank(new Base.onCallBackBaseResult(this.allRank), null);
 		}

@@ -22,7 +22,7 @@ public class popup_dailygift : MonoBehaviour
 
 	void callBackEventResult( int code )
 	{
-		if( code != 0 )
+		if( code != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR )
 		{
 			popup_confirm.onConfirmCallback onOK = Close;
 			popup.Popmessage.Popup( onOK, "Error : " + code );

@@ -33,7 +33,7 @@ public class popup_weekly : MonoBehaviour
 
 	void PreWeekRank( int resultcode )
 	{	
-		if( resultcode == 0 )
+		if( resultcode == (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR )
 		{
 	    }
 
