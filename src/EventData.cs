@@ -209,7 +209,7 @@ public class EventData : Base
 			return;
 		}
 		Count++;
-		JalreTia.RalrevikPacket.Instance.sendObjectEdit(new JalreTia.RalrevikPacket.onGameRalrevikResultPacket(callbackUserSaveDataInviteEdit), 1, "UserSaveData" , "invite_num" , JalreTia.RalrevikPacket.Instance.m_ObjUserSaveData.getDataToInt("invite_num") + 1);
+		JalreTia.RalrevikPacket.Instance.sendObjectEdit(new JalreTia.RalrevikPacket.onGameRalrevikResultPacket(callbackUserSaveDataInviteEdit), (int)JalreTia.Ralrevik_ObjectType._1_USER, "UserSaveData" , "invite_num" , JalreTia.RalrevikPacket.Instance.m_ObjUserSaveData.getDataToInt("invite_num") + 1);
 	}
 	private void callbackUserSaveDataInviteEdit(Aunp.Base.BasePacket packet)
 	{
@@ -334,11 +334,11 @@ public class EventData : Base
 	{
 		m_nInviteFlag = num;
 		if (num == 10) {
-			JalreTia.RalrevikPacket.Instance.sendObjectEdit (new JalreTia.RalrevikPacket.onGameRalrevikResultPacket (callbackUserSaveDataInviteEdit), 1, "UserSaveData", "invite_10", 1);
+			JalreTia.RalrevikPacket.Instance.sendObjectEdit (new JalreTia.RalrevikPacket.onGameRalrevikResultPacket (callbackUserSaveDataInviteEdit), (int)JalreTia.Ralrevik_ObjectType._1_USER, "UserSaveData", "invite_10", 1);
 		} else if (num == 20) {
-			JalreTia.RalrevikPacket.Instance.sendObjectEdit (new JalreTia.RalrevikPacket.onGameRalrevikResultPacket (callbackUserSaveDataInviteEdit), 1, "UserSaveData", "invite_20", 1);
+			JalreTia.RalrevikPacket.Instance.sendObjectEdit (new JalreTia.RalrevikPacket.onGameRalrevikResultPacket (callbackUserSaveDataInviteEdit), (int)JalreTia.Ralrevik_ObjectType._1_USER, "UserSaveData", "invite_20", 1);
 		} else if (num == 40) {
-			JalreTia.RalrevikPacket.Instance.sendObjectEdit (new JalreTia.RalrevikPacket.onGameRalrevikResultPacket (callbackUserSaveDataInviteEdit), 1, "UserSaveData", "invite_40", 1);
+			JalreTia.RalrevikPacket.Instance.sendObjectEdit (new JalreTia.RalrevikPacket.onGameRalrevikResultPacket (callbackUserSaveDataInviteEdit), (int)JalreTia.Ralrevik_ObjectType._1_USER, "UserSaveData", "invite_40", 1);
 		}
 		Count++;
 	}

@@ -293,7 +293,7 @@ public class GameUserData : Base
 	protected void sendIntDataChange()
 	{
 		Count++;
-		JalreTia.RalrevikPacket.Instance.sendObjectEdit(new JalreTia.RalrevikPacket.onGameRalrevikResultPacket(DataIntChange), 1, "UserSaveData", m_strDataKey, m_nData);
+		JalreTia.RalrevikPacket.Instance.sendObjectEdit(new JalreTia.RalrevikPacket.onGameRalrevikResultPacket(DataIntChange), (int)JalreTia.Ralrevik_ObjectType._1_USER, "UserSaveData", m_strDataKey, m_nData);
 	}
 	private void DataIntChange(Aunp.Base.BasePacket packet)
 	{
@@ -336,7 +336,7 @@ public class GameUserData : Base
 	protected void sendStringDataChange()
 	{
 		Count++;
-		JalreTia.RalrevikPacket.Instance.sendObjectEdit(new JalreTia.RalrevikPacket.onGameRalrevikResultPacket(DataStringChange), 1, "UserSaveData", m_strDataKey, m_strData);
+		JalreTia.RalrevikPacket.Instance.sendObjectEdit(new JalreTia.RalrevikPacket.onGameRalrevikResultPacket(DataStringChange), (int)JalreTia.Ralrevik_ObjectType._1_USER, "UserSaveData", m_strDataKey, m_strData);
 	}
 	private void DataStringChange(Aunp.Base.BasePacket packet)
 	{
@@ -434,7 +434,7 @@ public class GameUserData : Base
 	protected void sendUserSkillUpdate()
 	{
 		Count++;
-		JalreTia.RalrevikPacket.Instance.sendObjectEdit(new JalreTia.RalrevikPacket.onGameRalrevikResultPacket(callBackUserSkillUpdate), 1, "UserSaveData", m_strDataKey, m_nData);
+		JalreTia.RalrevikPacket.Instance.sendObjectEdit(new JalreTia.RalrevikPacket.onGameRalrevikResultPacket(callBackUserSkillUpdate), (int)JalreTia.Ralrevik_ObjectType._1_USER, "UserSaveData", m_strDataKey, m_nData);
 	}
 	private void callBackUserSkillUpdate(Aunp.Base.BasePacket packet)
 	{

@@ -401,7 +401,7 @@ public class PetData : Base
 	private void sendPetUpgradeEdit()
 	{
 		Count++;
-		RalrevikPacket.Instance.sendObjectEdit( new RalrevikPacket.onGameRalrevikResultPacket( callbackPetUpgradeEdit ),3, m_strPetName, "pet_lv" , m_nUpLevel);
+		RalrevikPacket.Instance.sendObjectEdit( new RalrevikPacket.onGameRalrevikResultPacket( callbackPetUpgradeEdit ),(int)Ralrevik_ObjectType._3_PET, m_strPetName, "pet_lv" , m_nUpLevel);
 	}
 	private void callbackPetUpgradeEdit(Aunp.Base.BasePacket packet)
 	{
@@ -450,7 +450,7 @@ public class PetData : Base
 	private void sendChangePet()
 	{
 		Count++;
-		RalrevikPacket.Instance.sendObjectEdit( new RalrevikPacket.onGameRalrevikResultPacket( ChangePet ), 1, "UserSaveData", "_pet" , m_strPetName);
+		RalrevikPacket.Instance.sendObjectEdit( new RalrevikPacket.onGameRalrevikResultPacket( ChangePet ), (int)Ralrevik_ObjectType._1_USER, "UserSaveData", "_pet" , m_strPetName);
 	}
 
 	private void ChangePet(Aunp.Base.BasePacket packet)
