@@ -10,7 +10,7 @@ public class ShopWindow : MonoBehaviour
     /// Current shown state. Show with the same value returns early, so the back-key handler is
     /// never registered twice.
     /// </summary>
-    private bool m_bflag;
+    private bool m_bShown;
     private SHOPTAB_TYPE m_type = SHOPTAB_TYPE._NONE;
 
     public GameObject rubyTab;
@@ -36,7 +36,7 @@ public class ShopWindow : MonoBehaviour
 
     public void Show ( bool flag )
     {
-        if(m_bflag == flag)
+        if(m_bShown == flag)
         {
             return;
         }
@@ -55,7 +55,7 @@ public class ShopWindow : MonoBehaviour
             Destroy( gameObject );
         }
 
-        m_bflag = flag;
+        m_bShown = flag;
     }
 
     // This is linked to the close button's OnClick event (Respond to the OnClick event
