@@ -58,7 +58,7 @@ public class EventData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -108,7 +108,7 @@ public class EventData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -161,7 +161,7 @@ public class EventData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -209,7 +209,7 @@ public class EventData : Base
 			return;
 		}
 		Count++;
-		JalreTia.RalrevikPacket.Instance.sendObjectEdit(new JalreTia.RalrevikPacket.onGameRalrevikResultPacket(callbackUserSaveDataInviteEdit), 1, "UserSaveData" , "invite_num" , JalreTia.RalrevikPacket.Instance.m_ObjUserSaveData.getDataToInt("invite_num") + 1);
+		JalreTia.RalrevikPacket.Instance.sendObjectEdit(new JalreTia.RalrevikPacket.onGameRalrevikResultPacket(callbackUserSaveDataInviteEdit), (int)JalreTia.Ralrevik_ObjectType._1_USER, "UserSaveData" , "invite_num" , JalreTia.RalrevikPacket.Instance.m_ObjUserSaveData.getDataToInt("invite_num") + 1);
 	}
 	private void callbackUserSaveDataInviteEdit(Aunp.Base.BasePacket packet)
 	{
@@ -218,7 +218,7 @@ public class EventData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -260,7 +260,7 @@ public class EventData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -334,11 +334,11 @@ public class EventData : Base
 	{
 		m_nInviteFlag = num;
 		if (num == 10) {
-			JalreTia.RalrevikPacket.Instance.sendObjectEdit (new JalreTia.RalrevikPacket.onGameRalrevikResultPacket (callbackUserSaveDataInviteEdit), 1, "UserSaveData", "invite_10", 1);
+			JalreTia.RalrevikPacket.Instance.sendObjectEdit (new JalreTia.RalrevikPacket.onGameRalrevikResultPacket (callbackUserSaveDataInviteEdit), (int)JalreTia.Ralrevik_ObjectType._1_USER, "UserSaveData", "invite_10", 1);
 		} else if (num == 20) {
-			JalreTia.RalrevikPacket.Instance.sendObjectEdit (new JalreTia.RalrevikPacket.onGameRalrevikResultPacket (callbackUserSaveDataInviteEdit), 1, "UserSaveData", "invite_20", 1);
+			JalreTia.RalrevikPacket.Instance.sendObjectEdit (new JalreTia.RalrevikPacket.onGameRalrevikResultPacket (callbackUserSaveDataInviteEdit), (int)JalreTia.Ralrevik_ObjectType._1_USER, "UserSaveData", "invite_20", 1);
 		} else if (num == 40) {
-			JalreTia.RalrevikPacket.Instance.sendObjectEdit (new JalreTia.RalrevikPacket.onGameRalrevikResultPacket (callbackUserSaveDataInviteEdit), 1, "UserSaveData", "invite_40", 1);
+			JalreTia.RalrevikPacket.Instance.sendObjectEdit (new JalreTia.RalrevikPacket.onGameRalrevikResultPacket (callbackUserSaveDataInviteEdit), (int)JalreTia.Ralrevik_ObjectType._1_USER, "UserSaveData", "invite_40", 1);
 		}
 		Count++;
 	}
@@ -355,7 +355,7 @@ public class EventData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -407,7 +407,7 @@ public class EventData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -465,7 +465,7 @@ public class EventData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -513,7 +513,7 @@ public class EventData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -565,7 +565,7 @@ public class EventData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{

@@ -44,7 +44,7 @@ public class GameUserData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -86,7 +86,7 @@ public class GameUserData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -141,7 +141,7 @@ public class GameUserData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -183,7 +183,7 @@ public class GameUserData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -229,7 +229,7 @@ public class GameUserData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -293,7 +293,7 @@ public class GameUserData : Base
 	protected void sendIntDataChange()
 	{
 		Count++;
-		JalreTia.RalrevikPacket.Instance.sendObjectEdit(new JalreTia.RalrevikPacket.onGameRalrevikResultPacket(DataIntChange), 1, "UserSaveData", m_strDataKey, m_nData);
+		JalreTia.RalrevikPacket.Instance.sendObjectEdit(new JalreTia.RalrevikPacket.onGameRalrevikResultPacket(DataIntChange), (int)JalreTia.Ralrevik_ObjectType._1_USER, "UserSaveData", m_strDataKey, m_nData);
 	}
 	private void DataIntChange(Aunp.Base.BasePacket packet)
 	{
@@ -302,7 +302,7 @@ public class GameUserData : Base
 		if (packet != null) 
 		{
 			result = packet.getError ();
-			if (result != 0) 
+			if (result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR) 
 			{
 				if (Count > 5)
 				{
@@ -336,7 +336,7 @@ public class GameUserData : Base
 	protected void sendStringDataChange()
 	{
 		Count++;
-		JalreTia.RalrevikPacket.Instance.sendObjectEdit(new JalreTia.RalrevikPacket.onGameRalrevikResultPacket(DataStringChange), 1, "UserSaveData", m_strDataKey, m_strData);
+		JalreTia.RalrevikPacket.Instance.sendObjectEdit(new JalreTia.RalrevikPacket.onGameRalrevikResultPacket(DataStringChange), (int)JalreTia.Ralrevik_ObjectType._1_USER, "UserSaveData", m_strDataKey, m_strData);
 	}
 	private void DataStringChange(Aunp.Base.BasePacket packet)
 	{
@@ -345,7 +345,7 @@ public class GameUserData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -401,7 +401,7 @@ public class GameUserData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -434,7 +434,7 @@ public class GameUserData : Base
 	protected void sendUserSkillUpdate()
 	{
 		Count++;
-		JalreTia.RalrevikPacket.Instance.sendObjectEdit(new JalreTia.RalrevikPacket.onGameRalrevikResultPacket(callBackUserSkillUpdate), 1, "UserSaveData", m_strDataKey, m_nData);
+		JalreTia.RalrevikPacket.Instance.sendObjectEdit(new JalreTia.RalrevikPacket.onGameRalrevikResultPacket(callBackUserSkillUpdate), (int)JalreTia.Ralrevik_ObjectType._1_USER, "UserSaveData", m_strDataKey, m_nData);
 	}
 	private void callBackUserSkillUpdate(Aunp.Base.BasePacket packet)
 	{
@@ -443,7 +443,7 @@ public class GameUserData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -500,7 +500,7 @@ public class GameUserData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{
@@ -556,7 +556,7 @@ public class GameUserData : Base
 		if(packet != null)
 		{
 			result = packet.getError();
-			if(result != 0)
+			if(result != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			{
 				if(Count > 5)
 				{

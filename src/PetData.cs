@@ -50,7 +50,7 @@ public class PetData : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -87,7 +87,7 @@ public class PetData : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -128,7 +128,7 @@ public class PetData : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -181,7 +181,7 @@ public class PetData : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -240,7 +240,7 @@ public class PetData : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -294,7 +294,7 @@ public class PetData : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -329,7 +329,7 @@ public class PetData : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -376,7 +376,7 @@ public class PetData : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -401,7 +401,7 @@ public class PetData : Base
 	private void sendPetUpgradeEdit()
 	{
 		Count++;
-		RalrevikPacket.Instance.sendObjectEdit( new RalrevikPacket.onGameRalrevikResultPacket( callbackPetUpgradeEdit ),3, m_strPetName, "pet_lv" , m_nUpLevel);
+		RalrevikPacket.Instance.sendObjectEdit( new RalrevikPacket.onGameRalrevikResultPacket( callbackPetUpgradeEdit ),(int)Ralrevik_ObjectType._3_PET, m_strPetName, "pet_lv" , m_nUpLevel);
 	}
 	private void callbackPetUpgradeEdit(Aunp.Base.BasePacket packet)
 	{
@@ -409,7 +409,7 @@ public class PetData : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -450,7 +450,7 @@ public class PetData : Base
 	private void sendChangePet()
 	{
 		Count++;
-		RalrevikPacket.Instance.sendObjectEdit( new RalrevikPacket.onGameRalrevikResultPacket( ChangePet ), 1, "UserSaveData", "_pet" , m_strPetName);
+		RalrevikPacket.Instance.sendObjectEdit( new RalrevikPacket.onGameRalrevikResultPacket( ChangePet ), (int)Ralrevik_ObjectType._1_USER, "UserSaveData", "_pet" , m_strPetName);
 	}
 
 	private void ChangePet(Aunp.Base.BasePacket packet)
@@ -460,7 +460,7 @@ public class PetData : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -511,7 +511,7 @@ public class PointShop : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -546,7 +546,7 @@ public class PointShop : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -596,7 +596,7 @@ public class TreasureSelect : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -647,7 +647,7 @@ public class TreasureSelect : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -691,7 +691,7 @@ public class TreasureSelect : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -759,7 +759,7 @@ public class UserFriendsRank : Base {
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -824,7 +824,7 @@ public class UserLogin : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -868,7 +868,7 @@ public class UserLogin : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -903,7 +903,7 @@ public class UserLogin : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -940,7 +940,7 @@ public class UserLogin : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -976,7 +976,7 @@ public class UserLogin : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -1013,7 +1013,7 @@ public class UserLogin : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -1051,7 +1051,7 @@ public class UserLogin : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -1096,7 +1096,7 @@ public class UserLogin : Base
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -1163,7 +1163,7 @@ public class UserPreWeekRank : Base {
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					CallBackFunc( nError );
@@ -1217,7 +1217,7 @@ public class UserPreWeekRank : Base {
 		if( null != packet )
 		{
 			nError = packet.getError();
-			if( nError != 0 )
+			if( nError != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR )
 			{
 				if( Count > 5 )
 					callBackRank( null );
