@@ -226,11 +226,7 @@ public class androidMng : MonoBehaviour
     }
     public int Get_ProcCancelObjCount()
     {
-        int iSize = 0;
-
-        iSize = arrObjProcCancelObj.Count;
-
-        return iSize;
+        return arrObjProcCancelObj.Count;
     }
     void Reset_ProcCancel(GameObject obj)
     {
@@ -276,8 +272,8 @@ public class androidMng : MonoBehaviour
         byte[] bytes = new byte[length];
         for (int n = 0; n < length; n++)
         {
-            string aa = str.Substring(n * 8, 8);
-            bytes[n] = (byte)System.Convert.ToInt32(aa, 2);
+            string bits = str.Substring(n * 8, 8);
+            bytes[n] = (byte)System.Convert.ToInt32(bits, 2);
         }
         return System.Text.Encoding.Unicode.GetString(bytes, 0, bytes.Length);
     }
@@ -452,12 +448,12 @@ public class androidMng : MonoBehaviour
 	{
 	}
 
-    void ReceiveCountryCode(string strm_strCountry)
+    void ReceiveCountryCode(string strCountry)
 	{
 		// Country codes shorter than two characters are ignored, so the locale value is kept.
-		if (strm_strCountry.Length >= 2)
+		if (strCountry.Length >= 2)
 		{
-			m_strCountryCode = strm_strCountry;
+			m_strCountryCode = strCountry;
 		}
 	}
 	
@@ -562,8 +558,8 @@ public class androidMng : MonoBehaviour
 			{
 				if (SendCancelKey_ProcCancel() == false) 
 				{
-					GameObject ObjectOption = (GameObject)Instantiate(Resources.Load("prefabs/211_ExitPanel"));
-					ObjectOption.gameObject.name = "211_ExitPanel";
+					GameObject exitPanel = (GameObject)Instantiate(Resources.Load("prefabs/211_ExitPanel"));
+					exitPanel.gameObject.name = "211_ExitPanel";
 				}
 			}
 		}
