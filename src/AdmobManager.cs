@@ -82,12 +82,11 @@ public class AdmobManager : Singleton<AdmobManager>
 	/// </summary>
 	private void AdCallbackhandler(ShowResult result)
 	{
-		ShowResult showResult = result;
-		if (showResult != ShowResult.Failed)
+		if (result != ShowResult.Failed)
 		{
-			if (showResult != ShowResult.Finished)
+			if (result != ShowResult.Finished)
 			{
-				if (showResult == ShowResult.Skipped)
+				if (result == ShowResult.Skipped)
 				{
 					// A skipped video only starts the cooldown and logs the skip. It gives no
 					// reward.
@@ -136,16 +135,16 @@ public class AdmobManager : Singleton<AdmobManager>
 	/// </summary>
 	public int adsTime()
 	{
-		int num = this.unityAdsDelayTime + this.unityAdsTime - this.curTimeToInt();
-		if (num < 0)
+		int secondsLeft = this.unityAdsDelayTime + this.unityAdsTime - this.curTimeToInt();
+		if (secondsLeft < 0)
 		{
-			num = 0;
+			secondsLeft = 0;
 		}
-		if (num > this.unityAdsDelayTime)
+		if (secondsLeft > this.unityAdsDelayTime)
 		{
-			num = this.unityAdsDelayTime;
+			secondsLeft = this.unityAdsDelayTime;
 		}
-		return num;
+		return secondsLeft;
 	}
 
 	/// <summary>
