@@ -71,7 +71,7 @@ namespace Utils
 		public static string DeCryptor(string toDeCrypt)
 		{
 			byte[] keyArray = UTF8Encoding.UTF8.GetBytes(m_I);
-			byte[] toEncryptArray = Convert.FromBase64String(toDeCrypt);
+			byte[] toDecryptArray = Convert.FromBase64String(toDeCrypt);
 
 			RijndaelManaged rDel = new RijndaelManaged();
 			rDel.Key = keyArray;
@@ -79,11 +79,9 @@ namespace Utils
 			rDel.Padding = PaddingMode.PKCS7;
 
 			ICryptoTransform cTransform = rDel.CreateDecryptor();
-			byte[] resultArray = cTransform.TransformFinalBlock( toEncryptArray, 0, toEncryptArray.Length );
+			byte[] resultArray = cTransform.TransformFinalBlock( toDecryptArray, 0, toDecryptArray.Length );
 			
-			string decryptString = UTF8Encoding.UTF8.GetString(resultArray, 0, resultArray.Length);
-			
-			return decryptString;
+			return UTF8Encoding.UTF8.GetString(resultArray, 0, resultArray.Length);
 		}
 
 		public static string AES_128EnCryptor(string toEnCrypt, string key)
@@ -103,9 +101,7 @@ namespace Utils
 			byte[] cipherBytes = memoryStream.ToArray();
 			memoryStream.Close();
 			cryptoStream.Close();
-			string cipherText = Convert.ToBase64String(cipherBytes);
-			
-			return cipherText;
+			return Convert.ToBase64String(cipherBytes);
 		}
 		
 		public static string AES_128EnCryptor(string toEnCrypt)
@@ -135,9 +131,7 @@ namespace Utils
 			memoryStream.Close();
 			cryptoStream.Close();
 			
-			string toDecrypt = System.Text.Encoding.Unicode.GetString(plainText, 0, decryptedCount);
-			
-			return toDecrypt;
+			return System.Text.Encoding.Unicode.GetString(plainText, 0, decryptedCount);
 		}
 		
 		public static string AES_128DeCryptor(string toDeCrypt)
