@@ -14,10 +14,10 @@ namespace Utils
 			Texture2D tex = new Texture2D(UnityEngine.Screen.width, UnityEngine.Screen.height, TextureFormat.RGB24, true);
 			tex.ReadPixels(new Rect(0, 0, UnityEngine.Screen.width, UnityEngine.Screen.height), 0, 0, true); 
 			tex.Apply();
-			byte[] byt = tex.EncodeToJPG(); 
+			byte[] jpg = tex.EncodeToJPG(); 
 			UnityEngine.Object.Destroy(tex);
 			string output = string.Format("{0}/screen_{1}x{2}.jpg", DevicePath.writeableCachePath, UnityEngine.Screen.width, UnityEngine.Screen.height);
-			System.IO.File.WriteAllBytes(output, byt);
+			System.IO.File.WriteAllBytes(output, jpg);
 
 			return output;
 		}

@@ -8,10 +8,10 @@ namespace Utils
 	{
 		public static int CalcWeek(DateTime logintime)
 		{
-			DateTime temp = logintime.AddDays(-1);
+			DateTime dayBefore = logintime.AddDays(-1);
 			CalendarWeekRule rule = CultureInfo.CurrentCulture.DateTimeFormat.CalendarWeekRule;
 			DayOfWeek dayOfWeek = CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek;
-			return CultureInfo.CurrentCulture.Calendar.GetWeekOfYear(temp, rule, dayOfWeek);
+			return CultureInfo.CurrentCulture.Calendar.GetWeekOfYear(dayBefore, rule, dayOfWeek);
 		}
 	}
 }
