@@ -68,30 +68,30 @@ public class Textmanager
 		}
 		JSONNode node = SimpleJSON.JSONNode.Parse(asset.ToString());
 		
-		JSONNode cn = node["text"];
+		JSONNode entries = node["text"];
 		// Clearing first lets a later call with another language replace every text rather than
 		// append to it.
 		Textlist.Clear();
-		for(int i=0; i<cn.Count; ++i)
+		for(int i=0; i<entries.Count; ++i)
 		{
-			JSONNode item = cn[i];
+			JSONNode item = entries[i];
 			Textlist.Add(item["value"].Value.ToString());
 		}
 
-		cn = node["RalrevikError"];
+		entries = node["RalrevikError"];
 		RalrevikErrorTextDic.Clear();
-		for(int i=0; i<cn.Count; ++i)
+		for(int i=0; i<entries.Count; ++i)
 		{
-			JSONNode item = cn[i];
+			JSONNode item = entries[i];
 			// Add throws if the same code appears twice in the file.
 			RalrevikErrorTextDic.Add(item["code"].AsInt, item["value"].Value.ToString());
 		}
 
-		cn = node["KakaoError"];
+		entries = node["KakaoError"];
 		KakaoErrorTextDic.Clear();
-		for(int i=0; i<cn.Count; ++i)
+		for(int i=0; i<entries.Count; ++i)
 		{
-			JSONNode item = cn[i];
+			JSONNode item = entries[i];
 			KakaoErrorTextDic.Add(item["code"].AsInt, item["value"].Value.ToString());
 		}
 	}
