@@ -10,7 +10,6 @@ public class ralratia_splash_script : MonoBehaviour
 	{
 		yield return new WaitForSeconds (1.5f);
 
-		AsyncOperation async = Application.LoadLevelAsync (1);
-		yield return async;
+		yield return Application.LoadLevelAsync (1);
 	}
 }
