@@ -315,8 +315,7 @@ namespace UnityEngine
 
 		internal static void Write(string kind, object message)
 		{
-			string line = kind + message;
-			Log.Add(line);
+			Log.Add(kind + message);
 		}
 
 		// one running coroutine: a stack of enumerators (a yielded IEnumerator runs nested)
