@@ -133,12 +133,12 @@ namespace JalreTia
 		public void sendUseItemPacket(onGameRalrevikResultPacket callback, int hp, int inchworm, int addexp, int fireball, int revival, int angryhunter)
 		{
 			Reply(callback, RalrevikServer.Use_Items(AUTHSEQ,
-				(2, (int)Ralrevik_ItemID._5_ADD_HP, hp),
-				(2, (int)Ralrevik_ItemID._8_INCH_WORM, inchworm),
-				(2, (int)Ralrevik_ItemID._7_ADD_EXP, addexp),
-				(2, (int)Ralrevik_ItemID._6_FIRE_BALL, fireball),
-				(2, (int)Ralrevik_ItemID._11_REVIVAL, revival),
-				(2, (int)Ralrevik_ItemID._12_ANGRY_HUNTER, angryhunter)));
+				((int)Ralrevik_ItemType._5_ADD_HP, (int)Ralrevik_ItemID._5_ADD_HP, hp),
+				((int)Ralrevik_ItemType._8_INCH_WORM, (int)Ralrevik_ItemID._8_INCH_WORM, inchworm),
+				((int)Ralrevik_ItemType._7_ADD_EXP, (int)Ralrevik_ItemID._7_ADD_EXP, addexp),
+				((int)Ralrevik_ItemType._6_FIRE_BALL, (int)Ralrevik_ItemID._6_FIRE_BALL, fireball),
+				((int)Ralrevik_ItemType._11_REVIVAL, (int)Ralrevik_ItemID._11_REVIVAL, revival),
+				((int)Ralrevik_ItemType._12_ANGRY_HUNTER, (int)Ralrevik_ItemID._12_ANGRY_HUNTER, angryhunter)));
 		}
 
 		public void sendBuyItemPacket(onGameRalrevikResultPacket callback, int payType, int payId, int payValue, int buyType, int buyId, int buyValue)
@@ -148,7 +148,7 @@ namespace JalreTia
 
 		public void sendGameResultAddItemPacket(onGameRalrevikResultPacket callback, int gold, int ruby)
 		{
-			Reply(callback, RalrevikServer.Add_Items(AUTHSEQ, (1, (int)Ralrevik_ItemID._1_COIN, gold), (1, (int)Ralrevik_ItemID._2_RUBY, ruby)));
+			Reply(callback, RalrevikServer.Add_Items(AUTHSEQ, ((int)Ralrevik_ItemType._1_COIN, (int)Ralrevik_ItemID._1_COIN, gold), ((int)Ralrevik_ItemType._2_RUBY, (int)Ralrevik_ItemID._2_RUBY, ruby)));
 		}
 
 		public void sendUserItemSetShowTime(onGameRalrevikResultPacket callback, int count)
