@@ -256,10 +256,10 @@ namespace UnityEngine
 			foreach (Component c in original.m_components)
 			{
 				if (c is Transform || c.m_destroyed) continue;
-				Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
-				cc.m_gameObject = copy;
-				copy.m_components.Add(cc);
-				map[c] = cc;
+				Component componentCopy = (Component)Activator.CreateInstance(c.GetType(), true);
+				componentCopy.m_gameObject = copy;
+				copy.m_components.Add(componentCopy);
+				map[c] = componentCopy;
 			}
 			foreach (Transform child in original.transform.m_children) CloneTree(child.gameObject, copy.transform, map);
 			return copy;
