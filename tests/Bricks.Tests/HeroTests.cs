@@ -4,7 +4,7 @@ using JalreTia;
 using UnityEngine;
 using Xunit;
 
-// J12 heroes (shop_chr, HeroInfo, Hero_Detail_Info, HeroData) and J13 skills and items before a
+// heroes (shop_chr, HeroInfo, Hero_Detail_Info, HeroData) and skills and items before a
 // round (menu_item, ItemMenu, menu_loading, menu_nopaddle)
 public class HeroTests
 {
@@ -12,7 +12,6 @@ public class HeroTests
 
 	public HeroTests() { Scene.Reset(); }
 
-	// J12
 	[Fact]
 	public void A_hero_is_bought_upgraded_and_selected_through_the_hero_panel()
 	{
@@ -124,7 +123,6 @@ public class HeroTests
 		Assert.Equal("0", account.m_Objects["Hero_003"].m_Data["_get"]);
 	}
 
-	// J13
 	[Fact]
 	public void A_skill_and_an_item_are_bought_and_the_start_button_starts_the_round()
 	{

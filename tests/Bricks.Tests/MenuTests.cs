@@ -5,14 +5,13 @@ using JalreTia;
 using UnityEngine;
 using Xunit;
 
-// J5-J8, J25, J26: the main menu, options, notices, back key, sound and platform glue
+// the main menu, options, notices, back key, sound and platform glue
 public class MenuTests
 {
 	const string ACCOUNT = "tester@mail.example";
 
 	public MenuTests() { Scene.Reset(); }
 
-	// J5
 	[Fact]
 	public void The_top_bar_and_main_menu_show_the_players_status()
 	{
@@ -81,7 +80,6 @@ public class MenuTests
 		Assert.Equal(max, RalrevikServer.Get_Account(ACCOUNT).Get_Item(1, 3));
 	}
 
-	// J6
 	[Fact]
 	public void Each_option_toggle_flips_its_value_sprite_and_server_data_and_closing_saves_it()
 	{
@@ -194,7 +192,6 @@ public class MenuTests
 		Assert.Equal("+5", Find<menu_main>().paddle_count.text);
 	}
 
-	// J7
 	[Fact]
 	public void The_servers_notices_load_in_turn_and_the_last_close_clears_the_list_and_saves_not_today()
 	{
@@ -239,7 +236,6 @@ public class MenuTests
 		Assert.Empty(EventData.Instance.m_ArrNotiFile);
 	}
 
-	// J8
 	[Fact]
 	public void Back_closes_the_open_panel_first_then_asks_for_the_exit_panel_whose_Yes_quits()
 	{
@@ -280,7 +276,6 @@ public class MenuTests
 		Assert.Equal(0, androidMng.Instance.Get_ProcCancelObjCount());
 	}
 
-	// J25
 	[Fact]
 	public void Music_and_effects_play_on_their_sources_and_not_when_their_option_is_off()
 	{
@@ -329,7 +324,6 @@ public class MenuTests
 		Assert.DoesNotContain(sound.audio_effect, s => s.isPlaying && s.loop);
 	}
 
-	// J26
 	[Fact]
 	public void On_Android_the_platform_starts_with_the_device_language_billing_ads_and_analytics()
 	{

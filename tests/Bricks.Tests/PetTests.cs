@@ -2,7 +2,7 @@ using JalreTia;
 using UnityEngine;
 using Xunit;
 
-// J14: the pet panel (shop_pet): hatching an egg, equipping a pet, levelling one up
+// the pet panel (shop_pet): hatching an egg, equipping a pet, levelling one up
 public class PetTests
 {
 	const string ACCOUNT = "tester@mail.example";
@@ -153,7 +153,7 @@ public class PetTests
 
 	static bool Shown(string name) { return GameObject.Find(name).transform.localPosition.x == 0; }
 
-	// J14: the hybrid egg costs the 40 rubies its label shows and hatches a pet the player hasn't got
+	// the hybrid egg costs the 40 rubies its label shows and hatches a pet the player hasn't got
 	[Fact]
 	public void Hatching_an_egg_takes_its_rubies_and_adds_and_equips_a_new_pet()
 	{
@@ -217,7 +217,7 @@ public class PetTests
 		Assert.Empty(Scene.Exceptions());
 	}
 
-	// J14: the select button of a pet's row equips it
+	// the select button of a pet's row equips it
 	[Fact]
 	public void Selecting_a_pet_equips_it_on_both_sides()
 	{
@@ -233,7 +233,7 @@ public class PetTests
 		Assert.False(Row(0).btn_Used.activeSelf);
 	}
 
-	// J14: the level-up panel opened from a pet's row raises its level for the gold it shows
+	// the level-up panel opened from a pet's row raises its level for the gold it shows
 	[Fact]
 	public void Levelling_up_a_pet_takes_its_gold_and_raises_its_level()
 	{
