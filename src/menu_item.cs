@@ -107,7 +107,7 @@ public class menu_item : MonoBehaviour
 
 		// Only result code 0 starts the round; any other code shows the code in a popup and leaves
 		// the shop panel open.
-		if (Code == 0) {
+		if (Code == (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR) {
 			SaveLoad.instance.Set_BreakBlockNum (0);
 			
 			BaseGame.iShowTimeCount = 0;
@@ -733,7 +733,7 @@ public class menu_item : MonoBehaviour
 	/// </summary>
 	private void SkillUpgrade(int resultcode)
 	{
-		if (resultcode == 0) {
+		if (resultcode == (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR) {
 			
 			UpdateSkill();
 			
@@ -929,7 +929,7 @@ public class menu_item : MonoBehaviour
 
 	private void BuyItemResult(int resultcode)
 	{
-		if (resultcode == 0) {
+		if (resultcode == (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR) {
 			if (m_selectItem == Definition_DataType.SHOP_ITEM.ITEM_MYSTERY) {
 				// 구매이력이 없으면...
 				if(BaseGame.helper_number == 0)

@@ -52,7 +52,7 @@ public class shop_chr : MonoBehaviour {
 	
 	void HeroSelected(int resultcode)
 	{
-		if( resultcode != 0 )
+		if( resultcode != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR )
 		{
 			popup.Popmessage.Popup( null, Textmanager.Instance.getText(Textmanager.TEXTINDEX._HEROCHANGE_ERROR) + resultcode.ToString() );
 			return;
@@ -154,7 +154,7 @@ public class shop_chr : MonoBehaviour {
 	
 	void BuyComplete(int resultcode)
 	{
-		if( resultcode == 0 )
+		if( resultcode == (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR )
 		{
 			HeroData syncHero = new HeroData();
 			syncHero.UpDateHero( new Base.onCallBackBaseResult(UpdateHero), m_ObjloadingIcon );
@@ -167,7 +167,7 @@ public class shop_chr : MonoBehaviour {
 	}
 	void UpdateHero( int resultcode )
 	{
-		if( resultcode == 0 )
+		if( resultcode == (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR )
 		{
 			Set_BuyCharacter(_buyindex);
 			_buyindex = -1;
@@ -223,7 +223,7 @@ public class shop_chr : MonoBehaviour {
 	
 	void Set_LevelUp( int resultcode )
 	{
-		if( resultcode != 0 )
+		if( resultcode != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR )
 		{
 			popup.Popmessage.Popup( null, Textmanager.Instance.getText(Textmanager.TEXTINDEX._HEROUPGRADE_ERROR) + resultcode.ToString() );
 			return;

@@ -427,7 +427,7 @@ public class shop_pet : MonoBehaviour {
 	void CallBackPetHatch(int resultcode) {
 		// Any nonzero code from the server is shown as an error, and the hatch result and save are
 		// skipped.
-		if (resultcode != 0) {
+		if (resultcode != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR) {
 			// popup
 			popup.Popmessage.Popup(null, "ERROR = " + resultcode);
 			return;
@@ -597,7 +597,7 @@ public class shop_pet : MonoBehaviour {
 	}
 
 	void PetSelected(int resultcode) {
-		if (resultcode != 0) {
+		if (resultcode != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR) {
 			popup.Popmessage.Popup(null, Textmanager.Instance.getText(Textmanager.TEXTINDEX._HEROCHANGE_ERROR) + resultcode.ToString() );
 			return;
 		}
