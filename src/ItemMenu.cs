@@ -112,7 +112,7 @@ public class ItemMenu : Base
     {
         int error = 0;
 
-        Utils.Log.t("ItemMenu class callBackUseItems result = " + (int)error);
+        Utils.Log.t("ItemMenu class callBackUseItems result = " + error);
 
         if (packet != null)
         {

@@ -38,7 +38,7 @@ public class menu_option : MonoBehaviour {
 		// own case fall back to the us cursor.
 		Set_LangAllDisable();
 
-		switch((SaveLoad._eCountryCode)SaveLoad.instance.Get_LangCode()){
+		switch(SaveLoad.instance.Get_LangCode()){
 		case SaveLoad._eCountryCode.kr :
 			GameObject.Find("08_lang_kr_cursor").GetComponent<tk2dButton>().renderer.enabled = true;
 			break;
@@ -231,7 +231,7 @@ public class menu_option : MonoBehaviour {
 		// the server under "BGM".
 		if(SaveLoad.instance.option_sound == 0)BaseGame.sound.Pause_MainPlay();
 		else BaseGame.sound.Reaume_MainPlay();	
-		ChangeOption("BGM",(int)SaveLoad.instance.option_sound);
+		ChangeOption("BGM",SaveLoad.instance.option_sound);
 		BaseGame.sound.Play_OneShot(CM_SOUND.SOUND_ITEMSELECT);
 	}
 	void Update_Music()
@@ -246,7 +246,7 @@ public class menu_option : MonoBehaviour {
 	{
 		SaveLoad.instance.option_effect	= (SaveLoad.instance.option_effect == 0) ? 1 : 0;
 		Update_Effect();
-		ChangeOption("EFFECT",(int)SaveLoad.instance.option_effect);
+		ChangeOption("EFFECT",SaveLoad.instance.option_effect);
 		
 		BaseGame.sound.Play_OneShot(CM_SOUND.SOUND_ITEMSELECT);
 	}
@@ -260,7 +260,7 @@ public class menu_option : MonoBehaviour {
 	{
 		SaveLoad.instance.option_push	= (SaveLoad.instance.option_push == 0) ? 1 : 0;
 		Update_Push_Notify();
-		ChangeOption("PUSH",(int)SaveLoad.instance.option_push );
+		ChangeOption("PUSH",SaveLoad.instance.option_push );
 		
 		BaseGame.sound.Play_OneShot(CM_SOUND.SOUND_ITEMSELECT);
 	}

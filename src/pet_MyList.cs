@@ -15,7 +15,7 @@ public class pet_MyList : MonoBehaviour {
 			{
 				GameObject pet_obj;
 				
-				pet_obj = (GameObject)NGUITools.AddChild(gameObject, pet_prefabs);
+				pet_obj = NGUITools.AddChild(gameObject, pet_prefabs);
 				pet_obj.transform.localPosition = new Vector3(0 , -165 * pet_count , 0);
 				pet_obj.name = "pet_" + string.Format("{0:###}", i + 1);
 				pet_obj.transform.FindChild("panel").GetComponent<pet_list_info>().SetInfo((Definition_DataType.SHOP_PET)i);
@@ -47,7 +47,7 @@ public class pet_MyList : MonoBehaviour {
 					if (GameObject.Find("pet_" + string.Format("{0:###}", i + 1)) == null) {
 						GameObject pet_obj;
 						
-						pet_obj = (GameObject)NGUITools.AddChild(gameObject, pet_prefabs);
+						pet_obj = NGUITools.AddChild(gameObject, pet_prefabs);
 						pet_obj.transform.localPosition = new Vector3 (0, -165 * pet_count, 0);
 						pet_obj.name = "pet_" + string.Format ("{0:###}", i + 1);
 						pet_obj.transform.FindChild ("panel").GetComponent<pet_list_info> ().SetInfo ((Definition_DataType.SHOP_PET)i);
@@ -73,7 +73,7 @@ public class pet_MyList : MonoBehaviour {
 	{
 		GameObject pet_obj;
 		
-		pet_obj = (GameObject)NGUITools.AddChild(gameObject, pet_prefabs);
+		pet_obj = NGUITools.AddChild(gameObject, pet_prefabs);
 		pet_obj.transform.localPosition = new Vector3(0 , -165 * pet_count , 0);
 		pet_obj.name = "pet_" + string.Format("{0:###}", index + 1);
 		pet_obj.transform.FindChild("panel").GetComponent<pet_list_info>().SetInfo((Definition_DataType.SHOP_PET)index);

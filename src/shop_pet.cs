@@ -313,7 +313,7 @@ public class shop_pet : MonoBehaviour {
 		
 		int _index = SaveLoad.instance.selectpet;
 
-		UISprite _state = (UISprite)_obj.transform.Find("pet_state").GetComponentInChildren<UISprite>();
+		UISprite _state = _obj.transform.Find("pet_state").GetComponentInChildren<UISprite>();
 		tk2dSprite _state_txt = _obj.transform.Find("pet_state").FindChild("pet_state_txt").GetComponent<tk2dSprite>();
 
 		// Pet 총 보유수만큼 for문 돌려서 비교.
@@ -339,7 +339,7 @@ public class shop_pet : MonoBehaviour {
 					if(petObj[i] == null) {
 						return;
 					}
-					_state = (UISprite)petObj[i].transform.Find("pet_state").GetComponentInChildren<UISprite>();
+					_state = petObj[i].transform.Find("pet_state").GetComponentInChildren<UISprite>();
 					_state_txt = petObj[i].transform.Find("pet_state").FindChild("pet_state_txt").GetComponent<tk2dSprite>();
 
 					_state.spriteName       = "but_sho_select";
