@@ -87,7 +87,7 @@ public class shop_pet : MonoBehaviour {
 		Util_Game.Move_Panel (gameObject, false);
 		// Hands control back to the controller found in Init. Init must run before this, or
 		// mGameController is null.
-		mGameController.SendMessage ("ChangeMode", (object)new ChangeModeOption (ChangeModeOption.MAIN_MODE.MODE_TITLE, ChangeModeOption.SUB_MODE.SUBMODE_MAINMENU));
+		mGameController.SendMessage ("ChangeMode", new ChangeModeOption (ChangeModeOption.MAIN_MODE.MODE_TITLE, ChangeModeOption.SUB_MODE.SUBMODE_MAINMENU));
 	}
 
 	public void Init ()
@@ -420,7 +420,7 @@ public class shop_pet : MonoBehaviour {
 			PetData.Instance.PetHatch(CallBackPetHatch, m_ObjloadingIcon, hatchtype);
 		}
 		else {
-			GameObject.FindGameObjectWithTag ("POPUP_INFO").SendMessage ("Show_Popup", (object)POPUP_TYPE.EMPTY_RUBY);
+			GameObject.FindGameObjectWithTag ("POPUP_INFO").SendMessage ("Show_Popup", POPUP_TYPE.EMPTY_RUBY);
 		}
 	}
 	
@@ -801,7 +801,7 @@ public class shop_pet : MonoBehaviour {
 		}
 		else
 		{
-			GameObject.FindGameObjectWithTag ("POPUP_INFO").SendMessage ("Show_Popup", (object)POPUP_TYPE.EMPTY_GOLD);
+			GameObject.FindGameObjectWithTag ("POPUP_INFO").SendMessage ("Show_Popup", POPUP_TYPE.EMPTY_GOLD);
 		}
 	}
 
