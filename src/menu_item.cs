@@ -870,28 +870,28 @@ public class menu_item : MonoBehaviour
 			// The cases follow the SHOP_ITEM values: 0 heart, 1 fire, 2 star, 3 inchworm, 4
 			// mystery, 5 showtime, 6 revival, 7 angry hunter. Any other value is sent as NULL type
 			// and id.
-			switch((int)m_selectItem)
+			switch(m_selectItem)
 			{
-			case 0://heart
+			case Definition_DataType.SHOP_ITEM.ITEM_HEART://heart
 				_itemtype = JalreTia.Ralrevik_ItemType._4_TREASURE_POINT;
 				_id = JalreTia.Ralrevik_ItemID._5_ADD_HP;
 				break;
-			case 2://star
+			case Definition_DataType.SHOP_ITEM.ITEM_STAR://star
 				_itemtype = JalreTia.Ralrevik_ItemType._4_TREASURE_POINT;
 				
 				_id = JalreTia.Ralrevik_ItemID._7_ADD_EXP;
 				break;
-			case 1://fire
+			case Definition_DataType.SHOP_ITEM.ITEM_FIRE://fire
 				_itemtype = JalreTia.Ralrevik_ItemType._4_TREASURE_POINT;
 				
 				_id = JalreTia.Ralrevik_ItemID._6_FIRE_BALL;
 				break;
-			case 3://inchWorm
+			case Definition_DataType.SHOP_ITEM.ITEM_INCHWORM://inchWorm
 				_itemtype = JalreTia.Ralrevik_ItemType._4_TREASURE_POINT;
 				
 				_id = JalreTia.Ralrevik_ItemID._8_INCH_WORM;
 				break;
-			case 4://mistery
+			case Definition_DataType.SHOP_ITEM.ITEM_MYSTERY://mistery
 				_itemtype = JalreTia.Ralrevik_ItemType._4_TREASURE_POINT;
 				
 				_id = JalreTia.Ralrevik_ItemID._9_SUPER_PET;
@@ -899,17 +899,17 @@ public class menu_item : MonoBehaviour
 				// uses 1.
 				_sessionType = 0;
 				break;
-			case 5://showTime
+			case Definition_DataType.SHOP_ITEM.ITEM_SHOWTIME://showTime
 				_itemtype = JalreTia.Ralrevik_ItemType._4_TREASURE_POINT;
 				
 				_id = JalreTia.Ralrevik_ItemID._10_SHOWTIME;
 				break;
-			case 6://revival
+			case Definition_DataType.SHOP_ITEM.ITEM_REVIVAL://revival
 				_itemtype = JalreTia.Ralrevik_ItemType._4_TREASURE_POINT;
 				
 				_id = JalreTia.Ralrevik_ItemID._11_REVIVAL;
 				break;
-			case 7://angry
+			case Definition_DataType.SHOP_ITEM.ITEM_ANGRYHUNTER://angry
 				_itemtype = JalreTia.Ralrevik_ItemType._4_TREASURE_POINT;
 				
 				_id = JalreTia.Ralrevik_ItemID._12_ANGRY_HUNTER;

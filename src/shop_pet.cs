@@ -287,9 +287,8 @@ public class shop_pet : MonoBehaviour {
 		GameObject.Find("00_pet_hatch_side_light_1").renderer.enabled = true;
 		GameObject.Find("00_pet_hatch_side_light_2").renderer.enabled = true;
 		
-		// Compared against the zero enum value. Egg sprites: zero value gets egg_3, PET_RS egg_2,
-		// PET_SSP egg_1, any other type egg_4.
-		if (HatchType == 0) {
+		// Egg sprites: PET_NR gets egg_3, PET_RS egg_2, PET_SSP egg_1, any other type egg_4.
+		if (HatchType == Definition_DataType.HATCH_TYPE.PET_NR) {
 			sp.Sprite.SetSprite("egg_3");
 		} else if (HatchType == Definition_DataType.HATCH_TYPE.PET_RS) {
 			sp.Sprite.SetSprite("egg_2");
