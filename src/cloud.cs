@@ -26,7 +26,7 @@ public class cloud : MonoBehaviour {
 		
 		float _y = (130 - (_index * 90)) + UnityEngine.Random.Range(-5, 5);
 		
-		Vector3 _scale = transform.position;
+		Vector3 _curPos = transform.position;
 		
 		float _duration = UnityEngine.Random.Range(30f, 60f);
 		
@@ -37,13 +37,13 @@ public class cloud : MonoBehaviour {
 		if(_isFirst)
 		{
 			_delay = 0.1f;
-			_pos[0] = new Vector3( _scale.x, _y, _scale.z);
-			_pos[1] = new Vector3( end_x, _y, _scale.z);
+			_pos[0] = new Vector3( _curPos.x, _y, _curPos.z);
+			_pos[1] = new Vector3( end_x, _y, _curPos.z);
 		}
 		else
 		{
-			_pos[0] = new Vector3( start_x, _y, _scale.z);
-			_pos[1] = new Vector3( end_x, _y, _scale.z);
+			_pos[0] = new Vector3( start_x, _y, _curPos.z);
+			_pos[1] = new Vector3( end_x, _y, _curPos.z);
 		}
 		
 		transform.localPosition = _pos[0];

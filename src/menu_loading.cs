@@ -69,12 +69,12 @@ public class menu_loading : MonoBehaviour {
 
 			// Adds the spinner tween once. Later loads reuse the component already on the object.
 			if(loading_img.GetComponent<TweenRotation_Add>() == null){
-				TweenRotation_Add tweenScale = loading_img.AddComponent<TweenRotation_Add>();
-				tweenScale.from = new Vector3(0, 0, 0);
-				tweenScale.to = new Vector3(0, 0, 359);
-				tweenScale.duration = 1.0f;
-				tweenScale.style = UITweener.Style.Loop;
-				tweenScale.method = UITweener.Method.Linear;
+				TweenRotation_Add tweenRotation = loading_img.AddComponent<TweenRotation_Add>();
+				tweenRotation.from = new Vector3(0, 0, 0);
+				tweenRotation.to = new Vector3(0, 0, 359);
+				tweenRotation.duration = 1.0f;
+				tweenRotation.style = UITweener.Style.Loop;
+				tweenRotation.method = UITweener.Method.Linear;
 			}
 			
 			// First part picks a group 0, 4 or 8 and the second adds 1 to 4, so rnd is 1..12. For

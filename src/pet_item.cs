@@ -9,7 +9,7 @@ public class pet_item : MonoBehaviour {
 	public UISprite _PetSpr;
 	public UISprite _PetGrade;
 	
-	private int buyindex = 0;
+	private int prebuy = 0;
 	// Use this for initialization
 	void Start () {
 		MakeName();
@@ -22,7 +22,7 @@ public class pet_item : MonoBehaviour {
 	void Update () {
 		
 		// Redraws only when the purchase state for this pet changes, rather than every frame.
-		if(buyindex != SaveLoad.instance.pet_buy[_index-1]) {
+		if(prebuy != SaveLoad.instance.pet_buy[_index-1]) {
 			MakePet();
 		}
 	}
@@ -70,7 +70,7 @@ public class pet_item : MonoBehaviour {
 					_PetSpr.GetComponent<BoxCollider>().enabled = true;
 				}
 				
-				buyindex = SaveLoad.instance.pet_buy[_index-1];
+				prebuy = SaveLoad.instance.pet_buy[_index-1];
 		}
 	}
 	
