@@ -181,15 +181,15 @@ public class menu_item : MonoBehaviour
 
 	private void setStartButtonLangTxt ()
 	{
-		UISprite name = GameObject.Find("11_main_start_txt").GetComponent<UISprite>(); 
+		UISprite button_txt = GameObject.Find("11_main_start_txt").GetComponent<UISprite>(); 
 
-		name.spriteName = "but_txt_start_" + SaveLoad.instance.Get_LangName();
-		UIAtlas.Sprite sprtie = name.atlas.GetSprite(name.spriteName);
+		button_txt.spriteName = "but_txt_start_" + SaveLoad.instance.Get_LangName();
+		UIAtlas.Sprite sprtie = button_txt.atlas.GetSprite(button_txt.spriteName);
 		if(sprtie == null){
-			name.spriteName = "but_txt_start_en";
+			button_txt.spriteName = "but_txt_start_en";
 		}
 		
-		name.MakePixelPerfect();
+		button_txt.MakePixelPerfect();
 
 
 	}
@@ -199,57 +199,57 @@ public class menu_item : MonoBehaviour
 	/// NGUI's UIButtonMessage calls the named method on click, so this swaps what the shared
 	/// upgrade/buy button does.
 	/// </summary>
-	private void setUpgradeButtonMessage(string str)
+	private void setUpgradeButtonMessage(string functionName)
 	{
 		UIButtonMessage btn = GameObject.Find("0_main_item_button").GetComponent<UIButtonMessage>(); 
-		btn.functionName = str;
+		btn.functionName = functionName;
 	
 	}
 
 
-	private void setUpgradeButtonLangTxt (int n) 
+	private void setUpgradeButtonLangTxt (int state) 
 	{
-		UISprite name = GameObject.Find("0_main_item_button_txt").GetComponent<UISprite>();
+		UISprite button_txt = GameObject.Find("0_main_item_button_txt").GetComponent<UISprite>();
 		
 		UIButton btn = GameObject.Find("0_main_item_button").GetComponent<UIButton>(); 
 		
 		// 0 shows "upgrade", 1 shows "done" and disables the button, 2 shows "buy". Each one falls
 		// back to the English sprite when the localized one is missing from the atlas.
-		if(n == 0)
+		if(state == 0)
 		{	
 
-			name.spriteName = "but_txt_upgrade_" + SaveLoad.instance.Get_LangName();
-			UIAtlas.Sprite sprtie = name.atlas.GetSprite(name.spriteName);
+			button_txt.spriteName = "but_txt_upgrade_" + SaveLoad.instance.Get_LangName();
+			UIAtlas.Sprite sprtie = button_txt.atlas.GetSprite(button_txt.spriteName);
 			if(sprtie == null){
-				name.spriteName = "but_txt_upgrade_en";
+				button_txt.spriteName = "but_txt_upgrade_en";
 			}
 
-			name.MakePixelPerfect();
+			button_txt.MakePixelPerfect();
 		}
-		else if(n == 1)
+		else if(state == 1)
 		{
 			// The button is disabled only in the "done" state; the other states do not re-enable
 			// it here.
 			btn.enabled = false;
-			name.spriteName = "but_txt_done_" + SaveLoad.instance.Get_LangName();
-			UIAtlas.Sprite sprtie = name.atlas.GetSprite(name.spriteName);
+			button_txt.spriteName = "but_txt_done_" + SaveLoad.instance.Get_LangName();
+			UIAtlas.Sprite sprtie = button_txt.atlas.GetSprite(button_txt.spriteName);
 			if(sprtie == null){
-				name.spriteName = "but_txt_done_en";
+				button_txt.spriteName = "but_txt_done_en";
 			}
 			
-			name.MakePixelPerfect();
+			button_txt.MakePixelPerfect();
 
 		}
-		else if(n == 2)
+		else if(state == 2)
 		{	
 
-			name.spriteName = "but_txt_buy_" + SaveLoad.instance.Get_LangName() + "_1";
-			UIAtlas.Sprite sprtie = name.atlas.GetSprite(name.spriteName);
+			button_txt.spriteName = "but_txt_buy_" + SaveLoad.instance.Get_LangName() + "_1";
+			UIAtlas.Sprite sprtie = button_txt.atlas.GetSprite(button_txt.spriteName);
 			if(sprtie == null){
-				name.spriteName = "but_txt_buy_en_1";
+				button_txt.spriteName = "but_txt_buy_en_1";
 			}
 			
-			name.MakePixelPerfect();
+			button_txt.MakePixelPerfect();
 		}
 
 	}
