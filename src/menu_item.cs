@@ -120,9 +120,7 @@ public class menu_item : MonoBehaviour
 			// int, with the stat chosen by that pet's saved level.
 			if( 18 == SaveLoad.instance.selectpet)
 			{
-				float _value = DataManager.instance.Get_PetStat(18, SaveLoad.instance.pet_level[18]);
-				
-				SaveLoad.instance.Plus_Treasure( (int)_value );
+				SaveLoad.instance.Plus_Treasure( (int)DataManager.instance.Get_PetStat(18, SaveLoad.instance.pet_level[18]) );
 			}
 			
 			Util_Game.Move_Panel (this.gameObject, false);
@@ -423,8 +421,6 @@ public class menu_item : MonoBehaviour
 
 	private int Get_ShopSkillPrice (int _level)
 	{
-		int _upgradeLevel = _level;
-		
 		int _Id = 0;
 
 		// Price tables are keyed by category: 3 for hunter, 5 for block, 4 for every per-character
@@ -439,18 +435,12 @@ public class menu_item : MonoBehaviour
 			_Id = 4;
 		}
 		
-		int _price = DataManager.instance.Get_skillPrice (_Id, _upgradeLevel);
-		
-		return _price;
+		return DataManager.instance.Get_skillPrice (_Id, _level);
 	}
 
 	private int Get_ShopItemPrice (Definition_DataType.SHOP_ITEM _item)
 	{
-		int _id = (int)_item;
-		
-		int _price = DataManager.instance.Get_ItemPrice (_id);
-		
-		return _price;
+		return DataManager.instance.Get_ItemPrice ((int)_item);
 	}
 
 	private void Set_GameSkill (Definition_DataType.MENU_SKILL _skill)
@@ -844,9 +834,7 @@ public class menu_item : MonoBehaviour
 		Transform t = GameObject.Find ("BoosterTab").transform.FindChild ("2_1");
 		MenuItem_Icon mi = t.GetComponent<MenuItem_Icon>();
 
-		string s = "helper_" + BaseGame.helper_number;
-
-		mi.SetIcon(s);
+		mi.SetIcon("helper_" + BaseGame.helper_number);
 
 		// Turning off the collider stops the mystery slot from being selected again once a helper
 		// has been assigned.
@@ -950,8 +938,7 @@ public class menu_item : MonoBehaviour
 					Set_RandomBox ();
 					
 					
-					string s = "helper_" + BaseGame.helper_number;
-					MainSelected_Icon.GetComponent<MenuItem_Icon> ().SetIcon (s);
+					MainSelected_Icon.GetComponent<MenuItem_Icon> ().SetIcon ("helper_" + BaseGame.helper_number);
 	
 					UILabel skilllevel = GameObject.Find ("0_main_item_level").GetComponent<UILabel> ();
 					tk2dSprite skillname_img = GameObject.Find ("0_main_item_skill_img").GetComponent<tk2dSprite> ();
