@@ -265,8 +265,7 @@ public class menu_main : MonoBehaviour {
 	string Get_IconName(int _index)
 	{
 		// Example: selectchr 2 with index 1 gives "bar_icon_3_on". Index 0 selects "_off".
-		string sName = "bar_icon_" + (SaveLoad.instance.selectchr + 1) + (_index == 0 ? "_off" : "_on");
-		return sName;
+		return "bar_icon_" + (SaveLoad.instance.selectchr + 1) + (_index == 0 ? "_off" : "_on");
 	}
 	
 	//트레져 포인트 표시

@@ -69,8 +69,7 @@ public class notice : MonoBehaviour {
 				UITexture texture = notice_image.GetComponent<UITexture>();
 				// A new material per image so the downloaded texture does not replace a shared
 				// material.
-				Material mat = new Material(Shader.Find("Unlit/Transparent Colored"));
-                texture.material = mat;
+				texture.material = new Material(Shader.Find("Unlit/Transparent Colored"));
 				
 				texture.material.mainTexture = www.texture;
 			

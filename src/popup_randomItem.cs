@@ -36,8 +36,7 @@ public class popup_randomItem : MonoBehaviour
 		}
 
 		tk2dSprite image = GameObject.Find("petImg_1").GetComponent<tk2dSprite>();
-		string name = "helper_" + num;
-		image.SetSprite(name);
+		image.SetSprite("helper_" + num);
 
 	}
 	
