@@ -152,24 +152,24 @@ public class title_script : MonoBehaviour
         }
 
         // 타이틀 글자 처리
-        int _param = (int)(objTitleBounceDegree / 180f) + 1;
-        if (_param < 4)
+        int _bounce = (int)(objTitleBounceDegree / 180f) + 1;
+        if (_bounce < 4)
         {
             float _height;
-            if (_param == 1)
+            if (_bounce == 1)
                 _height = objTitleBounceHeight;
             else
-                _height = 200f / (_param * 4);
+                _height = 200f / (_bounce * 4);
             objTitleName.transform.localPosition = new Vector3(0f, Mathf.Abs(Mathf.Sin(objTitleBounceDegree / 180f * 3.14f)) * _height + 285f, -1f);
 
             // Later half-turns advance faster, at 6, 12 and then 18 degrees per frame, so the
             // rebounds are quicker.
-            objTitleBounceDegree += _param * 2 * 3f;
+            objTitleBounceDegree += _bounce * 2 * 3f;
         }
-        else if (_param == 4)
+        else if (_bounce == 4)
         {
             objTitleName.transform.localPosition = new Vector3(0f, 285f, -1f);
-            // A degree of 1000 gives a _param of 6, so neither branch runs again and the logo
+            // A degree of 1000 gives a _bounce of 6, so neither branch runs again and the logo
             // stays at rest.
             objTitleBounceDegree = 1000f;
         }
