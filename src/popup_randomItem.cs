@@ -20,23 +20,23 @@ public class popup_randomItem : MonoBehaviour
 	
 	}
 
-	void init(int num)
+	void init(int helper_number)
 	{
-		tk2dSprite text, exptxt;
-		text = GameObject.Find("pet_name").GetComponent<tk2dSprite>();
+		tk2dSprite nametxt, exptxt;
+		nametxt = GameObject.Find("pet_name").GetComponent<tk2dSprite>();
 		exptxt = GameObject.Find("pet_text").GetComponent<tk2dSprite>();
-		if( !text.SetSprite( "txt_randomitemname_"+num + "_" + SaveLoad.instance.Get_LangName() ) )
+		if( !nametxt.SetSprite( "txt_randomitemname_"+helper_number + "_" + SaveLoad.instance.Get_LangName() ) )
 		{
-			text.SetSprite( "txt_randomitemname_"+num + "_en" );
+			nametxt.SetSprite( "txt_randomitemname_"+helper_number + "_en" );
 		}
 
-		if( !exptxt.SetSprite( "txt_randomitemexp_"+num + "_" + SaveLoad.instance.Get_LangName() ) )
+		if( !exptxt.SetSprite( "txt_randomitemexp_"+helper_number + "_" + SaveLoad.instance.Get_LangName() ) )
 		{
-			exptxt.SetSprite( "txt_randomitemexp_"+num + "_en" );
+			exptxt.SetSprite( "txt_randomitemexp_"+helper_number + "_en" );
 		}
 
 		tk2dSprite image = GameObject.Find("petImg_1").GetComponent<tk2dSprite>();
-		image.SetSprite("helper_" + num);
+		image.SetSprite("helper_" + helper_number);
 
 	}
 	
