@@ -300,11 +300,11 @@ public class menu_main : MonoBehaviour {
 	void OpenGPGS()
 	{
 		if(androidMng.Instance.GPGS_SignIn_Check()){
-			GameObject resultPopup = null;
-			resultPopup     = GameObject.Find("207_gpgs_panel(Clone)");
-			if( resultPopup == null) {
-				resultPopup = (GameObject)Instantiate((GameObject)Resources.Load("prefabs/207_gpgs_panel"));
-				resultPopup.gameObject.transform.parent =  this.transform;
+			GameObject gpgsPanel = null;
+			gpgsPanel     = GameObject.Find("207_gpgs_panel(Clone)");
+			if( gpgsPanel == null) {
+				gpgsPanel = (GameObject)Instantiate((GameObject)Resources.Load("prefabs/207_gpgs_panel"));
+				gpgsPanel.gameObject.transform.parent =  this.transform;
 			} else {
 				CloseGPGS();
 			}
@@ -315,10 +315,10 @@ public class menu_main : MonoBehaviour {
 	}
 	void CloseGPGS()
 	{
-		GameObject resultPopup = null;
-		resultPopup     = GameObject.Find("207_gpgs_panel(Clone)");
-		if(resultPopup != null){
-			DestroyObject(resultPopup);
+		GameObject gpgsPanel = null;
+		gpgsPanel     = GameObject.Find("207_gpgs_panel(Clone)");
+		if(gpgsPanel != null){
+			DestroyObject(gpgsPanel);
 		}
 	}
 
