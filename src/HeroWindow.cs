@@ -12,9 +12,9 @@ public class HeroWindow : MonoBehaviour {
 	/// <summary>
 	/// The hero window and its list are always shown or hidden together.
 	/// </summary>
-	public void Show(bool flag)
+	public void Show(bool visible)
 	{
-		Util_Game.Move_Panel(this.gameObject, flag);
-		Util_Game.Move_Panel(herolist, flag);
+		Util_Game.Move_Panel(this.gameObject, visible);
+		Util_Game.Move_Panel(herolist, visible);
 	}	
 }

@@ -319,29 +319,29 @@ public class menu_treasure : MonoBehaviour
 		tk2dSprite item = GameObject.Find("04_tresaure_prize_item").GetComponent<tk2dSprite>();
 		item.SetSprite ("box_item_"+ m_nTreasureSelected+"_2");
 		
-		tk2dSprite num = GameObject.Find("04_tresaure_prize_item_num").GetComponent<tk2dSprite>();
+		tk2dSprite item_num = GameObject.Find("04_tresaure_prize_item_num").GetComponent<tk2dSprite>();
 		
 		// Items 1 to 3 map to the price sprites 1, 5 and 6. Any other code uses sprite 7.
 		if(m_nTreasureSelected == 1)
 		{
-			num.SetSprite ("box_price_1");
+			item_num.SetSprite ("box_price_1");
 		}else if(m_nTreasureSelected == 2) {
-			num.SetSprite ("box_price_5");
+			item_num.SetSprite ("box_price_5");
 		}else if(m_nTreasureSelected == 3) 
 		{
-			num.SetSprite ("box_price_6");
+			item_num.SetSprite ("box_price_6");
 		}else {
-			num.SetSprite ("box_price_7");
+			item_num.SetSprite ("box_price_7");
 		}
 		
 		// For items above 3, the item and its number are placed further right.
 		if(m_nTreasureSelected > 3)
 		{
 			item.transform.localPosition = new Vector3(-50,item.transform.localPosition.y, item.transform.localPosition.z);
-			num.transform.localPosition = new Vector3(50,num.transform.localPosition.y, num.transform.localPosition.z);
+			item_num.transform.localPosition = new Vector3(50,item_num.transform.localPosition.y, item_num.transform.localPosition.z);
 		}else {
 			item.transform.localPosition = new Vector3(-120,item.transform.localPosition.y, item.transform.localPosition.z);
-			num.transform.localPosition = new Vector3(-50,num.transform.localPosition.y, num.transform.localPosition.z);
+			item_num.transform.localPosition = new Vector3(-50,item_num.transform.localPosition.y, item_num.transform.localPosition.z);
 		}
 		
 		GameObject.Find("100_Top_Panel(Clone)").SendMessage("Init_SetTop");

@@ -4,11 +4,11 @@ public class popup_randomItem : MonoBehaviour
 {
 	void Start () 
 	{
-		tk2dSprite text;
-		text = GameObject.Find("confirm_txt").GetComponent<tk2dSprite>();
-		if( !text.SetSprite( "but_txt_ok_" + SaveLoad.instance.Get_LangName() ) )
+		tk2dSprite oktxt;
+		oktxt = GameObject.Find("confirm_txt").GetComponent<tk2dSprite>();
+		if( !oktxt.SetSprite( "but_txt_ok_" + SaveLoad.instance.Get_LangName() ) )
 		{
-			text.SetSprite( "but_txt_ok_en" );
+			oktxt.SetSprite( "but_txt_ok_en" );
 		}
 
 		androidMng.Instance.Insert_ProcCancel(this.gameObject, "btn_yes");
