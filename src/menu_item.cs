@@ -107,7 +107,7 @@ public class menu_item : MonoBehaviour
 
 		// Only result code 0 starts the round; any other code shows the code in a popup and leaves
 		// the shop panel open.
-		if (Code == 0) {
+		if (Code == (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR) {
 			SaveLoad.instance.Set_BreakBlockNum (0);
 			
 			BaseGame.iShowTimeCount = 0;
@@ -120,9 +120,7 @@ public class menu_item : MonoBehaviour
 			// int, with the stat chosen by that pet's saved level.
 			if( 18 == SaveLoad.instance.selectpet)
 			{
-				float _value = DataManager.instance.Get_PetStat(18, SaveLoad.instance.pet_level[18]);
-				
-				SaveLoad.instance.Plus_Treasure( (int)_value );
+				SaveLoad.instance.Plus_Treasure( (int)DataManager.instance.Get_PetStat(18, SaveLoad.instance.pet_level[18]) );
 			}
 			
 			Util_Game.Move_Panel (this.gameObject, false);
@@ -181,15 +179,15 @@ public class menu_item : MonoBehaviour
 
 	private void setStartButtonLangTxt ()
 	{
-		UISprite name = GameObject.Find("11_main_start_txt").GetComponent<UISprite>(); 
+		UISprite button_txt = GameObject.Find("11_main_start_txt").GetComponent<UISprite>(); 
 
-		name.spriteName = "but_txt_start_" + SaveLoad.instance.Get_LangName();
-		UIAtlas.Sprite sprtie = name.atlas.GetSprite(name.spriteName);
+		button_txt.spriteName = "but_txt_start_" + SaveLoad.instance.Get_LangName();
+		UIAtlas.Sprite sprtie = button_txt.atlas.GetSprite(button_txt.spriteName);
 		if(sprtie == null){
-			name.spriteName = "but_txt_start_en";
+			button_txt.spriteName = "but_txt_start_en";
 		}
 		
-		name.MakePixelPerfect();
+		button_txt.MakePixelPerfect();
 
 
 	}
@@ -199,57 +197,57 @@ public class menu_item : MonoBehaviour
 	/// NGUI's UIButtonMessage calls the named method on click, so this swaps what the shared
 	/// upgrade/buy button does.
 	/// </summary>
-	private void setUpgradeButtonMessage(string str)
+	private void setUpgradeButtonMessage(string functionName)
 	{
 		UIButtonMessage btn = GameObject.Find("0_main_item_button").GetComponent<UIButtonMessage>(); 
-		btn.functionName = str;
+		btn.functionName = functionName;
 	
 	}
 
 
-	private void setUpgradeButtonLangTxt (int n) 
+	private void setUpgradeButtonLangTxt (int state) 
 	{
-		UISprite name = GameObject.Find("0_main_item_button_txt").GetComponent<UISprite>();
+		UISprite button_txt = GameObject.Find("0_main_item_button_txt").GetComponent<UISprite>();
 		
 		UIButton btn = GameObject.Find("0_main_item_button").GetComponent<UIButton>(); 
 		
 		// 0 shows "upgrade", 1 shows "done" and disables the button, 2 shows "buy". Each one falls
 		// back to the English sprite when the localized one is missing from the atlas.
-		if(n == 0)
+		if(state == 0)
 		{	
 
-			name.spriteName = "but_txt_upgrade_" + SaveLoad.instance.Get_LangName();
-			UIAtlas.Sprite sprtie = name.atlas.GetSprite(name.spriteName);
+			button_txt.spriteName = "but_txt_upgrade_" + SaveLoad.instance.Get_LangName();
+			UIAtlas.Sprite sprtie = button_txt.atlas.GetSprite(button_txt.spriteName);
 			if(sprtie == null){
-				name.spriteName = "but_txt_upgrade_en";
+				button_txt.spriteName = "but_txt_upgrade_en";
 			}
 
-			name.MakePixelPerfect();
+			button_txt.MakePixelPerfect();
 		}
-		else if(n == 1)
+		else if(state == 1)
 		{
 			// The button is disabled only in the "done" state; the other states do not re-enable
 			// it here.
 			btn.enabled = false;
-			name.spriteName = "but_txt_done_" + SaveLoad.instance.Get_LangName();
-			UIAtlas.Sprite sprtie = name.atlas.GetSprite(name.spriteName);
+			button_txt.spriteName = "but_txt_done_" + SaveLoad.instance.Get_LangName();
+			UIAtlas.Sprite sprtie = button_txt.atlas.GetSprite(button_txt.spriteName);
 			if(sprtie == null){
-				name.spriteName = "but_txt_done_en";
+				button_txt.spriteName = "but_txt_done_en";
 			}
 			
-			name.MakePixelPerfect();
+			button_txt.MakePixelPerfect();
 
 		}
-		else if(n == 2)
+		else if(state == 2)
 		{	
 
-			name.spriteName = "but_txt_buy_" + SaveLoad.instance.Get_LangName() + "_1";
-			UIAtlas.Sprite sprtie = name.atlas.GetSprite(name.spriteName);
+			button_txt.spriteName = "but_txt_buy_" + SaveLoad.instance.Get_LangName() + "_1";
+			UIAtlas.Sprite sprtie = button_txt.atlas.GetSprite(button_txt.spriteName);
 			if(sprtie == null){
-				name.spriteName = "but_txt_buy_en_1";
+				button_txt.spriteName = "but_txt_buy_en_1";
 			}
 			
-			name.MakePixelPerfect();
+			button_txt.MakePixelPerfect();
 		}
 
 	}
@@ -423,8 +421,6 @@ public class menu_item : MonoBehaviour
 
 	private int Get_ShopSkillPrice (int _level)
 	{
-		int _upgradeLevel = _level;
-		
 		int _Id = 0;
 
 		// Price tables are keyed by category: 3 for hunter, 5 for block, 4 for every per-character
@@ -439,18 +435,12 @@ public class menu_item : MonoBehaviour
 			_Id = 4;
 		}
 		
-		int _price = DataManager.instance.Get_skillPrice (_Id, _upgradeLevel);
-		
-		return _price;
+		return DataManager.instance.Get_skillPrice (_Id, _level);
 	}
 
 	private int Get_ShopItemPrice (Definition_DataType.SHOP_ITEM _item)
 	{
-		int _id = (int)_item;
-		
-		int _price = DataManager.instance.Get_ItemPrice (_id);
-		
-		return _price;
+		return DataManager.instance.Get_ItemPrice ((int)_item);
 	}
 
 	private void Set_GameSkill (Definition_DataType.MENU_SKILL _skill)
@@ -733,7 +723,7 @@ public class menu_item : MonoBehaviour
 	/// </summary>
 	private void SkillUpgrade(int resultcode)
 	{
-		if (resultcode == 0) {
+		if (resultcode == (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR) {
 			
 			UpdateSkill();
 			
@@ -844,9 +834,7 @@ public class menu_item : MonoBehaviour
 		Transform t = GameObject.Find ("BoosterTab").transform.FindChild ("2_1");
 		MenuItem_Icon mi = t.GetComponent<MenuItem_Icon>();
 
-		string s = "helper_" + BaseGame.helper_number;
-
-		mi.SetIcon(s);
+		mi.SetIcon("helper_" + BaseGame.helper_number);
 
 		// Turning off the collider stops the mystery slot from being selected again once a helper
 		// has been assigned.
@@ -870,28 +858,28 @@ public class menu_item : MonoBehaviour
 			// The cases follow the SHOP_ITEM values: 0 heart, 1 fire, 2 star, 3 inchworm, 4
 			// mystery, 5 showtime, 6 revival, 7 angry hunter. Any other value is sent as NULL type
 			// and id.
-			switch((int)m_selectItem)
+			switch(m_selectItem)
 			{
-			case 0://heart
+			case Definition_DataType.SHOP_ITEM.ITEM_HEART://heart
 				_itemtype = JalreTia.Ralrevik_ItemType._4_TREASURE_POINT;
 				_id = JalreTia.Ralrevik_ItemID._5_ADD_HP;
 				break;
-			case 2://star
+			case Definition_DataType.SHOP_ITEM.ITEM_STAR://star
 				_itemtype = JalreTia.Ralrevik_ItemType._4_TREASURE_POINT;
 				
 				_id = JalreTia.Ralrevik_ItemID._7_ADD_EXP;
 				break;
-			case 1://fire
+			case Definition_DataType.SHOP_ITEM.ITEM_FIRE://fire
 				_itemtype = JalreTia.Ralrevik_ItemType._4_TREASURE_POINT;
 				
 				_id = JalreTia.Ralrevik_ItemID._6_FIRE_BALL;
 				break;
-			case 3://inchWorm
+			case Definition_DataType.SHOP_ITEM.ITEM_INCHWORM://inchWorm
 				_itemtype = JalreTia.Ralrevik_ItemType._4_TREASURE_POINT;
 				
 				_id = JalreTia.Ralrevik_ItemID._8_INCH_WORM;
 				break;
-			case 4://mistery
+			case Definition_DataType.SHOP_ITEM.ITEM_MYSTERY://mistery
 				_itemtype = JalreTia.Ralrevik_ItemType._4_TREASURE_POINT;
 				
 				_id = JalreTia.Ralrevik_ItemID._9_SUPER_PET;
@@ -899,17 +887,17 @@ public class menu_item : MonoBehaviour
 				// uses 1.
 				_sessionType = 0;
 				break;
-			case 5://showTime
+			case Definition_DataType.SHOP_ITEM.ITEM_SHOWTIME://showTime
 				_itemtype = JalreTia.Ralrevik_ItemType._4_TREASURE_POINT;
 				
 				_id = JalreTia.Ralrevik_ItemID._10_SHOWTIME;
 				break;
-			case 6://revival
+			case Definition_DataType.SHOP_ITEM.ITEM_REVIVAL://revival
 				_itemtype = JalreTia.Ralrevik_ItemType._4_TREASURE_POINT;
 				
 				_id = JalreTia.Ralrevik_ItemID._11_REVIVAL;
 				break;
-			case 7://angry
+			case Definition_DataType.SHOP_ITEM.ITEM_ANGRYHUNTER://angry
 				_itemtype = JalreTia.Ralrevik_ItemType._4_TREASURE_POINT;
 				
 				_id = JalreTia.Ralrevik_ItemID._12_ANGRY_HUNTER;
@@ -929,7 +917,7 @@ public class menu_item : MonoBehaviour
 
 	private void BuyItemResult(int resultcode)
 	{
-		if (resultcode == 0) {
+		if (resultcode == (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR) {
 			if (m_selectItem == Definition_DataType.SHOP_ITEM.ITEM_MYSTERY) {
 				// 구매이력이 없으면...
 				if(BaseGame.helper_number == 0)
@@ -950,8 +938,7 @@ public class menu_item : MonoBehaviour
 					Set_RandomBox ();
 					
 					
-					string s = "helper_" + BaseGame.helper_number;
-					MainSelected_Icon.GetComponent<MenuItem_Icon> ().SetIcon (s);
+					MainSelected_Icon.GetComponent<MenuItem_Icon> ().SetIcon ("helper_" + BaseGame.helper_number);
 	
 					UILabel skilllevel = GameObject.Find ("0_main_item_level").GetComponent<UILabel> ();
 					tk2dSprite skillname_img = GameObject.Find ("0_main_item_skill_img").GetComponent<tk2dSprite> ();

@@ -265,8 +265,7 @@ public class menu_main : MonoBehaviour {
 	string Get_IconName(int _index)
 	{
 		// Example: selectchr 2 with index 1 gives "bar_icon_3_on". Index 0 selects "_off".
-		string sName = "bar_icon_" + (SaveLoad.instance.selectchr + 1) + (_index == 0 ? "_off" : "_on");
-		return sName;
+		return "bar_icon_" + (SaveLoad.instance.selectchr + 1) + (_index == 0 ? "_off" : "_on");
 	}
 	
 	//트레져 포인트 표시
@@ -301,11 +300,11 @@ public class menu_main : MonoBehaviour {
 	void OpenGPGS()
 	{
 		if(androidMng.Instance.GPGS_SignIn_Check()){
-			GameObject resultPopup = null;
-			resultPopup     = GameObject.Find("207_gpgs_panel(Clone)");
-			if( resultPopup == null) {
-				resultPopup = (GameObject)Instantiate((GameObject)Resources.Load("prefabs/207_gpgs_panel"));
-				resultPopup.gameObject.transform.parent =  this.transform;
+			GameObject gpgsPanel = null;
+			gpgsPanel     = GameObject.Find("207_gpgs_panel(Clone)");
+			if( gpgsPanel == null) {
+				gpgsPanel = (GameObject)Instantiate((GameObject)Resources.Load("prefabs/207_gpgs_panel"));
+				gpgsPanel.gameObject.transform.parent =  this.transform;
 			} else {
 				CloseGPGS();
 			}
@@ -316,10 +315,10 @@ public class menu_main : MonoBehaviour {
 	}
 	void CloseGPGS()
 	{
-		GameObject resultPopup = null;
-		resultPopup     = GameObject.Find("207_gpgs_panel(Clone)");
-		if(resultPopup != null){
-			DestroyObject(resultPopup);
+		GameObject gpgsPanel = null;
+		gpgsPanel     = GameObject.Find("207_gpgs_panel(Clone)");
+		if(gpgsPanel != null){
+			DestroyObject(gpgsPanel);
 		}
 	}
 

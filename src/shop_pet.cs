@@ -87,7 +87,7 @@ public class shop_pet : MonoBehaviour {
 		Util_Game.Move_Panel (gameObject, false);
 		// Hands control back to the controller found in Init. Init must run before this, or
 		// mGameController is null.
-		mGameController.SendMessage ("ChangeMode", (object)new ChangeModeOption (ChangeModeOption.MAIN_MODE.MODE_TITLE, ChangeModeOption.SUB_MODE.SUBMODE_MAINMENU));
+		mGameController.SendMessage ("ChangeMode", new ChangeModeOption (ChangeModeOption.MAIN_MODE.MODE_TITLE, ChangeModeOption.SUB_MODE.SUBMODE_MAINMENU));
 	}
 
 	public void Init ()
@@ -287,9 +287,8 @@ public class shop_pet : MonoBehaviour {
 		GameObject.Find("00_pet_hatch_side_light_1").renderer.enabled = true;
 		GameObject.Find("00_pet_hatch_side_light_2").renderer.enabled = true;
 		
-		// Compared against the zero enum value. Egg sprites: zero value gets egg_3, PET_RS egg_2,
-		// PET_SSP egg_1, any other type egg_4.
-		if (HatchType == 0) {
+		// Egg sprites: PET_NR gets egg_3, PET_RS egg_2, PET_SSP egg_1, any other type egg_4.
+		if (HatchType == Definition_DataType.HATCH_TYPE.PET_NR) {
 			sp.Sprite.SetSprite("egg_3");
 		} else if (HatchType == Definition_DataType.HATCH_TYPE.PET_RS) {
 			sp.Sprite.SetSprite("egg_2");
@@ -313,7 +312,7 @@ public class shop_pet : MonoBehaviour {
 		
 		int _index = SaveLoad.instance.selectpet;
 
-		UISprite _state = (UISprite)_obj.transform.Find("pet_state").GetComponentInChildren<UISprite>();
+		UISprite _state = _obj.transform.Find("pet_state").GetComponentInChildren<UISprite>();
 		tk2dSprite _state_txt = _obj.transform.Find("pet_state").FindChild("pet_state_txt").GetComponent<tk2dSprite>();
 
 		// Pet 총 보유수만큼 for문 돌려서 비교.
@@ -339,7 +338,7 @@ public class shop_pet : MonoBehaviour {
 					if(petObj[i] == null) {
 						return;
 					}
-					_state = (UISprite)petObj[i].transform.Find("pet_state").GetComponentInChildren<UISprite>();
+					_state = petObj[i].transform.Find("pet_state").GetComponentInChildren<UISprite>();
 					_state_txt = petObj[i].transform.Find("pet_state").FindChild("pet_state_txt").GetComponent<tk2dSprite>();
 
 					_state.spriteName       = "but_sho_select";
@@ -420,14 +419,14 @@ public class shop_pet : MonoBehaviour {
 			PetData.Instance.PetHatch(CallBackPetHatch, m_ObjloadingIcon, hatchtype);
 		}
 		else {
-			GameObject.FindGameObjectWithTag ("POPUP_INFO").SendMessage ("Show_Popup", (object)POPUP_TYPE.EMPTY_RUBY);
+			GameObject.FindGameObjectWithTag ("POPUP_INFO").SendMessage ("Show_Popup", POPUP_TYPE.EMPTY_RUBY);
 		}
 	}
 	
 	void CallBackPetHatch(int resultcode) {
 		// Any nonzero code from the server is shown as an error, and the hatch result and save are
 		// skipped.
-		if (resultcode != 0) {
+		if (resultcode != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR) {
 			// popup
 			popup.Popmessage.Popup(null, "ERROR = " + resultcode);
 			return;
@@ -597,7 +596,7 @@ public class shop_pet : MonoBehaviour {
 	}
 
 	void PetSelected(int resultcode) {
-		if (resultcode != 0) {
+		if (resultcode != (int)Ralrevik_Error.E_SUCCESS_NON_ERROR) {
 			popup.Popmessage.Popup(null, Textmanager.Instance.getText(Textmanager.TEXTINDEX._HEROCHANGE_ERROR) + resultcode.ToString() );
 			return;
 		}
@@ -801,7 +800,7 @@ public class shop_pet : MonoBehaviour {
 		}
 		else
 		{
-			GameObject.FindGameObjectWithTag ("POPUP_INFO").SendMessage ("Show_Popup", (object)POPUP_TYPE.EMPTY_GOLD);
+			GameObject.FindGameObjectWithTag ("POPUP_INFO").SendMessage ("Show_Popup", POPUP_TYPE.EMPTY_GOLD);
 		}
 	}
 
