@@ -5,12 +5,12 @@ using JalreTia;
 using UnityEngine;
 using Xunit;
 
-// J15 a round, J16 items and skills in play, J19 pause, resume, quit and retry
+// a round, items and skills in play, pause, resume, quit and retry
 public class PlayTests
 {
 	public PlayTests() { Scene.Reset(); }
 
-	// J15: from GameManager's MODE_GAME init through SET_STAGE and the ready animation to GAME
+	// from GameManager's MODE_GAME init through SET_STAGE and the ready animation to GAME
 	[Fact]
 	public void A_round_starts_with_the_board_of_its_level_file()
 	{
@@ -30,7 +30,7 @@ public class PlayTests
 		Assert.Empty(Scene.Exceptions());
 	}
 
-	// J15: touch_script drags the paddle and launches the ball; a hit breaks the block, scores and combos
+	// touch_script drags the paddle and launches the ball; a hit breaks the block, scores and combos
 	[Fact]
 	public void A_launched_ball_breaks_blocks_for_score_and_combo()
 	{
@@ -70,7 +70,7 @@ public class PlayTests
 		Assert.Empty(Scene.Exceptions());
 	}
 
-	// J15: the wave's last block loads the next wave from its level file, with the wave's bonus
+	// the wave's last block loads the next wave from its level file, with the wave's bonus
 	[Fact]
 	public void The_last_block_of_a_wave_loads_the_next_wave()
 	{
@@ -80,7 +80,7 @@ public class PlayTests
 		foreach (PlayingTile tile in wave.Take(wave.Count - 1)) Hit(tile);
 		Assert.Equal(1, BaseGame.GetPlaywavelevel());
 
-		// one block left: the hunter's bear gun fires itself (J16); without its frame events it hits nothing
+		// one block left: the hunter's bear gun fires itself; without its frame events it hits nothing
 		Scene.Until(() => Gun().Get_State() == GUNE_STATE.NULL);
 		int score = BaseGame.GetPlayScore();
 		control.elapsedTime = 50f;
@@ -97,7 +97,7 @@ public class PlayTests
 		Assert.Empty(Scene.Exceptions());
 	}
 
-	// J15: Update_Time runs the time down 1.3 a second; the last ten count on screen; at zero the round ends
+	// Update_Time runs the time down 1.3 a second; the last ten count on screen; at zero the round ends
 	[Fact]
 	public void The_timer_runs_down_to_the_end_of_the_round()
 	{
@@ -121,7 +121,7 @@ public class PlayTests
 		Assert.Empty(Scene.Exceptions());
 	}
 
-	// J15: a lost ball costs the time that Check_MyLife says while there is time for it, else the round
+	// a lost ball costs the time that Check_MyLife says while there is time for it, else the round
 	// (or, for the cat, its extra life)
 	[Fact]
 	public void A_lost_ball_costs_time_then_the_round()
@@ -149,7 +149,7 @@ public class PlayTests
 		Assert.Empty(Scene.Exceptions());
 	}
 
-	// J19: the pause button stops time; resume counts 3, 2, 1 and time goes on; the back key pauses too
+	// the pause button stops time; resume counts 3, 2, 1 and time goes on; the back key pauses too
 	[Fact]
 	public void Pause_stops_time_and_resume_goes_on_after_a_countdown()
 	{
@@ -193,7 +193,7 @@ public class PlayTests
 		Assert.Empty(Scene.Exceptions());
 	}
 
-	// J19: retry in the pause panel starts a new round: wave 1, no score, a new board and ball
+	// retry in the pause panel starts a new round: wave 1, no score, a new board and ball
 	[Fact]
 	public void Retry_starts_a_new_round()
 	{
@@ -225,7 +225,7 @@ public class PlayTests
 		Assert.Empty(Scene.Exceptions());
 	}
 
-	// J19: quit in the pause panel ends the round for its result, whose OK asks for the main menu
+	// quit in the pause panel ends the round for its result, whose OK asks for the main menu
 	[Fact]
 	public void Quit_ends_the_round_and_asks_for_the_main_menu()
 	{
@@ -251,7 +251,7 @@ public class PlayTests
 		Assert.Contains(Engine.Log, l => l.Contains("no asset at Prefabs/002_Main_Panel"));
 	}
 
-	// J16: a block's item falls when it breaks, and the paddle that catches it takes its kind
+	// a block's item falls when it breaks, and the paddle that catches it takes its kind
 	[Fact]
 	public void A_broken_blocks_item_falls_to_the_paddle_that_catches_it()
 	{
@@ -273,7 +273,7 @@ public class PlayTests
 		Assert.Empty(Scene.Exceptions());
 	}
 
-	// J16: Set_GameItemState gives each kind its state
+	// Set_GameItemState gives each kind its state
 	[Fact]
 	public void Each_item_kind_caught_changes_its_state()
 	{
@@ -324,7 +324,7 @@ public class PlayTests
 		Assert.Empty(Scene.Exceptions());
 	}
 
-	// J16: the paddle gun starts, shoots a bullet from each gun at each shot frame, and ends after its volleys
+	// the paddle gun starts, shoots a bullet from each gun at each shot frame, and ends after its volleys
 	[Fact]
 	public void The_paddle_gun_shoots_its_volleys_and_ends()
 	{
@@ -375,7 +375,7 @@ public class PlayTests
 		Assert.Empty(Scene.Exceptions());
 	}
 
-	// J16: the pet helper chosen before the round comes in, attacks at its time, and goes back to idling
+	// the pet helper chosen before the round comes in, attacks at its time, and goes back to idling
 	[Fact]
 	public void The_pet_helper_comes_in_attacks_and_goes_back_to_idling()
 	{
@@ -413,7 +413,7 @@ public class PlayTests
 		Assert.Empty(Scene.Exceptions());
 	}
 
-	// J16: with one block left the hunter's bear gun comes in, its shot frame takes the block, and it goes
+	// with one block left the hunter's bear gun comes in, its shot frame takes the block, and it goes
 	[Fact]
 	public void The_bear_gun_takes_the_last_block_and_goes()
 	{
@@ -435,7 +435,7 @@ public class PlayTests
 		Assert.Empty(Scene.Exceptions());
 	}
 
-	// J16: the bear gun's zigzag aim takes the lowest row from one end and the row above from the other
+	// the bear gun's zigzag aim takes the lowest row from one end and the row above from the other
 	[Fact]
 	public void The_bear_guns_zigzag_aim_turns_at_each_row()
 	{
@@ -451,7 +451,7 @@ public class PlayTests
 		Assert.Empty(Scene.Exceptions());
 	}
 
-	// J16: the shield of a player up to level 5 comes up with the round, guards 30 seconds and goes
+	// the shield of a player up to level 5 comes up with the round, guards 30 seconds and goes
 	[Fact]
 	public void The_shield_guards_for_its_time_and_goes()
 	{
@@ -469,7 +469,7 @@ public class PlayTests
 		Assert.Empty(Scene.Exceptions());
 	}
 
-	// J16: hero 6's laser shoots at its time and breaks what its bolt hits; hero 7's alchemy comes and goes
+	// hero 6's laser shoots at its time and breaks what its bolt hits; hero 7's alchemy comes and goes
 	[Fact]
 	public void The_hero_skills_laser_and_alchemy_come_at_their_time()
 	{
@@ -497,7 +497,7 @@ public class PlayTests
 		Assert.Empty(Scene.Exceptions());
 	}
 
-	// J16: the eighth letter starts show time: the bombs clear the board for a bonus stage that the bear gun
+	// the eighth letter starts show time: the bombs clear the board for a bonus stage that the bear gun
 	// shoots empty, and the round goes on with its balls and time back
 	[Fact]
 	public void Eight_letters_run_show_time_through_its_bonus_stage()
@@ -543,7 +543,7 @@ public class PlayTests
 		Assert.Empty(Scene.Exceptions());
 	}
 
-	// J16: the show-time button starts the same show from the stock bought before the round
+	// the show-time button starts the same show from the stock bought before the round
 	[Fact]
 	public void The_show_time_button_starts_show_time_from_its_stock()
 	{
@@ -566,7 +566,7 @@ public class PlayTests
 		Assert.Empty(Scene.Exceptions());
 	}
 
-	// J16: with pet 17 the show-time button's wait after each show is 50 seconds less the pet's stat,
+	// with pet 17 the show-time button's wait after each show is 50 seconds less the pet's stat,
 	// the second time as the first
 	[Fact]
 	public void Pet_17_shortens_the_show_time_wait_the_same_each_time()
@@ -592,7 +592,7 @@ public class PlayTests
 		Assert.Empty(Scene.Exceptions());
 	}
 
-	// J16: the angry hunter bought before the round takes the first ball's place: its bear gun shoots five
+	// the angry hunter bought before the round takes the first ball's place: its bear gun shoots five
 	// waves empty, then the balls come
 	[Fact]
 	public void The_angry_hunter_shoots_five_waves_then_gives_the_balls()

@@ -2,7 +2,7 @@ using JalreTia;
 using UnityEngine;
 using Xunit;
 
-// J17 revive or game over at the end of a round, J18 the result
+// revive or game over at the end of a round, and the result
 public class ResultTests
 {
 	const string ACCOUNT = "tester@mail.example";
@@ -13,7 +13,6 @@ public class ResultTests
 
 	static float X(string name) { return GameObject.Find(name).transform.localPosition.x; }
 
-	// J17
 	[Fact]
 	public void Yes_on_the_revival_popup_buys_the_revival_for_7_rubies_and_continues_after_the_countdown()
 	{
@@ -104,7 +103,6 @@ public class ResultTests
 		Assert.Empty(Scene.Exceptions());
 	}
 
-	// J18
 	[Fact]
 	public void The_result_shows_and_saves_score_exp_and_gold_sends_them_and_registers_a_new_best()
 	{
