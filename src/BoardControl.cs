@@ -273,9 +273,9 @@ public class BoardControl : MonoBehaviour
 
         if (BaseGame.bIsPayReset)
         {
-            for (int num = 0; num < 4; num++)
+            for (int i = 0; i < 4; i++)
             {
-                if (num % 2 == 0)
+                if (i % 2 == 0)
                     Add_MyBall(Definition_DataType.ADDBALL_TYPE.ITEM, true);
                 else
                     Add_MyBall(Definition_DataType.ADDBALL_TYPE.ITEM, false);
@@ -289,9 +289,9 @@ public class BoardControl : MonoBehaviour
         BaseGame.bIsReset = true;
         Init_Ball();
 
-        for (int num = 0; num < 4; num++)
+        for (int i = 0; i < 4; i++)
         {
-            if (num % 2 == 0)
+            if (i % 2 == 0)
                 Add_MyBall(Definition_DataType.ADDBALL_TYPE.ITEM, true);
             else
                 Add_MyBall(Definition_DataType.ADDBALL_TYPE.ITEM, false);
@@ -433,26 +433,26 @@ public class BoardControl : MonoBehaviour
     public float GetRandomLineX()
     {
         int i;
-        int num1 = 0;
+        int count = 0;
         for (i = 0; i < PlayingTiles.Count; i++)
         {
             if (PlayingTiles[i].blockScript.Get_Active() && PlayingTiles[i].blockScript.MyType != Definition_DataType.BLOCK_KIND.NOBREAK)
-                num1++;
+                count++;
         }
         // Returns 0 when no breakable active block is left.
-        if (num1 == 0)
+        if (count == 0)
             return 0f;
 
-        float[] src = new float[num1];
-        int num2 = 0;
+        float[] positions = new float[count];
+        int index = 0;
         for (i = 0; i < PlayingTiles.Count; i++)
         {
             if (PlayingTiles[i].blockScript.Get_Active() && PlayingTiles[i].blockScript.MyType != Definition_DataType.BLOCK_KIND.NOBREAK)
-                src[num2++] = PlayingTiles[i].Tile.transform.position.x;
+                positions[index++] = PlayingTiles[i].Tile.transform.position.x;
         }
-        float num3 = src[UnityEngine.Random.Range(0, num1)];
-        src = null;
-        return num3;
+        float x = positions[UnityEngine.Random.Range(0, count)];
+        positions = null;
+        return x;
     }
     private void Update_TilePosition()
     {
@@ -615,7 +615,7 @@ public class BoardControl : MonoBehaviour
     public void Set_GameItemState(Definition_DataType.ITEM_KIND _kind)
     {
         int petcoin_level = 0;
-        int petgetscore = SaveLoad.instance.selectpet;
+        int selectpet = SaveLoad.instance.selectpet;
 
         //setting item
         if (_kind != Definition_DataType.ITEM_KIND.COIN &&
@@ -691,9 +691,9 @@ public class BoardControl : MonoBehaviour
 
 
             case Definition_DataType.ITEM_KIND.COIN:
-                if (petgetscore == 19)
+                if (selectpet == 19)
                 {
-                    petcoin_level = (int)DataManager.instance.Get_PetStat(petgetscore, SaveLoad.instance.pet_level[petgetscore]);
+                    petcoin_level = (int)DataManager.instance.Get_PetStat(selectpet, SaveLoad.instance.pet_level[selectpet]);
                 }
 
                 BaseGame.gamecontrol.Set_PlusGameGold(DataManager.instance.get_Coin());
@@ -729,9 +729,9 @@ public class BoardControl : MonoBehaviour
                 // Character 5 with skill4 level above 1 also shows an extra score pop 45 units
                 // above the paddle.
                 if (m_chr == 5 && SaveLoad.instance.chr_skill4_level[5] > 1) {
-                    GameObject temp = GameObject.Find("mover_bar");
-                    Vector3 temp1 = new Vector3(temp.transform.localPosition.x, temp.transform.localPosition.y + 45, temp.transform.localPosition.z - 100);
-                    temp.GetComponent<bar_script>().AddScoreAni(DataManager.instance.get_AlphabetAddScore(SaveLoad.instance.chr_skill4_level[5]), temp1);
+                    GameObject bar = GameObject.Find("mover_bar");
+                    Vector3 scorePos = new Vector3(bar.transform.localPosition.x, bar.transform.localPosition.y + 45, bar.transform.localPosition.z - 100);
+                    bar.GetComponent<bar_script>().AddScoreAni(DataManager.instance.get_AlphabetAddScore(SaveLoad.instance.chr_skill4_level[5]), scorePos);
                 }
                 break;
             case Definition_DataType.ITEM_KIND.COIN_DIA:
@@ -747,9 +747,9 @@ public class BoardControl : MonoBehaviour
                 BaseGame.sound.Play_MultySound(CM_SOUND.SOUND_COIN);
                 BaseGame.barscript.GetCoinEff();
 
-                if (petgetscore == 19)
+                if (selectpet == 19)
                 {
-                    petcoin_level = (int)DataManager.instance.Get_PetStat(petgetscore, SaveLoad.instance.pet_level[petgetscore]);
+                    petcoin_level = (int)DataManager.instance.Get_PetStat(selectpet, SaveLoad.instance.pet_level[selectpet]);
                 }
                 break;
 
@@ -773,9 +773,9 @@ public class BoardControl : MonoBehaviour
         // shows the score pop and the pet coin animation.
         if (petcoin_level > 0)
         {
-            tk2dSprite tempbarsprite = GameObject.Find("mover_pet").GetComponent<tk2dSprite>();
-            Vector3 temp = new Vector3(tempbarsprite.transform.localPosition.x, tempbarsprite.transform.localPosition.y + 45, tempbarsprite.transform.localPosition.z - 100);
-            BaseGame.barscript.AddScoreAni(petcoin_level, temp);
+            tk2dSprite petSprite = GameObject.Find("mover_pet").GetComponent<tk2dSprite>();
+            Vector3 scorePos = new Vector3(petSprite.transform.localPosition.x, petSprite.transform.localPosition.y + 45, petSprite.transform.localPosition.z - 100);
+            BaseGame.barscript.AddScoreAni(petcoin_level, scorePos);
 
             //pet coin ani add
             tk2dAnimatedSprite coinpanisprite = GameObject.Find("mover_pet").transform.Find("moverpet_animation").gameObject.GetComponent<tk2dAnimatedSprite>();
@@ -787,8 +787,8 @@ public class BoardControl : MonoBehaviour
                 coinpanisprite.Play("pet_20_ani");
                 coinpanisprite.renderer.enabled = true;
                 coinpanisprite.transform.localPosition = new Vector3(0f, 5f, coinpanisprite.transform.localPosition.z);
-                GameObject tempobj = GameObject.Find("mover_pet");
-                tempobj.renderer.enabled = false;
+                GameObject petObject = GameObject.Find("mover_pet");
+                petObject.renderer.enabled = false;
             }
         }
     }
@@ -797,8 +797,8 @@ public class BoardControl : MonoBehaviour
         tk2dAnimatedSprite coinpanisprite = GameObject.Find("mover_pet").transform.Find("moverpet_animation").gameObject.GetComponent<tk2dAnimatedSprite>();
         coinpanisprite.renderer.enabled = false;
 
-        GameObject tempobj = GameObject.Find("mover_pet");
-        tempobj.renderer.enabled = true;
+        GameObject petObject = GameObject.Find("mover_pet");
+        petObject.renderer.enabled = true;
     }
 
     private void Set_HammerEffect(Boolean _isset)
@@ -813,13 +813,13 @@ public class BoardControl : MonoBehaviour
             hamer_effect_value = 1.0f;
 
             // Each axis flips with a 50% chance. Flips are only ever set to true here.
-            int i = UnityEngine.Random.Range(0, 2);
-            int i2 = UnityEngine.Random.Range(0, 2);
-            if (i != 0)
+            int flipX = UnityEngine.Random.Range(0, 2);
+            int flipY = UnityEngine.Random.Range(0, 2);
+            if (flipX != 0)
             {
                 game_effect_glass.FlipX = true;
             }
-            if (i2 != 0)
+            if (flipY != 0)
             {
                 game_effect_glass.FlipY = true;
             }
@@ -1105,11 +1105,11 @@ public class BoardControl : MonoBehaviour
 
         Effect_Change_State(Definition_DataType.BONUS_EFFECT.START);
     }
-    public void Effect_Change_State(Definition_DataType.BONUS_EFFECT _index)
+    public void Effect_Change_State(Definition_DataType.BONUS_EFFECT _state)
     {
-        m_effecttype = _index;
+        m_effecttype = _state;
 
-        switch (_index)
+        switch (_state)
         {
             case Definition_DataType.BONUS_EFFECT.START:
                 ani_bonuseffect1.Sprite.color = new Color(1f, 1f, 1f, 1f);
