@@ -536,7 +536,7 @@ public class GameControl : MonoBehaviour
 
 	public void View_ItemButton(bool _isView)
 	{
-		tk2dTextMesh num;
+		tk2dTextMesh showTimeNum;
 
 		GameObject showTimeBtn = GameObject.Find("17_BtnShowTime");
 		
@@ -546,22 +546,22 @@ public class GameControl : MonoBehaviour
 				if(SaveLoad.instance.shopitem_buy[5] > 0) {
 					showTimeBtn.renderer.enabled = true;
 					
-					num = GameObject.Find("ShowTimeNum").GetComponent<tk2dTextMesh>();
+					showTimeNum = GameObject.Find("ShowTimeNum").GetComponent<tk2dTextMesh>();
 					
 					GameObject.Find("17_BtnShowTime").GetComponent<tk2dButton>().targetObject = this.gameObject;
 
-					num.text = string.Empty + SaveLoad.instance.shopitem_buy[5];
+					showTimeNum.text = string.Empty + SaveLoad.instance.shopitem_buy[5];
 
-					num.renderer.enabled = true;
-					num.Commit();
+					showTimeNum.renderer.enabled = true;
+					showTimeNum.Commit();
 				}
 			}
 		}
 		else	{
 			showTimeBtn.renderer.enabled = false;
 
-			num = GameObject.Find("ShowTimeNum").GetComponent<tk2dTextMesh>();
-			num.renderer.enabled = false;
+			showTimeNum = GameObject.Find("ShowTimeNum").GetComponent<tk2dTextMesh>();
+			showTimeNum.renderer.enabled = false;
 
 			(showTimeBtn.GetComponent("showtimebtn_script") as showtimebtn_script).Show(_isView);
 		}
@@ -672,7 +672,7 @@ public class GameControl : MonoBehaviour
 			return;
 		}
 
-		tk2dTextMesh num;
+		tk2dTextMesh showTimeNum;
 
 		GameObject showTimeBtn = GameObject.Find("17_BtnShowTime");
 		if((showTimeBtn.GetComponent("showtimebtn_script") as showtimebtn_script).progressbar.activeSelf) {
@@ -684,9 +684,9 @@ public class GameControl : MonoBehaviour
 		showtime_itemcount--;
 		SaveLoad.instance.shopitem_buy[5] = showtime_itemcount;
 
-		num = GameObject.Find("ShowTimeNum").GetComponent<tk2dTextMesh>();
-		num.text = string.Empty + showtime_itemcount;
-		num.Commit();
+		showTimeNum = GameObject.Find("ShowTimeNum").GetComponent<tk2dTextMesh>();
+		showTimeNum.text = string.Empty + showtime_itemcount;
+		showTimeNum.Commit();
 
 		BaseGame.boardcontrol.bisBonusEvent = true;
 		BaseGame.boardcontrol.m_effecttype = Definition_DataType.BONUS_EFFECT.START;
@@ -702,7 +702,7 @@ public class GameControl : MonoBehaviour
 
 		// At zero stock the button and its count are hidden; otherwise the cooldown starts.
 		if(showtime_itemcount == 0) {
-			num.renderer.enabled = false;
+			showTimeNum.renderer.enabled = false;
 			showTimeBtn.renderer.enabled = false;
 		}
 		else {
@@ -1032,9 +1032,9 @@ public class GameControl : MonoBehaviour
 	{
 		// This adds score times _mult to the existing score rather than replacing it. For example,
 		// 1000 with 0.5 becomes 1500.
-		float temp = (float)BaseGame.GetPlayScore();
-		temp *= _mult;
-		BaseGame.AddPlayScore((int)temp);
+		float added = (float)BaseGame.GetPlayScore();
+		added *= _mult;
+		BaseGame.AddPlayScore((int)added);
 		Update_Score(BaseGame.GetPlayScore());
 	}
 
@@ -1054,12 +1054,12 @@ public class GameControl : MonoBehaviour
 //	HP_Function
 	private void Init_GameHP()
 	{
-		int chrlevel = SaveLoad.instance.selectchr;
+		int chr = SaveLoad.instance.selectchr;
 
 
 		// max_limit is the starting time. Skill 1, shop item 0 (used up each round), and pet 9 add
 		// to both play time and max_limit. Character 5 with pet 18 raises only max_limit.
-		max_limit = DataManager.instance.Get_CharHP(chrlevel, SaveLoad.instance.chr_level[chrlevel]);
+		max_limit = DataManager.instance.Get_CharHP(chr, SaveLoad.instance.chr_level[chr]);
 		BaseGame.SetPlayTime(max_limit);
 		
 		if(SaveLoad.instance.chr_skill1_level > 1)
@@ -1091,7 +1091,7 @@ public class GameControl : MonoBehaviour
 		}
 
 		int hpmax = 0;
-		hpmax = DataManager.instance.Get_maxHp(chrlevel);
+		hpmax = DataManager.instance.Get_maxHp(chr);
 
 		tk2dTextMesh 	hp_count = GameObject.Find("05_hp_value").GetComponent<tk2dTextMesh>();
 		hp_count.text = max_limit.ToString();
@@ -1190,17 +1190,17 @@ public class GameControl : MonoBehaviour
 					Change_GameState(Definition_DataType.GAME_STATE.CONTINUE);
 				}
 				else {
-					UnityEngine.GameObject[] m_obj = new UnityEngine.GameObject[5];
+					UnityEngine.GameObject[] balls = new UnityEngine.GameObject[5];
 
 					for(int idx = 0; idx < 5; idx++)
 					{
-						m_obj[idx] = GameObject.Find("ball_"+(idx+1));
-						if(m_obj[idx] != null)
+						balls[idx] = GameObject.Find("ball_"+(idx+1));
+						if(balls[idx] != null)
 						{
 							// Each missed ball is cleared once time is out, before the slider is
 							// emptied and the game ends.
 							Set_HPEffect(false);
-							m_obj[idx].GetComponent<ball_script>().MissedBall();
+							balls[idx].GetComponent<ball_script>().MissedBall();
 						}
 					}
 
