@@ -24,7 +24,7 @@ public class Util_Game : MonoBehaviour {
 		for(int i = 0; i < BoardControl.columns; i ++) {
 			for(int j = 0; j < BoardControl.rows; j ++) {
 				if(BoardControl.m_blockType[i,j] != 0) {
-					Vector3 build_pos = (Vector3)GridPositions.GetVector(i, j);
+					Vector3 build_pos = GridPositions.GetVector(i, j);
 					if(!_isStart) {
 						// Tiles for a later wave are built (rows + 10) rows above their grid slot,
 						// so they start off screen and slide down into place.
@@ -150,15 +150,15 @@ public class Util_Game : MonoBehaviour {
 		for(i = 0; i < BoardControl.PlayingTiles.Count; i ++) {
 			if(BoardControl.PlayingTiles[i].blockScript.Get_Active() 
 			   && BoardControl.PlayingTiles[i].blockScript.Wave == BaseGame.GetPlaywavelevel()) {
-				bool nCopyError = false;
+				bool isListed = false;
 				for(j = 0; j < copycount; j++) {
 					// Exact float equality is used, so only rows at exactly the same y are merged.
 					if(gLinePos[j] == BoardControl.PlayingTiles[i].Tile.transform.position.y) {
-						nCopyError = true;
+						isListed = true;
 					}
 				}
 				
-				if(!nCopyError) {
+				if(!isListed) {
 					gLinePos[copycount++] = BoardControl.PlayingTiles[i].Tile.transform.position.y;
 				}
 			}
@@ -751,8 +751,8 @@ public class Util_Game : MonoBehaviour {
 	/// Tweens the panel to x = 0 to show it or to x = 5000 to move it off screen, in world space.
 	/// The tween removes itself when it finishes, so repeated calls do not pile up components.
 	/// </summary>
-	public static void Move_Panel(string _str, bool _isView, float _time) {
-		GameObject obj = GameObject.Find(_str);
+	public static void Move_Panel(string _name, bool _isView, float _time) {
+		GameObject obj = GameObject.Find(_name);
 		if(obj == null)
 			return;
 		
@@ -772,9 +772,9 @@ public class Util_Game : MonoBehaviour {
 		};
 	}
 	
-	public static void Move_Panel(string _str, bool _isView) 
+	public static void Move_Panel(string _name, bool _isView) 
 	{
-		GameObject obj = GameObject.Find(_str);
+		GameObject obj = GameObject.Find(_name);
 		Move_Panel(obj, _isView);
 	}
 	/// <summary>
@@ -796,9 +796,9 @@ public class Util_Game : MonoBehaviour {
 		_obj.transform.localPosition = next;
 	}
 
-	public static void Move_Panel(string _str, Vector3 _pos) 
+	public static void Move_Panel(string _name, Vector3 _pos) 
 	{
-		GameObject obj = GameObject.Find(_str);
+		GameObject obj = GameObject.Find(_name);
 		Move_Panel(obj, _pos);
 	}
 	
@@ -1057,8 +1057,7 @@ public class Util_Game : MonoBehaviour {
 	public static string Convert_TimeText(float _time) {
 		uint second = (uint)_time % 60;
 		uint minute = (uint)_time / 60;
-		string text = string.Format("{0:0}:{1:00}", minute, second);
-		return text;
+		return string.Format("{0:0}:{1:00}", minute, second);
 	}
 
 	public static void Notice() {
@@ -1083,7 +1082,7 @@ public class Util_Game : MonoBehaviour {
 			return 0;
 		}
 		else {
-			return int.Parse(str.Split('_')[1].ToString()) - 1;
+			return int.Parse(str.Split('_')[1]) - 1;
 		}
 	}
 
