@@ -76,10 +76,10 @@ public class bar_ready_script : MonoBehaviour
 		int				cnt = 0 ;
 		Transform[]		 child	= _obj.GetComponentsInChildren<Transform>() ;
 		int				child_cnt = child.Length ;
-		Vector3		tmp_pass ;
+		Vector3		point ;
 		// The root itself is among the children GetComponentsInChildren returns, so the array is
 		// one shorter than the result. With no children the size is -1 and this throws.
-		Vector3[]		_tmp = new Vector3[child_cnt - 1] ;
+		Vector3[]		path = new Vector3[child_cnt - 1] ;
 
 
 
@@ -90,14 +90,14 @@ public class bar_ready_script : MonoBehaviour
 			if( _child.name == _obj.name)
 				continue ;
 
-			tmp_pass = _child.position ;
+			point = _child.position ;
 			// Path points take this object's z so the tweens along the path never change depth.
-			tmp_pass.z = transform.position.z ;
-			_tmp[cnt] = tmp_pass ;
+			point.z = transform.position.z ;
+			path[cnt] = point ;
 			++cnt ;
 		}
 
-		return _tmp ;
+		return path ;
 	}
 	// 레디 상황에 따른 상태 에니이름 가져오기.
 	string Get_ReadyAniName( Definition_DataType.BAR_STATE State )
@@ -105,12 +105,11 @@ public class bar_ready_script : MonoBehaviour
 		// Rows are indexed by character (0 to 7) and columns by BAR_STATE, so only three states
 		// and eight characters are covered. For example, character 5 with the state at index 2
 		// gives "chr6_ready_3".
-		string[,] _tmpArray = new string[,]{ {"1", "1", "1"}, {"1", "1", "1"}, {"1", "1", "1"}, {"1", "1", "1"}, 
+		string[,] clipNumbers = new string[,]{ {"1", "1", "1"}, {"1", "1", "1"}, {"1", "1", "1"}, {"1", "1", "1"}, 
 												{"1", "1", "1"}, {"1", "2", "3"}, {"1", "1", "2"}, {"1", "1", "1"}} ;
 		// Character numbers are zero-based but clip names are one-based, so m_chr 0 plays
 		// "chr1_ready_...".
-		string			_string = "chr" + (m_chr + 1) + "_ready_" + _tmpArray[m_chr, (int)State ] ;
-		return _string ;
+		return "chr" + (m_chr + 1) + "_ready_" + clipNumbers[m_chr, (int)State ] ;
 	}
 	// 레디 상태 만들기.
 	void Set_ReadyState( Definition_DataType.READY_STATE _state)
@@ -538,10 +537,10 @@ public class bar_ready_script : MonoBehaviour
 		}
 	}
 
-	void readyAni_EventDelegate( tk2dSpriteAnimator ani, tk2dSpriteAnimationClip clip, int num )
+	void readyAni_EventDelegate( tk2dSpriteAnimator ani, tk2dSpriteAnimationClip clip, int frameNum )
 	{
 		// Frames tagged "shadow" in the clip turn on the big shadow partway through the animation.
-		switch( clip.GetFrame(num).eventInfo)
+		switch( clip.GetFrame(frameNum).eventInfo)
 		{
 			case "shadow" :
 				Set_ShadowEnable( true, false) ;
