@@ -234,8 +234,8 @@ public class bar_script : MonoBehaviour
 			bar_bodyanim = GameObject.Find("mover_body").GetComponent<tk2dSpriteAnimator>();
 
 		MeshRenderer petRenderer = GameObject.Find("mover_pet").GetComponent<MeshRenderer> ();
-		tk2dSprite temp = GameObject.Find ("mover_pet").GetComponent<tk2dSprite> ();
-		bar_pet = temp;
+		tk2dSprite petSprite = GameObject.Find ("mover_pet").GetComponent<tk2dSprite> ();
+		bar_pet = petSprite;
 		if (SaveLoad.instance.selectpet == -1)
 			petRenderer.enabled = false;
 		else
@@ -268,7 +268,7 @@ public class bar_script : MonoBehaviour
 			}
 			else
 			{
-				temp.SetSprite ("pet_" + (SaveLoad.instance.selectpet+1));
+				petSprite.SetSprite ("pet_" + (SaveLoad.instance.selectpet+1));
 			}
 		}
 
@@ -334,8 +334,8 @@ public class bar_script : MonoBehaviour
 			bar_bodyanim = GameObject.Find("mover_body").GetComponent<tk2dSpriteAnimator>();
 
 		MeshRenderer petRenderer = GameObject.Find("mover_pet").GetComponent<MeshRenderer> ();
-		tk2dSprite temp = GameObject.Find ("mover_pet").GetComponent<tk2dSprite> ();
-		bar_pet = temp;
+		tk2dSprite petSprite = GameObject.Find ("mover_pet").GetComponent<tk2dSprite> ();
+		bar_pet = petSprite;
 		if (SaveLoad.instance.selectpet == -1)
 			petRenderer.enabled = false;
 		else
@@ -357,7 +357,7 @@ public class bar_script : MonoBehaviour
 			petRenderer.enabled = false;
 		}
 		else if (SaveLoad.instance.selectpet != -1) {
-			temp.SetSprite ("pet_" + (SaveLoad.instance.selectpet+1));
+			petSprite.SetSprite ("pet_" + (SaveLoad.instance.selectpet+1));
 		}
 
 	}
@@ -506,13 +506,11 @@ public class bar_script : MonoBehaviour
 		// 스킬보정.. 마그넷 시간증가 chr3 = 2
 		if(m_chr==2 && SaveLoad.instance.chr_skill4_level[2]>1)
 		{
-			float _temp = (float)DataManager.instance.get_SubSkill4_value(2, SaveLoad.instance.chr_skill4_level[2]);
-			bar_magnetic_Maxcount += _temp;
+			bar_magnetic_Maxcount += DataManager.instance.get_SubSkill4_value(2, SaveLoad.instance.chr_skill4_level[2]);
 		}
 		if(SaveLoad.instance.selectpet==3 && SaveLoad.instance.pet_level[3]>0)
 		{
-			float _temp = (float)DataManager.instance.Get_PetStat(3, SaveLoad.instance.pet_level[3]);
-			bar_magnetic_Maxcount += _temp;
+			bar_magnetic_Maxcount += DataManager.instance.Get_PetStat(3, SaveLoad.instance.pet_level[3]);
 		}
 		
 		if(SaveLoad.instance.selectchr==2 && SaveLoad.instance.selectpet==6)
@@ -549,7 +547,7 @@ public class bar_script : MonoBehaviour
 		{
 			BoxCollider _tbc = bar_magnetic_collider.GetComponent<BoxCollider>();
 			if (_isset) {
-				float _stat = (float)DataManager.instance.Get_PetStat(20, SaveLoad.instance.pet_level[20]);
+				float _stat = DataManager.instance.Get_PetStat(20, SaveLoad.instance.pet_level[20]);
 				_tbc.size	= new Vector3(300+_stat,300,1);
 				_tbc.center	= new Vector3(0,0,0);
 			}
@@ -561,7 +559,7 @@ public class bar_script : MonoBehaviour
 			{
 				if(SaveLoad.instance.selectpet==20 && SaveLoad.instance.pet_level[20]>0)
 				{
-					float _stat = (float)DataManager.instance.Get_PetStat(20, SaveLoad.instance.pet_level[20]);
+					float _stat = DataManager.instance.Get_PetStat(20, SaveLoad.instance.pet_level[20]);
 					_tbc.size	= new Vector3(300+_stat,300,1);
 				}
 				else
@@ -577,7 +575,7 @@ public class bar_script : MonoBehaviour
 				// ismagnetic to true again, so the timer restarts the cycle.
 				if(SaveLoad.instance.selectpet==20 && SaveLoad.instance.pet_level[20]>0)
 				{
-					float _stat = (float)DataManager.instance.Get_PetStat(20, SaveLoad.instance.pet_level[20]);
+					float _stat = DataManager.instance.Get_PetStat(20, SaveLoad.instance.pet_level[20]);
 					_tbc.size	= new Vector3(_stat,300,1);
 					
 					if (bar_magnetic_effect [0].GetComponent<TweenScale>() == null) {
@@ -674,12 +672,12 @@ public class bar_script : MonoBehaviour
 	void OnCollisionEnter(Collision enter){
 		foreach (ContactPoint currentContact in enter.contacts) {
 				if (currentContact.otherCollider.tag == "ball_obj") {
-				float _xx = currentContact.point.x - transform.position.x;
+				float _offsetX = currentContact.point.x - transform.position.x;
 
 				Vector3 _cur_Velocity = currentContact.otherCollider.collider.attachedRigidbody.velocity;
 
 				float _new_velocity_x = 0.0f;
-				_new_velocity_x = _xx * 10.0f;
+				_new_velocity_x = _offsetX * 10.0f;
 				Vector3 _new_velocity = new Vector3(_new_velocity_x, _cur_Velocity.y, _cur_Velocity.z);
 				currentContact.otherCollider.collider.attachedRigidbody.velocity = _new_velocity;
 				
@@ -690,7 +688,7 @@ public class bar_script : MonoBehaviour
 
 				if( SaveLoad.instance.selectpet == 12 && SaveLoad.instance.pet_level[12] > 0 )
 				{
-					float value = (float)DataManager.instance.Get_PetStat(12, SaveLoad.instance.pet_level[12]);
+					float value = DataManager.instance.Get_PetStat(12, SaveLoad.instance.pet_level[12]);
 					Vector3 pos = new Vector3( bar_pet.transform.localPosition.x, bar_pet.transform.localPosition.y+45.0f, bar_pet.transform.localPosition.z-100);
 					AddScoreAni((int)value, pos);
 				}
@@ -745,8 +743,8 @@ public class bar_script : MonoBehaviour
 					GameObject.Destroy(tween);
 				};
 				
-				MeshRenderer tempfigure = GameObject.Find("mover_pet").GetComponent<MeshRenderer>();
-				tempfigure.enabled = false;
+				MeshRenderer petRenderer = GameObject.Find("mover_pet").GetComponent<MeshRenderer>();
+				petRenderer.enabled = false;
 			}
 			else
 				Next_DieAni(dieani_step);
@@ -1007,9 +1005,9 @@ public class bar_script : MonoBehaviour
 		bar_anim.AnimationEventTriggered = LazerShot_EventDelegate;
 		bar_anim.AnimationCompleted = LazerShot_CompleteDelegate;
 	}
-	void LazerShot_EventDelegate(tk2dSpriteAnimator ani, tk2dSpriteAnimationClip clip, int num)
+	void LazerShot_EventDelegate(tk2dSpriteAnimator ani, tk2dSpriteAnimationClip clip, int frameNum)
 	{
-		switch(clip.GetFrame(num).eventInfo)
+		switch(clip.GetFrame(frameNum).eventInfo)
 		{
 		case "shot":
 			BaseGame.lazerscript.Set_ActiveLazer(true);
@@ -1059,11 +1057,11 @@ public class bar_script : MonoBehaviour
 			}
 		}
 	}
-	public void SetAlchemy(Boolean flag)
+	public void SetAlchemy(Boolean _isset)
 	{
 		// The board flag is set before the clip, and the completion callback reads it to pick the
 		// resting head, form 1 or form 0.
-		BaseGame.boardcontrol.bisAlchemy = flag;
+		BaseGame.boardcontrol.bisAlchemy = _isset;
 		
 		if(BaseGame.boardcontrol.bisAlchemy)
 		{
