@@ -45,9 +45,7 @@ public class block_script : MonoBehaviour
 			"02"
 		};
 		// Example: kind index 3 in state index 1 plays "block_03_01".
-		string temp = "block_" + aniKind [(int)Type] + "_" + aniState [(int)State];
-
-		return temp;
+		return "block_" + aniKind [(int)Type] + "_" + aniState [(int)State];
 	}
 
 	private void Change_State (Definition_DataType.BLOCK_KIND _type, Definition_DataType.TILE_STATE _state)
