@@ -377,11 +377,11 @@ public class ball_script : MonoBehaviour {
 		}
 
 		
-		float[ ] temp = new float[]{ -0.8f, 0.8f };
+		float[ ] launchX = new float[]{ -0.8f, 0.8f };
 		start_vector = Vector3.zero;
 		// Random.Range with ints excludes the upper bound, so the index is 0 or 1, picking a left
 		// or right launch.
-		start_vector.x = temp[ UnityEngine.Random.Range( 0,2 ) ];
+		start_vector.x = launchX[ UnityEngine.Random.Range( 0,2 ) ];
 		start_vector.y = 1.5f;
 		
 		
