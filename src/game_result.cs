@@ -105,15 +105,15 @@ public class game_result : MonoBehaviour
 	{
 		if (SaveLoad.instance.Get_PreLevel() < SaveLoad.instance.Get_Level())
 		{
-			int num = SaveLoad.instance.Get_Level();
-			switch (num)
+			int level = SaveLoad.instance.Get_Level();
+			switch (level)
 			{
 			case 5:
 			case 10:
 			case 15:
 			case 30:
 			case 50:
-				androidMng.Instance.GPGS_Achievement_Unlock(1, num);
+				androidMng.Instance.GPGS_Achievement_Unlock(1, level);
 				break;
 			}
 			SaveLoad.instance.Set_PreLevel(SaveLoad.instance.Get_Level());
@@ -122,17 +122,17 @@ public class game_result : MonoBehaviour
 		{
 			// Block totals are rounded down to whole thousands before matching, e.g. 3,457 becomes
 			// 3,000 and unlocks that milestone; 3,999 also becomes 3,000.
-			int num2 = SaveLoad.instance.Get_TotalBreakBlock();
-			num2 /= 1000;
-			num2 *= 1000;
-			switch (num2)
+			int blocks = SaveLoad.instance.Get_TotalBreakBlock();
+			blocks /= 1000;
+			blocks *= 1000;
+			switch (blocks)
 			{
 			case 1000:
 			case 3000:
 			case 10000:
 			case 30000:
 			case 50000:
-				androidMng.Instance.GPGS_Achievement_Unlock(0, num2);
+				androidMng.Instance.GPGS_Achievement_Unlock(0, blocks);
 				break;
 			}
 			SaveLoad.instance.Set_PreTotalBreakBlock(SaveLoad.instance.Get_TotalBreakBlock());
@@ -171,31 +171,31 @@ public class game_result : MonoBehaviour
 	/// </summary>
 	private string getPlayTiem(float t)
 	{
-		int num = (int)t;
-		int num2 = num / 3600;
-		int num3 = (num - 3600 * num2) / 60;
-		int num4 = (num - 3600 * num2) % 60;
-		string text = string.Format("{0:0}:{0:00}:{0:00}", num2, num3, num4);
-		if (num3 < 10)
+		int totalSeconds = (int)t;
+		int hours = totalSeconds / 3600;
+		int minutes = (totalSeconds - 3600 * hours) / 60;
+		int seconds = (totalSeconds - 3600 * hours) % 60;
+		string time = string.Format("{0:0}:{0:00}:{0:00}", hours, minutes, seconds);
+		if (minutes < 10)
 		{
-			if (num4 < 10)
+			if (seconds < 10)
 			{
-				text = num3 + ":0" + num4;
+				time = minutes + ":0" + seconds;
 			}
 			else
 			{
-				text = num3 + ":" + num4;
+				time = minutes + ":" + seconds;
 			}
 		}
-		else if (num4 < 10)
+		else if (seconds < 10)
 		{
-			text = num3 + ":0" + num4;
+			time = minutes + ":0" + seconds;
 		}
 		else
 		{
-			text = num3 + ":" + num4;
+			time = minutes + ":" + seconds;
 		}
-		return text;
+		return time;
 	}
 
 	private void Show_Result_Detail()
@@ -225,19 +225,19 @@ public class game_result : MonoBehaviour
 
 	private void Show_Score()
 	{
-		tk2dTextMesh component = GameObject.Find("05_result_best_score").GetComponent<tk2dTextMesh>();
-		tk2dTextMesh component2 = GameObject.Find("03_result_score").GetComponent<tk2dTextMesh>();
-		tk2dTextMesh component3 = GameObject.Find("05_result_get_level_box_text").GetComponent<tk2dTextMesh>();
-		component2.text = string.Format("{0:###,###,###,##0}", this._totalScore);
-		component2.Commit();
-		component3.text = string.Format("{0:###,###,###,##0}", BaseGame.GetPlayScoreBonus()) + "(" + this._pecent + "%)";
-		component3.Commit();
-		UISprite component4 = GameObject.Find("10_result_best_text").GetComponent<UISprite>();
+		tk2dTextMesh bestScoreText = GameObject.Find("05_result_best_score").GetComponent<tk2dTextMesh>();
+		tk2dTextMesh scoreText = GameObject.Find("03_result_score").GetComponent<tk2dTextMesh>();
+		tk2dTextMesh bonusText = GameObject.Find("05_result_get_level_box_text").GetComponent<tk2dTextMesh>();
+		scoreText.text = string.Format("{0:###,###,###,##0}", this._totalScore);
+		scoreText.Commit();
+		bonusText.text = string.Format("{0:###,###,###,##0}", BaseGame.GetPlayScoreBonus()) + "(" + this._pecent + "%)";
+		bonusText.Commit();
+		UISprite newBestSprite = GameObject.Find("10_result_best_text").GetComponent<UISprite>();
 		// A new record also stores the level, hero and pet shown with the rank entry and allows an
 		// interstitial on leaving.
 		if (this._isnew)
 		{
-			component4.enabled = true;
+			newBestSprite.enabled = true;
 			SaveLoad.instance.Set_RankLevel(SaveLoad.instance.Get_Level());
 			SaveLoad.instance.Set_RankChar(SaveLoad.instance.selectchr);
 			SaveLoad.instance.Set_RankPet(SaveLoad.instance.selectpet);
@@ -247,13 +247,13 @@ public class game_result : MonoBehaviour
 		}
 		else
 		{
-			component4.enabled = false;
+			newBestSprite.enabled = false;
 		}
-		UISprite component5 = GameObject.Find("10_result_chr").GetComponent<UISprite>();
-		component5.spriteName = "hero_" + (SaveLoad.instance.selectchr + 1);
-		component5.MakePixelPerfect();
-		component.text = string.Format("{0:###,###,###,##0}", SaveLoad.instance.Get_CurMaxScore());
-		component.Commit();
+		UISprite heroSprite = GameObject.Find("10_result_chr").GetComponent<UISprite>();
+		heroSprite.spriteName = "hero_" + (SaveLoad.instance.selectchr + 1);
+		heroSprite.MakePixelPerfect();
+		bestScoreText.text = string.Format("{0:###,###,###,##0}", SaveLoad.instance.Get_CurMaxScore());
+		bestScoreText.Commit();
 	}
 
 	private void onSendNickName(int resultcode)
@@ -280,13 +280,13 @@ public class game_result : MonoBehaviour
 			{
 				this.m_nGoldFrame++;
 			}
-			int num = this.m_nGoldFrame;
-			while (num > 0)
+			int power = this.m_nGoldFrame;
+			while (power > 0)
 			{
-				int num2 = (int)Math.Pow(10.0, (double)(num--));
-				if (this._baseGold + num2 < playGold)
+				int step = (int)Math.Pow(10.0, (double)(power--));
+				if (this._baseGold + step < playGold)
 				{
-					this._baseGold += num2;
+					this._baseGold += step;
 				}
 				else
 				{
@@ -299,9 +299,9 @@ public class game_result : MonoBehaviour
 		{
 			this._baseGold++;
 		}
-		tk2dTextMesh component = GameObject.Find("05_result_get_coin").GetComponent<tk2dTextMesh>();
-		component.text = string.Format("{0:###,###,###,##0}", this._baseGold) + string.Empty;
-		component.Commit();
+		tk2dTextMesh goldText = GameObject.Find("05_result_get_coin").GetComponent<tk2dTextMesh>();
+		goldText.text = string.Format("{0:###,###,###,##0}", this._baseGold) + string.Empty;
+		goldText.Commit();
 		if (this._baseExp < this._expValue - 20)
 		{
 			this._baseExp++;
@@ -309,13 +309,13 @@ public class game_result : MonoBehaviour
 			{
 				this.m_nExpFrame++;
 			}
-			int num3 = this.m_nExpFrame;
-			while (num3 > 0)
+			int power = this.m_nExpFrame;
+			while (power > 0)
 			{
-				int num4 = (int)Math.Pow(10.0, (double)(num3--));
-				if (this._baseExp + num4 < this._expValue)
+				int step = (int)Math.Pow(10.0, (double)(power--));
+				if (this._baseExp + step < this._expValue)
 				{
-					this._baseExp += num4;
+					this._baseExp += step;
 				}
 				else
 				{
@@ -328,9 +328,9 @@ public class game_result : MonoBehaviour
 		{
 			this._baseExp++;
 		}
-		tk2dTextMesh component2 = GameObject.Find("05_result_get_level").GetComponent<tk2dTextMesh>();
-		component2.text = string.Format("{0:###,###,###,##0}", this._baseExp) + string.Empty;
-		component2.Commit();
+		tk2dTextMesh expText = GameObject.Find("05_result_get_level").GetComponent<tk2dTextMesh>();
+		expText.text = string.Format("{0:###,###,###,##0}", this._baseExp) + string.Empty;
+		expText.Commit();
 		if (Input.GetKeyUp(KeyCode.Escape) && BaseGame.game_state == Definition_DataType.GAME_STATE.GAMERESULT)
 		{
 			this.OKButtonClick();
@@ -345,26 +345,26 @@ public class game_result : MonoBehaviour
 	public bool Save_GameScore()
 	{
 		int playScore = BaseGame.GetPlayScore();
-		int num = 0;
+		int extra = 0;
 		if (SaveLoad.instance.selectpet == 4 && SaveLoad.instance.pet_level[4] > 0)
 		{
-			float num2 = DataManager.instance.Get_PetStat(4, SaveLoad.instance.pet_level[4]);
-			int num3 = (int)((float)playScore * (num2 / 100f));
-			num += num3;
+			float percent = DataManager.instance.Get_PetStat(4, SaveLoad.instance.pet_level[4]);
+			int bonus = (int)((float)playScore * (percent / 100f));
+			extra += bonus;
 		}
 		if (SaveLoad.instance.selectchr == 1)
 		{
-			float num4 = DataManager.instance.get_MainSkill(1, SaveLoad.instance.chr_level[1]);
-			int num5 = (int)((float)playScore * (num4 / 100f));
-			num += num5;
+			float percent = DataManager.instance.get_MainSkill(1, SaveLoad.instance.chr_level[1]);
+			int bonus = (int)((float)playScore * (percent / 100f));
+			extra += bonus;
 		}
 		else if (SaveLoad.instance.selectchr == 7)
 		{
-			float num6 = DataManager.instance.get_SubSkill4_value(7, SaveLoad.instance.chr_level[7]);
-			int num7 = (int)((float)playScore * (num6 / 100f));
-			num += num7;
+			float percent = DataManager.instance.get_SubSkill4_value(7, SaveLoad.instance.chr_level[7]);
+			int bonus = (int)((float)playScore * (percent / 100f));
+			extra += bonus;
 		}
-		this._totalScore = playScore + BaseGame.GetPlayScoreBonus() + num;
+		this._totalScore = playScore + BaseGame.GetPlayScoreBonus() + extra;
 		if (UserRank.Instance.myRank.getPoint() < this._totalScore)
 		{
 			SaveLoad.instance.Set_PreMaxScore(SaveLoad.instance.Get_CurMaxScore());
@@ -382,9 +382,9 @@ public class game_result : MonoBehaviour
 	{
 		this._expValue = BaseGame.GetPlayBlockBreak() + 1;
 		this._baseExp = this._expValue;
-		tk2dTextMesh component = GameObject.Find("05_result_get_level").GetComponent<tk2dTextMesh>();
-		component.text = string.Format("{0:###,###,###,##0}", this._baseExp) + string.Empty;
-		component.Commit();
+		tk2dTextMesh expText = GameObject.Find("05_result_get_level").GetComponent<tk2dTextMesh>();
+		expText.text = string.Format("{0:###,###,###,##0}", this._baseExp) + string.Empty;
+		expText.Commit();
 		// The double-experience shop item is used up by this round: one charge is removed each
 		// time it applies.
 		if (SaveLoad.instance.shopitem_buy[2] > 0)
@@ -394,58 +394,58 @@ public class game_result : MonoBehaviour
 		}
 		// Bonus icons are laid out left to right from x = -120 in 80-unit steps, one per bonus
 		// that is actually granted.
-		int num = -120;
+		int iconX = -120;
 		if (SaveLoad.instance.selectchr == 3)
 		{
-			float num2 = DataManager.instance.get_MainSkill(3, SaveLoad.instance.chr_level[3]);
-			int num3 = (int)((float)this._baseExp * (num2 / 100f));
-			this._expValue += num3;
-			if (num3 > 0)
+			float percent = DataManager.instance.get_MainSkill(3, SaveLoad.instance.chr_level[3]);
+			int bonus = (int)((float)this._baseExp * (percent / 100f));
+			this._expValue += bonus;
+			if (bonus > 0)
 			{
 				this.coinhero12.gameObject.SetActive(true);
 				this.coinhero12.spriteName = "hero_" + (SaveLoad.instance.selectchr + 1);
 				this.coinhero12.MakePixelPerfect();
 				Vector3 localPosition = this.coinhero12.transform.parent.localPosition;
-				localPosition.x = (float)num;
+				localPosition.x = (float)iconX;
 				this.coinhero12.transform.parent.localPosition = localPosition;
-				num += 80;
+				iconX += 80;
 			}
 		}
 		if (SaveLoad.instance.selectchr == 1 && SaveLoad.instance.chr_skill4_level[1] > 1)
 		{
-			float num4 = DataManager.instance.get_SubSkill4_value(1, SaveLoad.instance.chr_skill4_level[1]);
-			int num5 = (int)((float)this._baseExp * (num4 / 100f));
-			this._expValue += num5;
-			if (num5 > 0)
+			float percent = DataManager.instance.get_SubSkill4_value(1, SaveLoad.instance.chr_skill4_level[1]);
+			int bonus = (int)((float)this._baseExp * (percent / 100f));
+			this._expValue += bonus;
+			if (bonus > 0)
 			{
 				this.coinhero12.gameObject.SetActive(true);
 				this.coinhero12.spriteName = "hero_" + (SaveLoad.instance.selectchr + 1);
 				this.coinhero12.MakePixelPerfect();
 				Vector3 localPosition2 = this.coinhero12.transform.parent.localPosition;
-				localPosition2.x = (float)num;
+				localPosition2.x = (float)iconX;
 				this.coinhero12.transform.parent.localPosition = localPosition2;
-				num += 80;
+				iconX += 80;
 			}
 		}
 		if (SaveLoad.instance.selectchr == 0 && SaveLoad.instance.selectpet == 1)
 		{
-			int num6 = this._baseExp * 0;
-			this._expValue += num6;
+			int bonus = this._baseExp * 0;
+			this._expValue += bonus;
 		}
 		if (SaveLoad.instance.selectpet == 6 && SaveLoad.instance.pet_level[6] > 0)
 		{
-			float num7 = DataManager.instance.Get_PetStat(6, SaveLoad.instance.pet_level[6]);
-			int num8 = (int)((float)this._baseExp * (num7 / 100f));
-			this._expValue += num8;
-			if (num8 > 0)
+			float percent = DataManager.instance.Get_PetStat(6, SaveLoad.instance.pet_level[6]);
+			int bonus = (int)((float)this._baseExp * (percent / 100f));
+			this._expValue += bonus;
+			if (bonus > 0)
 			{
 				this.coinpet12.gameObject.SetActive(true);
 				this.coinpet12.spriteName = "pet_" + 7;
 				this.coinpet12.MakePixelPerfect();
 				Vector3 localPosition3 = this.coinpet12.transform.parent.localPosition;
-				localPosition3.x = (float)num;
+				localPosition3.x = (float)iconX;
 				this.coinpet12.transform.parent.localPosition = localPosition3;
-				num += 80;
+				iconX += 80;
 			}
 		}
 		SaveLoad.instance.level_value += this._expValue;
@@ -460,8 +460,8 @@ public class game_result : MonoBehaviour
 			BaseGame.SetPlayRuby(1);
 			this.isAdmobView = true;
 			// A review is offered at levels 3, 6 or 9 unless the "review" preference is already 1.
-			int @int = PlayerPrefs.GetInt("review");
-			if (@int != 1 && (SaveLoad.instance.Get_Level() == 3 || SaveLoad.instance.Get_Level() == 6 || SaveLoad.instance.Get_Level() == 9))
+			int review = PlayerPrefs.GetInt("review");
+			if (review != 1 && (SaveLoad.instance.Get_Level() == 3 || SaveLoad.instance.Get_Level() == 6 || SaveLoad.instance.Get_Level() == 9))
 			{
 				BaseGame.openReview = true;
 			}
@@ -515,12 +515,12 @@ public class game_result : MonoBehaviour
 	private bool Check_LevelUp()
 	{
 		bool result = false;
-		int num = SaveLoad.instance.Get_Level();
-		int num2 = Util_Game.Check_MaxStetLv(num);
-		if (SaveLoad.instance.level_value >= num2)
+		int level = SaveLoad.instance.Get_Level();
+		int needed = Util_Game.Check_MaxStetLv(level);
+		if (SaveLoad.instance.level_value >= needed)
 		{
-			SaveLoad.instance.Set_PreLevel(num);
-			SaveLoad.instance.Set_Level(num + 1);
+			SaveLoad.instance.Set_PreLevel(level);
+			SaveLoad.instance.Set_Level(level + 1);
 			SaveLoad.instance.level_value = 0;
 			result = true;
 			if (SaveLoad.instance.Get_Level() == 3 && SaveLoad.instance.review == 0)
@@ -545,96 +545,96 @@ public class game_result : MonoBehaviour
 	/// </summary>
 	private void Show_Gold()
 	{
-		tk2dTextMesh component = GameObject.Find("05_result_get_coin").GetComponent<tk2dTextMesh>();
-		int num = BaseGame.GetPlayGold();
-		this._baseGold = num;
-		component.text = string.Format("{0:###,###,###,##0}", num) + string.Empty;
-		component.Commit();
-		int num2 = 0;
-		int num3 = -120;
+		tk2dTextMesh goldText = GameObject.Find("05_result_get_coin").GetComponent<tk2dTextMesh>();
+		int playGold = BaseGame.GetPlayGold();
+		this._baseGold = playGold;
+		goldText.text = string.Format("{0:###,###,###,##0}", playGold) + string.Empty;
+		goldText.Commit();
+		int bonus = 0;
+		int iconX = -120;
 		if (SaveLoad.instance.selectchr == 2)
 		{
-			float num4 = DataManager.instance.get_MainSkill(2, SaveLoad.instance.chr_level[SaveLoad.instance.selectchr]);
-			num2 = (int)((float)num * (num4 / 100f));
-			BaseGame.AddPlayGold(num2);
-			if (num2 > 0)
+			float percent = DataManager.instance.get_MainSkill(2, SaveLoad.instance.chr_level[SaveLoad.instance.selectchr]);
+			bonus = (int)((float)playGold * (percent / 100f));
+			BaseGame.AddPlayGold(bonus);
+			if (bonus > 0)
 			{
 				this.coinhero11.gameObject.SetActive(true);
 				this.coinhero11.spriteName = "hero_" + (SaveLoad.instance.selectchr + 1);
 				this.coinhero11.MakePixelPerfect();
 				Vector3 localPosition = this.coinhero11.transform.parent.localPosition;
-				localPosition.x = (float)num3;
+				localPosition.x = (float)iconX;
 				this.coinhero11.transform.parent.localPosition = localPosition;
-				num3 += 80;
+				iconX += 80;
 			}
 		}
 		if (SaveLoad.instance.selectchr == 0 && SaveLoad.instance.chr_skill4_level[0] > 1)
 		{
-			float num5 = DataManager.instance.get_SubSkill4_value(0, SaveLoad.instance.chr_skill4_level[0] - 1);
-			num2 = (int)num5;
-			BaseGame.AddPlayGold(num2);
-			if (num2 > 0)
+			float amount = DataManager.instance.get_SubSkill4_value(0, SaveLoad.instance.chr_skill4_level[0] - 1);
+			bonus = (int)amount;
+			BaseGame.AddPlayGold(bonus);
+			if (bonus > 0)
 			{
 				this.coinhero11.gameObject.SetActive(true);
 				this.coinhero11.spriteName = "hero_" + (SaveLoad.instance.selectchr + 1);
 				this.coinhero11.MakePixelPerfect();
 				Vector3 localPosition2 = this.coinhero11.transform.parent.localPosition;
-				localPosition2.x = (float)num3;
+				localPosition2.x = (float)iconX;
 				this.coinhero11.transform.parent.localPosition = localPosition2;
-				num3 += 80;
+				iconX += 80;
 			}
 		}
 		else if (SaveLoad.instance.selectchr == 3 && SaveLoad.instance.chr_skill4_level[3] > 1)
 		{
-			float num6 = DataManager.instance.get_SubSkill4_value(3, SaveLoad.instance.chr_skill4_level[3]);
-			num2 = (int)((float)num * (num6 / 100f));
-			BaseGame.AddPlayGold(num2);
-			if (num2 > 0)
+			float percent = DataManager.instance.get_SubSkill4_value(3, SaveLoad.instance.chr_skill4_level[3]);
+			bonus = (int)((float)playGold * (percent / 100f));
+			BaseGame.AddPlayGold(bonus);
+			if (bonus > 0)
 			{
 				this.coinhero11.gameObject.SetActive(true);
 				this.coinhero11.spriteName = "hero_" + (SaveLoad.instance.selectchr + 1);
 				this.coinhero11.MakePixelPerfect();
 				Vector3 localPosition3 = this.coinhero11.transform.parent.localPosition;
-				localPosition3.x = (float)num3;
+				localPosition3.x = (float)iconX;
 				this.coinhero11.transform.parent.localPosition = localPosition3;
-				num3 += 80;
+				iconX += 80;
 			}
 			if (SaveLoad.instance.selectpet == 12)
 			{
-				num2 = num * 0;
-				BaseGame.AddPlayGold(num2);
+				bonus = playGold * 0;
+				BaseGame.AddPlayGold(bonus);
 			}
 		}
 		else if (SaveLoad.instance.selectchr == 5)
 		{
-			float num7 = DataManager.instance.get_MainSkill(5, SaveLoad.instance.chr_level[5]);
-			num2 = (int)((float)num * (num7 / 100f));
-			BaseGame.AddPlayGold(num2);
-			if (num2 > 0)
+			float percent = DataManager.instance.get_MainSkill(5, SaveLoad.instance.chr_level[5]);
+			bonus = (int)((float)playGold * (percent / 100f));
+			BaseGame.AddPlayGold(bonus);
+			if (bonus > 0)
 			{
 				this.coinhero11.gameObject.SetActive(true);
 				this.coinhero11.spriteName = "hero_" + (SaveLoad.instance.selectchr + 1);
 				this.coinhero11.MakePixelPerfect();
 				Vector3 localPosition4 = this.coinhero11.transform.parent.localPosition;
-				localPosition4.x = (float)num3;
+				localPosition4.x = (float)iconX;
 				this.coinhero11.transform.parent.localPosition = localPosition4;
-				num3 += 80;
+				iconX += 80;
 			}
 		}
 		if (SaveLoad.instance.selectpet == 5 && SaveLoad.instance.pet_level[5] > 0)
 		{
-			float num8 = DataManager.instance.Get_PetStat(5, SaveLoad.instance.pet_level[5]);
-			num2 = (int)((float)num * (num8 / 100f));
-			BaseGame.AddPlayGold(num2);
-			if (num2 > 0)
+			float percent = DataManager.instance.Get_PetStat(5, SaveLoad.instance.pet_level[5]);
+			bonus = (int)((float)playGold * (percent / 100f));
+			BaseGame.AddPlayGold(bonus);
+			if (bonus > 0)
 			{
 				this.coinpet11.gameObject.SetActive(true);
 				this.coinpet11.spriteName = "pet_" + (SaveLoad.instance.selectpet + 1);
 				this.coinpet11.MakePixelPerfect();
 				Vector3 localPosition5 = this.coinpet11.transform.parent.localPosition;
-				localPosition5.x = (float)num3;
+				localPosition5.x = (float)iconX;
 				this.coinpet11.transform.parent.localPosition = localPosition5;
-				num3 += 80;
+				iconX += 80;
 			}
 		}
 		this.Save_GameGold();
