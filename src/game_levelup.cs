@@ -57,7 +57,7 @@ public class game_levelup : MonoBehaviour {
 	
 	void onEventLevelup(int code)
 	{
-		if(code != 0)
+		if(code != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 			return;
 	}
 

@@ -484,7 +484,7 @@ public class game_result : MonoBehaviour
 	/// </summary>
 	private void GameResultSendCallBack(int resultcode)
 	{
-		if (resultcode == 0)
+		if (resultcode == (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 		{
 			if (this._isnew)
 			{
