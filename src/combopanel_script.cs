@@ -149,9 +149,9 @@ public class combopanel_script : MonoBehaviour
 
 
 
-	private void Delegate_ComboPanelAniEvent (tk2dSpriteAnimator ani, tk2dSpriteAnimationClip clip, int num)
+	private void Delegate_ComboPanelAniEvent (tk2dSpriteAnimator ani, tk2dSpriteAnimationClip clip, int frameNum)
 	{
-		switch (clip.GetFrame (num).eventInfo) {
+		switch (clip.GetFrame (frameNum).eventInfo) {
 		// A "combo_end" frame event in the clip hides the banner.
 		case "combo_end":
 			Set_ComboPanelAction (0, false);
