@@ -55,9 +55,9 @@ public class lazer_script : MonoBehaviour
 	}
 
 
-	void Delegate_LazerEvent(tk2dSpriteAnimator ani, tk2dSpriteAnimationClip clip, int num)
+	void Delegate_LazerEvent(tk2dSpriteAnimator ani, tk2dSpriteAnimationClip clip, int frameNum)
 	{
-		switch(clip.GetFrame(num).eventInfo)
+		switch(clip.GetFrame(frameNum).eventInfo)
 		{
 			case "lazer_shot":
 				Lazer_shooting();
@@ -76,10 +76,10 @@ public class lazer_script : MonoBehaviour
 	void Lazer_shooting()
 	{
 		// A new bolt is spawned on every shot event and parented under lazer_parent.
-		GameObject test =  Instantiate(lazer_prefabs) as GameObject;
-		test.transform.parent = lazer_parent.transform;
+		GameObject shot =  Instantiate(lazer_prefabs) as GameObject;
+		shot.transform.parent = lazer_parent.transform;
 
-		lazershot_script script = test.GetComponent<lazershot_script>();
+		lazershot_script script = shot.GetComponent<lazershot_script>();
 		// Set_Create must run before Set_Active, because it caches the transform that Set_Active
 		// writes to.
 		script.Set_Create();
