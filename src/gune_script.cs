@@ -143,11 +143,11 @@ public class gune_script : MonoBehaviour
 		return m_step;
 	}
 
-	private void Change_State( Definition_DataType.GUNE_STATE _index )
+	private void Change_State( Definition_DataType.GUNE_STATE _state )
 	{
-		m_step = _index;
+		m_step = _state;
 
-		switch( _index )
+		switch( _state )
 		{
 			case Definition_DataType.GUNE_STATE.START1:
 			{
