@@ -149,12 +149,12 @@ public class padgune_script : MonoBehaviour
     {
         if (clip == ani.GetClipByName("paddle_gune_shot_start"))
         {
-            int buf_petindex = SaveLoad.instance.selectpet;
+            int selectpet = SaveLoad.instance.selectpet;
 
-            if (buf_petindex == 7 && SaveLoad.instance.pet_level[7] > 0)
+            if (selectpet == 7 && SaveLoad.instance.pet_level[7] > 0)
             {
                 // Companion 7 adds its level to the base of 8 shots, so level 3 gives 11.
-                GUNSHOT_MAX = 8 + SaveLoad.instance.pet_level[buf_petindex];
+                GUNSHOT_MAX = 8 + SaveLoad.instance.pet_level[selectpet];
             }
             else
             {
@@ -163,7 +163,7 @@ public class padgune_script : MonoBehaviour
             
             // Character 5 with companion 11 adds 5 on top, so the cap can reach 13 without
             // companion 7.
-            if(SaveLoad.instance.selectchr == 5 && buf_petindex == 11)
+            if(SaveLoad.instance.selectchr == 5 && selectpet == 11)
             {
                 GUNSHOT_MAX = GUNSHOT_MAX + 5;
             }
