@@ -22,11 +22,11 @@ public class wavebonus_script : MonoBehaviour
 		// The lookups and the event hook run once. Destroy_Combopanel clears m_panel_ani, so the
 		// next Show looks everything up again.
 		if(m_panel_ani == null) {
-			m_panel_ani = (tk2dSpriteAnimator)GameObject.Find("00_wave_panel").GetComponent<tk2dSpriteAnimator>();
+			m_panel_ani = GameObject.Find("00_wave_panel").GetComponent<tk2dSpriteAnimator>();
 			m_panel_ani.AnimationEventTriggered = Delegate_WavePanelAniEvent;
 			
-			m_bonus_sprite = (tk2dSprite)GameObject.Find("01_wave_bonus_score").GetComponent<tk2dSprite>();
-			m_icon_sprite = (UISprite)GameObject.Find("02_wave_bonus_icon").GetComponent<UISprite>();
+			m_bonus_sprite = GameObject.Find("01_wave_bonus_score").GetComponent<tk2dSprite>();
+			m_icon_sprite = GameObject.Find("02_wave_bonus_icon").GetComponent<UISprite>();
 		}
 	}
 	
@@ -71,16 +71,16 @@ public class wavebonus_script : MonoBehaviour
 			
 			if	(SaveLoad.instance.selectpet == 1 && SaveLoad.instance.pet_level[1] > 0)
 			{
-				float	p1	=	DataManager.instance.Get_PetStat(1, SaveLoad.instance.pet_level[1]);
+				float	stat	=	DataManager.instance.Get_PetStat(1, SaveLoad.instance.pet_level[1]);
 				// The pet stat is truncated to an int before it is added.
-				BaseGame.gamecontrol.Set_PlusGameScore((int)p1);																	
+				BaseGame.gamecontrol.Set_PlusGameScore((int)stat);																	
 			}
 			
 			//펫 : 웨이브를 성공하면 골드 증가
 			if	(SaveLoad.instance.selectpet == 2 && SaveLoad.instance.pet_level[2] > 0)
 			{
-				float	p1	=	DataManager.instance.Get_PetStat(2, SaveLoad.instance.pet_level[2]);
-				BaseGame.gamecontrol.Set_PlusGameGold((int)p1);																	
+				float	stat	=	DataManager.instance.Get_PetStat(2, SaveLoad.instance.pet_level[2]);
+				BaseGame.gamecontrol.Set_PlusGameGold((int)stat);																	
 			}
 			
 			Vector3[] pos	=	new Vector3[2];
