@@ -7,7 +7,7 @@ public class shild_script : MonoBehaviour
 	tk2dSpriteAnimator worm;
 	private	bool bFirstStage;
 
-	private int vec=1;
+	private int direction=1;
 	
 	private	bool bPlayShield;
 
@@ -146,7 +146,7 @@ public class shild_script : MonoBehaviour
 	/// </summary>
 	private void wormAni_CompleteDelegate( tk2dSpriteAnimator ani, tk2dSpriteAnimationClip clip)
 	{
-		if (vec == 1)
+		if (direction == 1)
 			worm.transform.localPosition=new Vector3(worm.transform.localPosition.x-0.062f,worm.transform.localPosition.y,worm.transform.localPosition.z);
 		else
 			worm.transform.localPosition=new Vector3(worm.transform.localPosition.x+0.062f,worm.transform.localPosition.y,worm.transform.localPosition.z);
@@ -156,12 +156,12 @@ public class shild_script : MonoBehaviour
 
 		if (worm.transform.localPosition.x<-0.28)
 		{
-			vec=-1;
+			direction=-1;
 			worm.transform.localScale=new Vector3(-1,1,1);
 		}
 		if (worm.transform.localPosition.x>0.35)
 		{
-			vec=1;
+			direction=1;
 			worm.transform.localScale=new Vector3(1,1,1);
 		}
 	}
@@ -189,13 +189,13 @@ public class shild_script : MonoBehaviour
 		}
 	}
 
-	void	SetFirstStage(bool b)
+	void	SetFirstStage(bool _isFirst)
 	{
 		// If the first-stage flag was already set, a timer under 3 s is raised to 3 before the new
 		// flag is stored.
 		if (bFirstStage)
 			if	(timer	< 3)	timer=3;
 		
-		bFirstStage=b;
+		bFirstStage=_isFirst;
 	}
 }
