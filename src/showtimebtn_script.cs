@@ -108,9 +108,9 @@ public class showtimebtn_script : MonoBehaviour
 		ani_pet.transform.localPosition	=	new Vector3(5,0,ani_pet.transform.localPosition.z);
 	}
 
-	public	void	Show(bool flag)
+	public	void	Show(bool _isView)
 	{
 		// This only hides the bar. It is shown again through showtimeProgressStart.
-		if	(!flag)	progressbar.SetActive(flag);
+		if	(!_isView)	progressbar.SetActive(_isView);
 	}
 }
