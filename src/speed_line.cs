@@ -29,10 +29,10 @@ public class speed_line : MonoBehaviour
 		// Only the object named line_speedstop reacts. Tiles stop when a block leaves it while the
 		// highest tile is below this line.
 		if(other.gameObject.tag=="block_obj" && this.gameObject.name=="line_speedstop"){		//1122
-			float a = Util_Game.Check_HighPos_TilePos().y;
-			float b= transform.position.y;
+			float tileY = Util_Game.Check_HighPos_TilePos().y;
+			float lineY= transform.position.y;
 			
-			if(a<b)
+			if(tileY<lineY)
 				BaseGame.boardcontrol.Set_TileMoveState(Definition_DataType.TILE_SPEED_STATE.STOP);	//block_obj를 감지하면 state_stop을 실행시킨다.
 		}
 	}
