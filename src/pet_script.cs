@@ -762,15 +762,15 @@ public class pet_script : MonoBehaviour
                 if (SaveLoad.instance.pet_level[11] > 0)
                 {
                     // The stat value is cast to int and used as the amount of health added.
-                    float _probability = DataManager.instance.Get_PetStat(11, SaveLoad.instance.pet_level[11]);
+                    float _hp = DataManager.instance.Get_PetStat(11, SaveLoad.instance.pet_level[11]);
 
-                    GameObject _scriptObj = GameObject.Find("mover_bar");
+                    GameObject _bar = GameObject.Find("mover_bar");
 
                     
                     // Offsets of +90, +33 and -100 place the health animation beside the paddle
                     // and in front of it.
-                    Vector3 _hpPos = new Vector3(_scriptObj.transform.localPosition.x + 90, _scriptObj.transform.localPosition.y + 33, _scriptObj.transform.localPosition.z - 100);
-                    _scriptObj.GetComponent<bar_script>().AddHPAni((int)_probability, _hpPos);
+                    Vector3 _hpPos = new Vector3(_bar.transform.localPosition.x + 90, _bar.transform.localPosition.y + 33, _bar.transform.localPosition.z - 100);
+                    _bar.GetComponent<bar_script>().AddHPAni((int)_hp, _hpPos);
 
                     tk2dSpriteAnimator ani = GameObject.Find("mover_pet").transform.Find("moverpet_animation").gameObject.GetComponent<tk2dSpriteAnimator>();
                     // Swaps the paddle pet's static renderer for its animation;
@@ -1044,21 +1044,21 @@ public class pet_script : MonoBehaviour
 
                 pet_waponsprite.transform.position = new Vector3(gameObject.transform.position.x - 54, this.transform.position.y + 45.0f, _startpos.z - 0.1f);
 
-                Vector3[] _textpath = new Vector3[3];
-                _textpath[0] = pet_waponsprite.transform.position;
-                _textpath[2] = _startpos;
+                Vector3[] _path = new Vector3[3];
+                _path[0] = pet_waponsprite.transform.position;
+                _path[2] = _startpos;
                 // Arc peak: halfway across in x and raised by the full vertical drop. Example:
                 // from (100, 0) to (0, -200) gives a peak at (50, 200).
-                float _calcuspaceX = Vector2.Distance(new Vector2(_textpath[0].x, 0.0f), new Vector2(_textpath[2].x, 0.0f)) / 2;
-                float _calcuspaceY = Vector2.Distance(new Vector2(_textpath[0].y, 0.0f), new Vector2(_textpath[2].y, 0.0f));
+                float _calcuspaceX = Vector2.Distance(new Vector2(_path[0].x, 0.0f), new Vector2(_path[2].x, 0.0f)) / 2;
+                float _calcuspaceY = Vector2.Distance(new Vector2(_path[0].y, 0.0f), new Vector2(_path[2].y, 0.0f));
 
-                if (_textpath[0].x > _textpath[2].x)
+                if (_path[0].x > _path[2].x)
                 {
-                    _textpath[1] = new Vector3(_textpath[0].x - _calcuspaceX, _textpath[0].y + _calcuspaceY, _textpath[0].z);
+                    _path[1] = new Vector3(_path[0].x - _calcuspaceX, _path[0].y + _calcuspaceY, _path[0].z);
                 }
                 else
                 {
-                    _textpath[1] = new Vector3(_textpath[0].x + _calcuspaceX, _textpath[0].y + _calcuspaceY, _textpath[0].z);
+                    _path[1] = new Vector3(_path[0].x + _calcuspaceX, _path[0].y + _calcuspaceY, _path[0].z);
                 }
 
                 TweenRotation_Add tr = pet_waponsprite.gameObject.GetComponent<TweenRotation_Add>();
@@ -1071,10 +1071,10 @@ public class pet_script : MonoBehaviour
 
                 TweenPosition tp = pet_waponsprite.gameObject.AddComponent<TweenPosition>();
                 tp.from = pet_waponsprite.gameObject.transform.localPosition;
-                tp.to = _textpath[0];
+                tp.to = _path[0];
                 // Each of the three legs lasts 0.7 / 3 ≈ 0.233 s. The first leg targets
-                // _textpath[0], the start point, so it is a pause of that length.
-                tp.duration = 0.7f / _textpath.Length;
+                // _path[0], the start point, so it is a pause of that length.
+                tp.duration = 0.7f / _path.Length;
                 tp.delay = 0.0f;
 
                 tp.method = UITweener.Method.Linear;
@@ -1082,16 +1082,16 @@ public class pet_script : MonoBehaviour
                 {
                     TweenPosition tp1 = pet_waponsprite.gameObject.AddComponent<TweenPosition>();
                     tp1.from = pet_waponsprite.gameObject.transform.localPosition;
-                    tp1.to = _textpath[1];
-                    tp1.duration = 0.7f / _textpath.Length;
+                    tp1.to = _path[1];
+                    tp1.duration = 0.7f / _path.Length;
                     tp1.delay = 0.0f;
                     tp1.method = UITweener.Method.Linear;
                     tp1.onFinished = delegate (UITweener tween1)
                     {
                         TweenPosition tp3 = pet_waponsprite.gameObject.AddComponent<TweenPosition>();
                         tp3.from = pet_waponsprite.gameObject.transform.localPosition;
-                        tp3.to = _textpath[2];
-                        tp3.duration = 0.7f / _textpath.Length;
+                        tp3.to = _path[2];
+                        tp3.duration = 0.7f / _path.Length;
                         tp3.delay = 0.0f;
                         tp3.method = UITweener.Method.Linear;
                         tp3.onFinished = delegate (UITweener tween3)
@@ -1119,48 +1119,48 @@ public class pet_script : MonoBehaviour
                 pet_waponsprite1.transform.position = GameObject.Find("mover_bar").transform.position;
                 pet_waponsprite2.transform.position = GameObject.Find("mover_bar").transform.position;
 
-                Vector3[] _textpath = new Vector3[3];
-                _textpath[0] = pet_waponsprite.transform.position;
-                _textpath[2] = new Vector3(-190.0f, 210.0f, -49.0f);
-                Vector3[] _textpath1 = new Vector3[3];
-                _textpath1[0] = pet_waponsprite1.transform.position;
-                _textpath1[2] = new Vector3(0.0f, 292.0f, -49.0f);
-                Vector3[] _textpath2 = new Vector3[3];
-                _textpath2[0] = pet_waponsprite2.transform.position;
-                _textpath2[2] = new Vector3(200.0f, 220.0f, -49.0f);
+                Vector3[] _path = new Vector3[3];
+                _path[0] = pet_waponsprite.transform.position;
+                _path[2] = new Vector3(-190.0f, 210.0f, -49.0f);
+                Vector3[] _path1 = new Vector3[3];
+                _path1[0] = pet_waponsprite1.transform.position;
+                _path1[2] = new Vector3(0.0f, 292.0f, -49.0f);
+                Vector3[] _path2 = new Vector3[3];
+                _path2[0] = pet_waponsprite2.transform.position;
+                _path2[2] = new Vector3(200.0f, 220.0f, -49.0f);
 
-                float _calcuspaceX = Vector2.Distance(new Vector2(_textpath[0].x, 0.0f), new Vector2(_textpath[2].x, 0.0f)) / 2;
-                float _calcuspaceY = Vector2.Distance(new Vector2(_textpath[0].y, 0.0f), new Vector2(_textpath[2].y, 0.0f));
-                float _calcuspaceX1 = Vector2.Distance(new Vector2(_textpath1[0].x, 0.0f), new Vector2(_textpath1[2].x, 0.0f)) / 2;
-                float _calcuspaceY1 = Vector2.Distance(new Vector2(_textpath1[0].y, 0.0f), new Vector2(_textpath1[2].y, 0.0f));
-                float _calcuspaceX2 = Vector2.Distance(new Vector2(_textpath2[0].x, 0.0f), new Vector2(_textpath2[2].x, 0.0f)) / 2;
-                float _calcuspaceY2 = Vector2.Distance(new Vector2(_textpath2[0].y, 0.0f), new Vector2(_textpath2[2].y, 0.0f));
+                float _calcuspaceX = Vector2.Distance(new Vector2(_path[0].x, 0.0f), new Vector2(_path[2].x, 0.0f)) / 2;
+                float _calcuspaceY = Vector2.Distance(new Vector2(_path[0].y, 0.0f), new Vector2(_path[2].y, 0.0f));
+                float _calcuspaceX1 = Vector2.Distance(new Vector2(_path1[0].x, 0.0f), new Vector2(_path1[2].x, 0.0f)) / 2;
+                float _calcuspaceY1 = Vector2.Distance(new Vector2(_path1[0].y, 0.0f), new Vector2(_path1[2].y, 0.0f));
+                float _calcuspaceX2 = Vector2.Distance(new Vector2(_path2[0].x, 0.0f), new Vector2(_path2[2].x, 0.0f)) / 2;
+                float _calcuspaceY2 = Vector2.Distance(new Vector2(_path2[0].y, 0.0f), new Vector2(_path2[2].y, 0.0f));
 
-                if (_textpath[0].x > _textpath[2].x)
+                if (_path[0].x > _path[2].x)
                 {
-                    _textpath[1] = new Vector3(_textpath[0].x - _calcuspaceX, _textpath[0].y + _calcuspaceY, _textpath[0].z);
+                    _path[1] = new Vector3(_path[0].x - _calcuspaceX, _path[0].y + _calcuspaceY, _path[0].z);
                 }
                 else
                 {
-                    _textpath[1] = new Vector3(_textpath[0].x + _calcuspaceX, _textpath[0].y + _calcuspaceY, _textpath[0].z);
+                    _path[1] = new Vector3(_path[0].x + _calcuspaceX, _path[0].y + _calcuspaceY, _path[0].z);
                 }
 
-                if (_textpath1[0].x > _textpath1[2].x)
+                if (_path1[0].x > _path1[2].x)
                 {
-                    _textpath1[1] = new Vector3(_textpath1[0].x - _calcuspaceX1, _textpath1[0].y + _calcuspaceY1, _textpath1[0].z);
+                    _path1[1] = new Vector3(_path1[0].x - _calcuspaceX1, _path1[0].y + _calcuspaceY1, _path1[0].z);
                 }
                 else
                 {
-                    _textpath1[1] = new Vector3(_textpath1[0].x + _calcuspaceX1, _textpath1[0].y + _calcuspaceY1, _textpath1[0].z);
+                    _path1[1] = new Vector3(_path1[0].x + _calcuspaceX1, _path1[0].y + _calcuspaceY1, _path1[0].z);
                 }
 
-                if (_textpath2[0].x > _textpath2[2].x)
+                if (_path2[0].x > _path2[2].x)
                 {
-                    _textpath2[1] = new Vector3(_textpath2[0].x - _calcuspaceX2, _textpath2[0].y + _calcuspaceY2, _textpath2[0].z);
+                    _path2[1] = new Vector3(_path2[0].x - _calcuspaceX2, _path2[0].y + _calcuspaceY2, _path2[0].z);
                 }
                 else
                 {
-                    _textpath2[1] = new Vector3(_textpath2[0].x + _calcuspaceX2, _textpath2[0].y + _calcuspaceY2, _textpath2[0].z);
+                    _path2[1] = new Vector3(_path2[0].x + _calcuspaceX2, _path2[0].y + _calcuspaceY2, _path2[0].z);
                 }
                 pet_waponsprite.transform.renderer.enabled = true;
 
@@ -1191,8 +1191,8 @@ public class pet_script : MonoBehaviour
 
                 TweenPosition tp = pet_waponsprite.gameObject.AddComponent<TweenPosition>();
                 tp.from = pet_waponsprite.gameObject.transform.localPosition;
-                tp.to = _textpath[0];
-                tp.duration = 0.7f / _textpath.Length;
+                tp.to = _path[0];
+                tp.duration = 0.7f / _path.Length;
                 tp.delay = 0.0f;
 
                 tp.method = UITweener.Method.Linear;
@@ -1200,16 +1200,16 @@ public class pet_script : MonoBehaviour
                 {
                     TweenPosition tp1 = pet_waponsprite.gameObject.AddComponent<TweenPosition>();
                     tp1.from = pet_waponsprite.gameObject.transform.localPosition;
-                    tp1.to = _textpath[1];
-                    tp1.duration = 0.7f / _textpath.Length;
+                    tp1.to = _path[1];
+                    tp1.duration = 0.7f / _path.Length;
                     tp1.delay = 0.0f;
                     tp1.method = UITweener.Method.Linear;
                     tp1.onFinished = delegate (UITweener tween1)
                     {
                         TweenPosition tp3 = pet_waponsprite.gameObject.AddComponent<TweenPosition>();
                         tp3.from = pet_waponsprite.gameObject.transform.localPosition;
-                        tp3.to = _textpath[2];
-                        tp3.duration = 0.7f / _textpath.Length;
+                        tp3.to = _path[2];
+                        tp3.duration = 0.7f / _path.Length;
                         tp3.delay = 0.0f;
                         tp3.method = UITweener.Method.Linear;
                         tp3.onFinished = delegate (UITweener tween3)
@@ -1222,8 +1222,8 @@ public class pet_script : MonoBehaviour
                 };
                 TweenPosition tp2 = pet_waponsprite1.gameObject.AddComponent<TweenPosition>();
                 tp2.from = pet_waponsprite1.gameObject.transform.localPosition;
-                tp2.to = _textpath1[0];
-                tp2.duration = 0.7f / _textpath1.Length;
+                tp2.to = _path1[0];
+                tp2.duration = 0.7f / _path1.Length;
                 tp2.delay = 0.0f;
 
                 tp2.method = UITweener.Method.Linear;
@@ -1231,16 +1231,16 @@ public class pet_script : MonoBehaviour
                 {
                     TweenPosition tp1 = pet_waponsprite1.gameObject.AddComponent<TweenPosition>();
                     tp1.from = pet_waponsprite1.gameObject.transform.localPosition;
-                    tp1.to = _textpath1[1];
-                    tp1.duration = 0.7f / _textpath1.Length;
+                    tp1.to = _path1[1];
+                    tp1.duration = 0.7f / _path1.Length;
                     tp1.delay = 0.0f;
                     tp1.method = UITweener.Method.Linear;
                     tp1.onFinished = delegate (UITweener tween1)
                     {
                         TweenPosition tp3 = pet_waponsprite1.gameObject.AddComponent<TweenPosition>();
                         tp3.from = pet_waponsprite1.gameObject.transform.localPosition;
-                        tp3.to = _textpath1[2];
-                        tp3.duration = 0.7f / _textpath1.Length;
+                        tp3.to = _path1[2];
+                        tp3.duration = 0.7f / _path1.Length;
                         tp3.delay = 0.0f;
                         tp3.method = UITweener.Method.Linear;
                         tp3.onFinished = delegate (UITweener tween3)
@@ -1253,8 +1253,8 @@ public class pet_script : MonoBehaviour
                 };
                 TweenPosition tp4 = pet_waponsprite2.gameObject.AddComponent<TweenPosition>();
                 tp4.from = pet_waponsprite2.gameObject.transform.localPosition;
-                tp4.to = _textpath2[0];
-                tp4.duration = 0.7f / _textpath2.Length;
+                tp4.to = _path2[0];
+                tp4.duration = 0.7f / _path2.Length;
                 tp4.delay = 0.0f;
 
                 tp4.method = UITweener.Method.Linear;
@@ -1262,16 +1262,16 @@ public class pet_script : MonoBehaviour
                 {
                     TweenPosition tp1 = pet_waponsprite2.gameObject.AddComponent<TweenPosition>();
                     tp1.from = pet_waponsprite2.gameObject.transform.localPosition;
-                    tp1.to = _textpath2[1];
-                    tp1.duration = 0.7f / _textpath2.Length;
+                    tp1.to = _path2[1];
+                    tp1.duration = 0.7f / _path2.Length;
                     tp1.delay = 0.0f;
                     tp1.method = UITweener.Method.Linear;
                     tp1.onFinished = delegate (UITweener tween1)
                     {
                         TweenPosition tp3 = pet_waponsprite2.gameObject.AddComponent<TweenPosition>();
                         tp3.from = pet_waponsprite2.gameObject.transform.localPosition;
-                        tp3.to = _textpath2[2];
-                        tp3.duration = 0.7f / _textpath2.Length;
+                        tp3.to = _path2[2];
+                        tp3.duration = 0.7f / _path2.Length;
                         tp3.delay = 0.0f;
                         tp3.method = UITweener.Method.Linear;
                         // Only the third bomb's landing triggers the hit; the three share the same
