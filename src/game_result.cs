@@ -421,9 +421,9 @@ public class game_result : MonoBehaviour
 				this.coinhero12.gameObject.SetActive(true);
 				this.coinhero12.spriteName = "hero_" + (SaveLoad.instance.selectchr + 1);
 				this.coinhero12.MakePixelPerfect();
-				Vector3 localPosition2 = this.coinhero12.transform.parent.localPosition;
-				localPosition2.x = (float)iconX;
-				this.coinhero12.transform.parent.localPosition = localPosition2;
+				Vector3 localPosition = this.coinhero12.transform.parent.localPosition;
+				localPosition.x = (float)iconX;
+				this.coinhero12.transform.parent.localPosition = localPosition;
 				iconX += 80;
 			}
 		}
@@ -442,9 +442,9 @@ public class game_result : MonoBehaviour
 				this.coinpet12.gameObject.SetActive(true);
 				this.coinpet12.spriteName = "pet_" + 7;
 				this.coinpet12.MakePixelPerfect();
-				Vector3 localPosition3 = this.coinpet12.transform.parent.localPosition;
-				localPosition3.x = (float)iconX;
-				this.coinpet12.transform.parent.localPosition = localPosition3;
+				Vector3 localPosition = this.coinpet12.transform.parent.localPosition;
+				localPosition.x = (float)iconX;
+				this.coinpet12.transform.parent.localPosition = localPosition;
 				iconX += 80;
 			}
 		}
@@ -578,9 +578,9 @@ public class game_result : MonoBehaviour
 				this.coinhero11.gameObject.SetActive(true);
 				this.coinhero11.spriteName = "hero_" + (SaveLoad.instance.selectchr + 1);
 				this.coinhero11.MakePixelPerfect();
-				Vector3 localPosition2 = this.coinhero11.transform.parent.localPosition;
-				localPosition2.x = (float)iconX;
-				this.coinhero11.transform.parent.localPosition = localPosition2;
+				Vector3 localPosition = this.coinhero11.transform.parent.localPosition;
+				localPosition.x = (float)iconX;
+				this.coinhero11.transform.parent.localPosition = localPosition;
 				iconX += 80;
 			}
 		}
@@ -594,9 +594,9 @@ public class game_result : MonoBehaviour
 				this.coinhero11.gameObject.SetActive(true);
 				this.coinhero11.spriteName = "hero_" + (SaveLoad.instance.selectchr + 1);
 				this.coinhero11.MakePixelPerfect();
-				Vector3 localPosition3 = this.coinhero11.transform.parent.localPosition;
-				localPosition3.x = (float)iconX;
-				this.coinhero11.transform.parent.localPosition = localPosition3;
+				Vector3 localPosition = this.coinhero11.transform.parent.localPosition;
+				localPosition.x = (float)iconX;
+				this.coinhero11.transform.parent.localPosition = localPosition;
 				iconX += 80;
 			}
 			if (SaveLoad.instance.selectpet == 12)
@@ -615,9 +615,9 @@ public class game_result : MonoBehaviour
 				this.coinhero11.gameObject.SetActive(true);
 				this.coinhero11.spriteName = "hero_" + (SaveLoad.instance.selectchr + 1);
 				this.coinhero11.MakePixelPerfect();
-				Vector3 localPosition4 = this.coinhero11.transform.parent.localPosition;
-				localPosition4.x = (float)iconX;
-				this.coinhero11.transform.parent.localPosition = localPosition4;
+				Vector3 localPosition = this.coinhero11.transform.parent.localPosition;
+				localPosition.x = (float)iconX;
+				this.coinhero11.transform.parent.localPosition = localPosition;
 				iconX += 80;
 			}
 		}
@@ -631,9 +631,9 @@ public class game_result : MonoBehaviour
 				this.coinpet11.gameObject.SetActive(true);
 				this.coinpet11.spriteName = "pet_" + (SaveLoad.instance.selectpet + 1);
 				this.coinpet11.MakePixelPerfect();
-				Vector3 localPosition5 = this.coinpet11.transform.parent.localPosition;
-				localPosition5.x = (float)iconX;
-				this.coinpet11.transform.parent.localPosition = localPosition5;
+				Vector3 localPosition = this.coinpet11.transform.parent.localPosition;
+				localPosition.x = (float)iconX;
+				this.coinpet11.transform.parent.localPosition = localPosition;
 				iconX += 80;
 			}
 		}
