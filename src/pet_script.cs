@@ -618,7 +618,7 @@ public class pet_script : MonoBehaviour
 
                 // Relies on the pet sound enums being consecutive in PET_KIND order starting at
                 // SFX_PET1_SOUND.
-                BaseGame.sound.Play_MultySound((CM_SOUND)(CM_SOUND.SFX_PET1_SOUND + (int)pet_type));
+                BaseGame.sound.Play_MultySound(CM_SOUND.SFX_PET1_SOUND + (int)pet_type);
             }
         }
     }
