@@ -453,18 +453,18 @@ public class bar_script : MonoBehaviour
 	/// </summary>
 	private void Set_BarEffect(float _backup_pos, float _current_pos, int _direct)
 	{
-		float _pos = Vector2.Distance(new Vector2(_backup_pos, 0),new Vector2(_current_pos, 0))/3;
+		float _offset = Vector2.Distance(new Vector2(_backup_pos, 0),new Vector2(_current_pos, 0))/3;
 		
 		for (int i=0; i<1; i++) {
-			float _distance;
+			float _trail_pos;
 			if (_direct < 0) {
-				_distance = _current_pos + _pos * (i + 1);
+				_trail_pos = _current_pos + _offset * (i + 1);
 				bar_bodyeffect [i].FlipX = false;
 			} else {
-				_distance = _current_pos + (-(_pos * (i + 1)));
+				_trail_pos = _current_pos + (-(_offset * (i + 1)));
 				bar_bodyeffect [i].FlipX = true;
 			}
-			bar_bodyeffect [i].transform.position = new Vector3 (_distance, bar_bodyeffect [i].transform.position.y, bar_bodyeffect [i].transform.position.z);
+			bar_bodyeffect [i].transform.position = new Vector3 (_trail_pos, bar_bodyeffect [i].transform.position.y, bar_bodyeffect [i].transform.position.z);
 		}	// for i 
 		
 		Init_BarEffect(true);
