@@ -116,8 +116,8 @@ public class AdmobManager : Singleton<AdmobManager>
 
 	private void callBackEventResult(int code)
 	{
-		// Any nonzero code leaves the item table as it was.
-		if (code != 0)
+		// Any code but success leaves the item table as it was.
+		if (code != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 		{
 			return;
 		}

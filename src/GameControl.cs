@@ -642,7 +642,7 @@ public class GameControl : MonoBehaviour
 
 		// Pause is allowed only for GAME_STATE values 2 to 4 inclusive, compared as integers, so
 		// the order of that enum matters here.
-		if((int)BaseGame.game_state <= (int)Definition_DataType.GAME_STATE.GAME && (int)BaseGame.game_state >= (int)Definition_DataType.GAME_STATE.VIEW_STAGEINFO)
+		if(BaseGame.game_state <= Definition_DataType.GAME_STATE.GAME && BaseGame.game_state >= Definition_DataType.GAME_STATE.VIEW_STAGEINFO)
 		{
 			BaseGame.isPause = true;
 			Util_Game.Move_Panel(GameObject.FindGameObjectWithTag("GAME_PAUSE_PANEL").name, true);
