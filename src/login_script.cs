@@ -125,12 +125,18 @@ public class login_script : MonoBehaviour
 		androidMng.Instance.SystemExit();
 	}
 
+	// a server error on the way in: the loading icon goes, and the error's OK exits the game
+	private void Show_ErrorExit(int resultcode)
+	{
+		Util_Game.Move_Panel(this.mLoadingIcon, false);
+		popup.Popmessage.PopupLoginError(new popup_confirm.onConfirmCallback(this.GameExit), Textmanager.Instance.getRalrevikErrorText(resultcode));
+	}
+
 	private void onLoginEnd(int resultcode)
 	{
 		if (resultcode != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 		{
-			Util_Game.Move_Panel(this.mLoadingIcon, false);
-			popup.Popmessage.PopupLoginError(new popup_confirm.onConfirmCallback(this.GameExit), Textmanager.Instance.getRalrevikErrorText(resultcode));
+			this.Show_ErrorExit(resultcode);
 		}
 		else if (JalreTia.RalrevikPacket.Instance.m_bFirstLogin)
 		{
@@ -151,8 +157,7 @@ public class login_script : MonoBehaviour
 		}
 		else
 		{
-			Util_Game.Move_Panel(this.mLoadingIcon, false);
-			popup.Popmessage.PopupLoginError(new popup_confirm.onConfirmCallback(this.GameExit), Textmanager.Instance.getRalrevikErrorText(resultcode));
+			this.Show_ErrorExit(resultcode);
 		}
 	}
 
@@ -180,8 +185,7 @@ public class login_script : MonoBehaviour
 	{
 		if (resultcode != (int)JalreTia.Ralrevik_Error.E_SUCCESS_NON_ERROR)
 		{
-			Util_Game.Move_Panel(this.mLoadingIcon, false);
-			popup.Popmessage.PopupLoginError(new popup_confirm.onConfirmCallback(this.GameExit), Textmanager.Instance.getRalrevikErrorText(resultcode));
+			this.Show_ErrorExit(resultcode);
 			return;
 		}
 		UserRank.Instance.GetAllRank(new Base.onCallBackBaseResult(this.allRank), null);
